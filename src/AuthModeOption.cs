@@ -1,0 +1,9 @@
+/// <summary>
+/// Auth is 0, the default for an unset field.
+/// </summary>
+public enum AuthModeOption
+{
+    Auth,
+    AuthOnce,
+    AuthOnceWss,
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace BrivaNix.Guild
+{
+	/// <summary>
+	/// Server reply that adds no fields beyond the base response.
+	/// </summary>
+	public class SendApplicationResponse : BrivaNixResponse
+	{
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No payload; listeners re-read VIP state themselves.
+/// </summary>
+public class EventUpdateVIP : GameEvent
+{
+
+}

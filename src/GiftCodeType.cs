@@ -1,0 +1,74 @@
+public enum GiftCodeType
+{
+    /// <summary>
+    /// NONE is 0, the default; later members are numbered sequentially from here.
+    /// </summary>
+    NONE = 0,
+
+    ENERGY,
+    COIN,
+    DIAMOND,
+
+    GEAR,
+    NUT,
+    GAS,
+    BOMB,
+
+    DEFENCE,
+
+    SHIP1,
+    SHIP2, 
+    SHIP3, 
+    SHIP4,
+
+    AE_SIX_GUN,
+    AE_GRENNADE,
+    AE_BURST_GUN,
+    AE_LASER_ROD,
+
+    SE_FLY,
+    SE_MOSQUITO,
+    SE_BEE,
+    SE_BUTTERFLY,
+
+    SATELLITE_LASER_INGOT,
+    SATELLITE_ICE_SHIELD,
+    SATELLITE_FLASH_LIGHT,
+    SATELLITE_BEETLE,
+
+    FRAG_SHIP5_PVP,
+    FRAG_SHIP6_HAWK,
+    FRAG_SHIP7_DARKBAT,
+    FRAG_SHIP8_TR15,
+
+    /// <summary>
+    /// Each row holds three consecutive values in gun, wing, armor order; DEVICE_IRON_GUN is 29.
+    /// </summary>
+    DEVICE_IRON_GUN, DEVICE_IRON_WING, DEVICE_IRON_ARMOR,
+    DEVICE_BRONZE_GUN, DEVICE_BRONZE_WING, DEVICE_BRONZE_ARMOR,
+    DEVICE_SILVER_GUN, DEVICE_SILVER_WING, DEVICE_SILVER_ARMOR,
+    FRAG_DEVICE_IRON2_GUN, FRAG_DEVICE_IRON2_WING, FRAG_DEVICE_IRON2_ARMOR,
+    DEVICE_STEEL1_GUN, DEVICE_STEEL1_WING, DEVICE_STEEL1_ARMOR,
+    FRAG_DEVICE_STEEL2_GUN, FRAG_DEVICE_STEEL2_WING, FRAG_DEVICE_STEEL2_ARMOR,
+    FRAG_DEVICE_STEEL3_GUN, FRAG_DEVICE_STEEL3_WING, FRAG_DEVICE_STEEL3_ARMOR,
+    FRAG_DEVICE_PLATIUM2_GUN, FRAG_DEVICE_PLATIUM2_WING, FRAG_DEVICE_PLATIUM2_ARMOR,
+    FRAG_DEVICE_PLATIUM3_GUN, FRAG_DEVICE_PLATIUM3_WING, FRAG_DEVICE_PLATIUM3_ARMOR,
+
+    PVP_MEDAL,
+
+    FRAG_AE1,
+    FRAG_AE2,
+
+    FRAG_SE1,
+
+    FRAG_SATELLITE_VT1,
+     
+    /// <summary>
+    /// FRAG_SHIP1 is 61, far from FRAG_SHIP8_TR15 at 28; inserting anywhere above renumbers these.
+    /// </summary>
+    FRAG_SHIP1,
+    FRAG_SHIP2,
+    FRAG_SHIP3,
+    FRAG_SHIP4,
+
+}

@@ -1,0 +1,6 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class GiftItem : MonoBehaviour
+{
+}

@@ -1,0 +1,4 @@
+public class GiftItemData {
+    public GiftCodeType giftType;
+    public int Value;
+}

@@ -1,0 +1,13 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Native ad types.
+    /// </summary>
+    public enum NativeAdType
+    {
+        /// <summary>
+        /// Custom native template ad.
+        /// </summary>
+        CustomTemplate
+    }
+}

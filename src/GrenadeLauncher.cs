@@ -1,0 +1,15 @@
+/// <summary>
+/// Launcher weapon that keeps the base setup and timed fire.
+/// </summary>
+public class GrenadeLauncher : AEController
+{
+    public override void InitInfor()
+    {
+        base.InitInfor();
+    }
+
+    public override void Shoot()
+    {
+        base.Shoot();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lobby variant using AELobby timing unchanged.
+/// </summary>
+public class LaserRodLobby : AELobby
+{
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using Common.FSM;
+using DG.Tweening;
+using UbhUtils;
+using Pool;
+
+/// <summary>
+/// State for the second attack stage; it only stores the tank and adds no behaviour of its own.
+/// </summary>
+public class MinibossTankGun2Action : FSMAction
+{
+    private MinibossTank bossTank;
+
+    public MinibossTankGun2Action(FSMState owner) : base(owner)
+    {
+
+    }
+
+    public void Init(MinibossTank boss)
+    {
+        bossTank = boss;
+    }
+}

@@ -1,0 +1,4 @@
+public class ResultData {
+    public int errorCode;
+    public string data;
+}

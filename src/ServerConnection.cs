@@ -1,0 +1,9 @@
+public enum ServerConnection
+{
+    /// <summary>
+    /// MasterServer is 0, the default value.
+    /// </summary>
+    MasterServer,
+    GameServer,
+    NameServer
+}

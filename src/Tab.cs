@@ -1,0 +1,9 @@
+public enum Tab
+{
+    /// <summary>
+    /// Friend is 0, the default tab.
+    /// </summary>
+    Friend,
+    Invite,
+    Mail
+}

@@ -1,0 +1,9 @@
+public enum TapShop 
+{
+    /// <summary>
+    /// COIN is 0, the default tab.
+    /// </summary>
+    COIN,
+    DIAMOND,
+    PACK
+}

@@ -1,0 +1,8 @@
+public enum TypeShop
+{
+    /// <summary>
+    /// CSHOP is 0 and the default; DSHOP is 1.
+    /// </summary>
+    CSHOP,//GOLD Shop
+    DSHOP//DIAMOND Shop
+}
