@@ -85,7 +85,7 @@ public class AESelectPanel : BaseUpgrade
 		base.OnDisableCanvas();
 		// Clears the highlight of the weapon in view so it does not stay lit when the panel opens
 		// again.
-		listShips[indexShipSelect].SetOnSelect(_select: false);
+		listShips[indexShipSelect].SetOnSelect(false);
 	}
 
 	public override void Show(bool _isShown, bool isShowAnimation = false)
@@ -179,11 +179,11 @@ public class AESelectPanel : BaseUpgrade
 			txtDescriptionFree.text = Localization.Get("btn_Free_AE_" + (idAE + 1));
 			if (Singleton<UIMainMenuController>.Instance.IsSelectAELeft())
 			{
-				SetBtnUnequip(_enable: false, idAE, Singleton<GameManager>.Instance.profileUser.GetCurrentAELeftSelect());
+				SetBtnUnequip(false, idAE, Singleton<GameManager>.Instance.profileUser.GetCurrentAELeftSelect());
 			}
 			else
 			{
-				SetBtnUnequip(_enable: false, idAE, Singleton<GameManager>.Instance.profileUser.GetCurrentAERightSelect());
+				SetBtnUnequip(false, idAE, Singleton<GameManager>.Instance.profileUser.GetCurrentAERightSelect());
 			}
 		}
 		else
@@ -287,8 +287,8 @@ public class AESelectPanel : BaseUpgrade
 		// This runs before indexShipSelect is updated, so it receives both the new index and the
 		// previous one.
 		Singleton<UIMainMenuController>.Instance.SetChangeAEOnUpgrade(index, indexShipSelect, Singleton<UIMainMenuController>.Instance.IsSelectAELeft());
-		listShips[indexShipSelect].SetOnSelect(_select: false);
-		listShips[index].SetOnSelect(_select: true);
+		listShips[indexShipSelect].SetOnSelect(false);
+		listShips[index].SetOnSelect(true);
 		if (Singleton<UIMainMenuController>.Instance.IsSelectAELeft())
 		{
 			idAELeftSelect = index;
@@ -307,15 +307,15 @@ public class AESelectPanel : BaseUpgrade
 		// below.
 		if (Singleton<GameManager>.Instance.profileUser.GetNut() < GetMaterial(currentLevel - 1, indexShipSelect) && Singleton<GameManager>.Instance.profileUser.GetCoin() < GetPriceUpgrade(currentLevel - 1, indexShipSelect))
 		{
-			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(_value: true, TypeNotEnough.Nut);
+			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(true, TypeNotEnough.Nut);
 		}
 		else if (Singleton<GameManager>.Instance.profileUser.GetNut() < GetMaterial(currentLevel - 1, indexShipSelect))
 		{
-			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(_value: true, TypeNotEnough.Nut);
+			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(true, TypeNotEnough.Nut);
 		}
 		else if (Singleton<GameManager>.Instance.profileUser.GetCoin() < GetPriceUpgrade(currentLevel - 1, indexShipSelect))
 		{
-			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(_value: true, TypeNotEnough.Coin);
+			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(true, TypeNotEnough.Coin);
 		}
 		else
 		{
@@ -362,10 +362,10 @@ public class AESelectPanel : BaseUpgrade
 		}
 		if (num >= 0)
 		{
-			listShips[num].SetOnEquip(_equip: false);
+			listShips[num].SetOnEquip(false);
 		}
-		listShips[indexShipSelect].SetOnEquip(_equip: true);
-		SetBtnUnequip(_enable: false, 1, 1);
+		listShips[indexShipSelect].SetOnEquip(true);
+		SetBtnUnequip(false, 1, 1);
 		Singleton<GameManager>.Instance.tutorialController.CheckShowTutEquipAE(Singleton<UIMainMenuController>.Instance.mainCam, GetPosBtnBack(), ObjBtnBack(), rotationHand, localScale);
 	}
 
@@ -383,8 +383,8 @@ public class AESelectPanel : BaseUpgrade
 			num = idAERightSelect;
 			Singleton<GameManager>.Instance.profileUser.SaveCurrentAERightSelect(-1);
 		}
-		listShips[num].SetOnEquip(_equip: false);
-		SetBtnUnequip(_enable: false, 1, 2);
+		listShips[num].SetOnEquip(false);
+		SetBtnUnequip(false, 1, 2);
 	}
 
 	private void OnClickAELeft()
@@ -395,10 +395,10 @@ public class AESelectPanel : BaseUpgrade
 		{
 			imgAELeft.enabled = true;
 			imgAERight.enabled = false;
-			Singleton<UIMainMenuController>.Instance.SetSelectAELeft(isSelectLeft: true);
+			Singleton<UIMainMenuController>.Instance.SetSelectAELeft(true);
 			objLeftSelect.SetActive(value: true);
 			objRightSelect.SetActive(value: false);
-			listShips[indexShipSelect].SetOnSelect(_select: false);
+			listShips[indexShipSelect].SetOnSelect(false);
 			SetAESelected(isAELeft: true);
 		}
 	}
@@ -411,10 +411,10 @@ public class AESelectPanel : BaseUpgrade
 			{
 				imgAELeft.enabled = true;
 				imgAERight.enabled = false;
-				Singleton<UIMainMenuController>.Instance.SetSelectAELeft(isSelectLeft: true);
+				Singleton<UIMainMenuController>.Instance.SetSelectAELeft(true);
 				objLeftSelect.SetActive(value: true);
 				objRightSelect.SetActive(value: false);
-				listShips[indexShipSelect].SetOnSelect(_select: false);
+				listShips[indexShipSelect].SetOnSelect(false);
 				SetAESelected(isAELeft: true);
 			}
 		}
@@ -422,10 +422,10 @@ public class AESelectPanel : BaseUpgrade
 		{
 			imgAELeft.enabled = false;
 			imgAERight.enabled = true;
-			Singleton<UIMainMenuController>.Instance.SetSelectAELeft(isSelectLeft: false);
+			Singleton<UIMainMenuController>.Instance.SetSelectAELeft(false);
 			objLeftSelect.SetActive(value: false);
 			objRightSelect.SetActive(value: true);
-			listShips[indexShipSelect].SetOnSelect(_select: false);
+			listShips[indexShipSelect].SetOnSelect(false);
 			SetAESelected(isAELeft: false);
 		}
 	}
@@ -438,10 +438,10 @@ public class AESelectPanel : BaseUpgrade
 		{
 			imgAELeft.enabled = false;
 			imgAERight.enabled = true;
-			Singleton<UIMainMenuController>.Instance.SetSelectAELeft(isSelectLeft: false);
+			Singleton<UIMainMenuController>.Instance.SetSelectAELeft(false);
 			objLeftSelect.SetActive(value: false);
 			objRightSelect.SetActive(value: true);
-			listShips[indexShipSelect].SetOnSelect(_select: false);
+			listShips[indexShipSelect].SetOnSelect(false);
 			SetAESelected(isAELeft: false);
 		}
 	}
@@ -479,23 +479,23 @@ public class AESelectPanel : BaseUpgrade
 			// With nothing saved in this slot, the view falls back to weapon 0, or to weapon 1 if
 			// the other slot holds 0, so both slots never show the same weapon.
 			idAESelected = ((idAEOtherSelected != 0) ? 0 : 1);
-			listShips[idAESelected].SetOnSelect(_select: true);
+			listShips[idAESelected].SetOnSelect(true);
 			SetInfo(idAESelected);
 		}
 		else
 		{
-			listShips[idAESelected].SetOnSelect(_select: true);
-			listShips[idAESelected].SetOnEquip(_equip: true);
-			listShips[idAESelected].SetBtnSelect(enable: true);
+			listShips[idAESelected].SetOnSelect(true);
+			listShips[idAESelected].SetOnEquip(true);
+			listShips[idAESelected].SetBtnSelect(true);
 			SetInfo(idAESelected);
 		}
 		// The weapon in the other slot stays marked as equipped but cannot be selected from this
 		// slot.
 		if (idAEOtherSelected != -1)
 		{
-			listShips[idAEOtherSelected].SetOnSelect(_select: false);
-			listShips[idAEOtherSelected].SetOnEquip(_equip: true);
-			listShips[idAEOtherSelected].SetBtnSelect(enable: false);
+			listShips[idAEOtherSelected].SetOnSelect(false);
+			listShips[idAEOtherSelected].SetOnEquip(true);
+			listShips[idAEOtherSelected].SetBtnSelect(false);
 		}
 	}
 
@@ -587,7 +587,7 @@ public class AESelectPanel : BaseUpgrade
 		base.OnClickBtnUpgradeDiamond();
 		if (Singleton<GameManager>.Instance.profileUser.GetDiamond() < GetPriceDiamondUprade(currentLevel - 1, indexShipSelect))
 		{
-			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(_value: true, TypeNotEnough.Diamond);
+			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(true, TypeNotEnough.Diamond);
 		}
 		else
 		{

@@ -4,7 +4,6 @@ using PlayFab.ClientModels;
 using SkyForce;
 using UnityEngine;
 using UniRx;
-using cloud;
 using DG.Tweening;
 using LionStudios.Suite.Analytics;
 using Newtonsoft.Json;

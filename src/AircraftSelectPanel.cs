@@ -422,7 +422,7 @@ public class AircraftSelectPanel : BaseUpgrade
         txtCurrentLevel.text = string.Format("{0}/{1}", currentLevel, maxLevel);
         txtCoinUpgrade.text = string.Format("{0}", Helper.GetPriceUpgrade(currentLevel, index));
         txtCoinUpgradeLock.text = string.Format("{0}", Helper.GetPriceUpgrade(currentLevel, index));
-        if (Singleton<GameManager>.Instance.dataLevelPlayer.listPlayerData[index].modeUnlock == TypeModeUnlockAir.LevelNotStage)
+        if (Singleton<GameManager>.Instance.dataLevelPlayer.listPlayerData[index].modeUnlock == TypeMode.Easy)
         {
             txtCoinUnlock.text = string.Format(Localization.Get("lb_unlock_air"), Singleton<GameManager>.Instance.dataLevelPlayer.listPlayerData[index].levelUnlock);
         }
@@ -788,7 +788,7 @@ public class AircraftSelectPanel : BaseUpgrade
 
     IEnumerator WaitShowTut() {
         yield return new WaitForSeconds(0.6f);
-        Singleton<GameManager>.Instance.tutorialController.CheckShowTutUpgradeAircraft(Singleton<UIMainMenuController>.Instance.mainCam, posBtnUpgrade(), objBtnUpgrade());
+        Singleton<GameManager>.Instance.tutorialController.CheckShowTutUpgradeAircraft(Singleton<UIMainMenuController>.Instance.mainCam, posBtnUpgrade(), objBtnUpgrade(), Vector3.zero, Vector3.one);
     }
 
     public Vector3 posBtnUpgrade() {

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using System.Collections;
 using UnityEngine;
+using Common.FSM;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,4 @@
-using cm.gameselect;
 using DG.Tweening;
-using Belmetro.Frame;
 using System;
 using System.Collections;
 using System.Collections.Generic;

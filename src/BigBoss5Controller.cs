@@ -149,7 +149,7 @@ public class BigBoss5Controller : EnemyLeaderSquard
             }
             T tmpCreep = creeps[i] as T;
             PartBigBoss5 part = listGuns[tmpIndex] as PartBigBoss5;
-            part.myCreeps.Add(tmpCreep);
+            part.myCreeps.Add(tmpCreep as GreepBigBoss5);
 
             // With a positive ratio, creep hp is derived from its part, so part hp 200 and ratio
             // 0.5 give 100; otherwise the creep keeps its own hp.

@@ -100,7 +100,7 @@ public class BotPhotonPlayer : PhotonPlayer
 		Observable.Timer(TimeSpan.FromSeconds(Random.Range(1, 5))).Subscribe(delegate
 		{
 			clientRoom._updateItem(idItem, ID);
-			if (idItem == PickUpItem.TYPE_PICKUP_ITEM_SHIELD)
+			if (idItem == (int)TypeItem.Shield)
 			{
 				// Each shield pickup adds one to the count, and each one expires on its own timer
 				// 5 to 10 s later.

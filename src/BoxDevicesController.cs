@@ -17,7 +17,7 @@ public class BoxDevicesController : EnemyMoveStraight
         }
         // In any mode other than Normal, the crate is hidden and both colliders are turned off, so
         // it cannot be hit.
-        if (Singleton<GameManager>.Instance.profileUser.GetCurrentGameModeSelect() != TypeGameMode.Normal)
+        if (Singleton<GameManager>.Instance.profileUser.GetCurrentGameModeSelect() != SkyForce.GameMode.Campain)
         {
             sprite.enabled = false;
             box.enabled = false;

@@ -48,6 +48,8 @@ public class BulletBigBoss4 : BulletNotUbh {
     /// Resets a pooled missile for reuse; isDestroyByArena is set true here, so the fall-out check
     /// in UpdateMove is skipped for missiles started through Init.
     /// </summary>
+    public void Init(Vector2 direction) { Init(direction, null, true); }
+
     public void Init(Vector2 desinationMoveForward, GameObject targetFolow, bool isMoveForwardOnly = false) {
         stateMove = StateMove.MoveForward;
         this.desinationMoveForward = desinationMoveForward;

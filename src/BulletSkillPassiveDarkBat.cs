@@ -31,7 +31,7 @@ public class BulletSkillPassiveDarkBat : MonoBehaviour
     private void Update()
     {
         // If the player ship is inactive or is not aircraft 6, the strike is forced off at once.
-        if (Singleton<GameController>.Instance.shipController.gameObject.activeSelf && Singleton<GameController>.Instance.shipController.id == (byte)SkyForce.TypeAircraft.AIRCRAFT_6)
+        if (Singleton<GameController>.Instance.shipController.gameObject.activeSelf && Singleton<GameController>.Instance.shipController.id == (byte)SkyForce.TypeAircraft.DarkBatAircraft)
         {
             if (isHide)
             {

@@ -136,9 +136,9 @@ public class CanvasEventGame : UICanvas
             // must not be empty.
             UIPopupBuyItemEvent.Instance.Inits(
                 eventAct.typeEvent,
-                EventGameManager.Instance.lstSpriteIcon.lstIconItemResultExChange[dataConfig.exchangeRate[0].objsChange],
+                EventGameManager.Instance.lstSpriteIcon.lstIconItemResultExChange[(int)dataConfig.exchangeRate[0].objsChange],
                 dataConfig.exchangeRate[0].rateObjsChange.ToString(),
-                EventGameManager.Instance.lstSpriteIcon.lstIconItemEvent[dataConfig.exchangeRate[0].objsResult],
+                EventGameManager.Instance.lstSpriteIcon.lstIconItemEvent[(int)dataConfig.exchangeRate[0].objsResult],
                 dataConfig.exchangeRate[0].rateobjsResult.ToString(),
                 EventGameManager.Instance.eventsActive[eventAct.typeEvent].numChangedDiamod.ToString() + "/" + eventAct.numTurnChangeDiamod.ToString(),
                 ()=> {

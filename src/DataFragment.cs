@@ -1,4 +1,3 @@
-using Common.Enum;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 using UnityEngine;

@@ -20,9 +20,3 @@ public class DataElementPopupInfoConfig
     public string content;
 }
 
-public enum TypeTitleInfo
-{
-    STATE,
-    NUMBER,
-    ABILITY
-}

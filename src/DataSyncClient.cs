@@ -592,7 +592,7 @@ public class DataSyncClient
             Singleton<PlayerDataManager>.Instance.SetConditionUnlockAE((int) TypeShotItem.UW_05_B3, true);
             Singleton<PlayerDataManager>.Instance.SetConditionToUnlockShip((int) TypeShip.UW_03_B3, true);
             Singleton<PlayerDataManager>.Instance.SetConditionToUnlockSE((int) TypeSlideItem.HP_02_B3, true);
-            Singleton<PlayerDataManager>.Instance.SetConditionToUnlockSatellite((int) TypeSatellite.GF_01_B1, true);
+            Singleton<PlayerDataManager>.Instance.SetConditionToUnlockSatellite((int) TypeSatellite.DoranShield, true);
         }
 
         if (levelReached > (int) TypeLevelFirstUnlock.UnlockAE3SE3Satellite2)
@@ -600,7 +600,7 @@ public class DataSyncClient
             Singleton<PlayerDataManager>.Instance.SetConditionUnlockAE((int) TypeShotItem.StarFish, true);
             Singleton<PlayerDataManager>.Instance.SetConditionToUnlockShip((int) TypeShip.UW_04_B3, true);
             Singleton<PlayerDataManager>.Instance.SetConditionToUnlockSE((int) TypeSlideItem.HP_04_B4, true);
-            Singleton<PlayerDataManager>.Instance.SetConditionToUnlockSatellite((int) TypeSatellite.GF_02_B1, true);
+            Singleton<PlayerDataManager>.Instance.SetConditionToUnlockSatellite((int) TypeSatellite.Flashlight, true);
         }
 
         // A restored profile marks these four tutorials as done whatever its level.

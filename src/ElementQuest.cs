@@ -139,7 +139,7 @@ public class ElementQuest : MonoBehaviour
         txtIndex.text = string.Format("({0})", quantitygift + 1);
         // VIP 4 and above get the video quest's progress set to 1 without watching, while it is
         // unclaimed.
-        if ((((byte)GameManager.Instance.profileUser.GetTypeVip()) >= 4) && !isClaimed && data.typeQuest == TypeQuest.Rv)
+        if ((((byte)GameManager.Instance.profileUser.GetTypeVip()) >= 4) && !isClaimed && data.typeQuest == TypeDailyQuest.Video)
         {
             PlayerDataManager.Instance.SetDailyQuest(TypeDailyQuest.Video, 1);
         }
@@ -372,7 +372,7 @@ public class ElementQuest : MonoBehaviour
             {
                 isClaimed = true;
                 PlayerDataManager.Instance.SetClamedDailyQuest(dataDailyQuest.typeQuest, true);
-                if (dataDailyQuest.typeQuest == TypeQuest.Rv)
+                if (dataDailyQuest.typeQuest == TypeDailyQuest.Video)
                 {
                     UIMainMenuController.Instance.questController.ActiveTimeResetVideo();
                 }

@@ -448,7 +448,7 @@ public class ElementShopCoin : MonoBehaviour
                 break;
             case TypeProductShop.SEPvP1:
 
-                Singleton<GameManager>.Instance.profileUser.AddFragmentSE(TypeSE.SE1, data.quantity);
+                Singleton<GameManager>.Instance.profileUser.AddFragmentSE(TypeSE.SE5, data.quantity);
                 if (Singleton<UIMainMenuController>.Instance != null)
                 {
                     Singleton<UIMainMenuController>.Instance.UpdateInfoSE();
@@ -456,7 +456,7 @@ public class ElementShopCoin : MonoBehaviour
                 // Once the SE1 fragment count reaches the SE5 entry's maxCoupon, the tile hides
                 // itself and returns early. That return also skips the SetActiveReset call at the
                 // end of PurchaseSuccess.
-                if (Singleton<GameManager>.Instance.profileUser.GetFragmentSE(TypeSE.SE1) >= Singleton<GameManager>.Instance.listSEData.listSEData[(int)TypeSE.SE5].maxCoupon)
+                if (Singleton<GameManager>.Instance.profileUser.GetFragmentSE(TypeSE.SE5) >= Singleton<GameManager>.Instance.listSEData.listSEData[(int)TypeSE.SE5].maxCoupon)
                 {
                     if (Singleton<UIMainMenuController>.Instance.shopCoinController != null)
                     {
@@ -467,14 +467,14 @@ public class ElementShopCoin : MonoBehaviour
                 }
                 break;
             case TypeProductShop.SatellitePvP1:
-                Singleton<GameManager>.Instance.profileUser.AddFragmentSatellte(TypeSatellite.VT1, data.quantity);
+                Singleton<GameManager>.Instance.profileUser.AddFragmentSatellte(TypeSatellite.VT5, data.quantity);
                 if (Singleton<UIMainMenuController>.Instance != null)
                 {
                     Singleton<UIMainMenuController>.Instance.UpdateInfoSatellite();
                 }
                 // The same cap rule applies here. VT1 fragments are compared against the VT5
                 // entry's maxCoupon, and reaching it hides the tile and skips SetActiveReset.
-                if (Singleton<GameManager>.Instance.profileUser.GetFragmentSatellite(TypeSatellite.VT1) >= Singleton<GameManager>.Instance.satelliteData.listDataSatellite[(int)TypeSatellite.VT5].maxCoupon)
+                if (Singleton<GameManager>.Instance.profileUser.GetFragmentSatellite(TypeSatellite.VT5) >= Singleton<GameManager>.Instance.satelliteData.listDataSatellite[(int)TypeSatellite.VT5].maxCoupon)
                 {
                     if (Singleton<UIMainMenuController>.Instance.shopCoinController != null)
                     {
@@ -485,7 +485,7 @@ public class ElementShopCoin : MonoBehaviour
                 }
                 break;
             case TypeProductShop.AEPvP1:
-                Singleton<GameManager>.Instance.profileUser.AddFragmentAE(TypeAE.AE1, data.quantity);
+                Singleton<GameManager>.Instance.profileUser.AddFragmentAE(TypeAE.AE5, data.quantity);
                 if (Singleton<UIMainMenuController>.Instance != null)
                 {
                     Singleton<UIMainMenuController>.Instance.UpdateInfoAE();
@@ -493,7 +493,7 @@ public class ElementShopCoin : MonoBehaviour
                 }
                 // AE1 fragments are capped by the AE5 entry's maxCoupon. Reaching it hides the
                 // tile and returns before SetActiveReset.
-                if (Singleton<GameManager>.Instance.profileUser.GetFragmentAE(TypeAE.AE1) >= Singleton<GameManager>.Instance.listAEData.aeData[(int)TypeAE.AE5].maxCoupon)
+                if (Singleton<GameManager>.Instance.profileUser.GetFragmentAE(TypeAE.AE5) >= Singleton<GameManager>.Instance.listAEData.aeData[(int)TypeAE.AE5].maxCoupon)
                 {
                     if (Singleton<UIMainMenuController>.Instance.shopCoinController != null)
                     {
@@ -505,7 +505,7 @@ public class ElementShopCoin : MonoBehaviour
 
                 break;
             case TypeProductShop.AEPvP2:
-                Singleton<GameManager>.Instance.profileUser.AddFragmentAE(TypeAE.AE2, data.quantity);
+                Singleton<GameManager>.Instance.profileUser.AddFragmentAE(TypeAE.AE6, data.quantity);
                 if (Singleton<UIMainMenuController>.Instance != null)
                 {
                     Singleton<UIMainMenuController>.Instance.UpdateInfoAE();
@@ -513,7 +513,7 @@ public class ElementShopCoin : MonoBehaviour
                 }
                 // AE2 fragments are capped by the AE6 entry's maxCoupon. Reaching it hides the
                 // tile and returns before SetActiveReset.
-                if (Singleton<GameManager>.Instance.profileUser.GetFragmentAE(TypeAE.AE2) >=
+                if (Singleton<GameManager>.Instance.profileUser.GetFragmentAE(TypeAE.AE6) >=
                     Singleton<GameManager>.Instance.listAEData.aeData[(int)TypeAE.AE6].maxCoupon)
                 {
                     if (Singleton<UIMainMenuController>.Instance.shopCoinController != null)

@@ -59,7 +59,7 @@ public class EnemyE4 : EnemyE3
 
         FrenceE4 bullet = Singleton<GameController>.Instance.poolController.GetPoolFrenceE4(transform.position, "BulletE4");
         // Each fence is aimed at where the ship is when fired, not where it is later.
-        bullet.Init(atk, speedBullet, speedDecay, Singleton<GameController>.Instance.shipController.gameObject.transform.position, timeWarning, timeLifeLaser);
+        bullet.Init(atk, speedBullet, speedDecay, Singleton<GameController>.Instance.shipController.gameObject.transform.position, timeWarning, timeLifeLaser, false, FrenceE4.State.MoveToPlayer);
         Helper.StartActionNotUseCorutines(() => { ShootHandle(turn); }, timePerShot);
 
     }

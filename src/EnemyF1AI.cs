@@ -1,4 +1,5 @@
 using UnityEngine;
+using Common.FSM;
 
 /// <summary>
 /// Straight-moving enemy whose behaviour beyond moving is run by FSMEnemyF1.

@@ -1,5 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
+using Common.FSM;
+using SkyForce;
 
 /// <summary>
 /// Enemy that aims at a target and blows itself up, with its behaviour run by L1_1FsmController.

@@ -1,5 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
+using Common.FSM;
+using SkyForce;
 
 /// <summary>
 /// Variant of L1_1 driven by Unity's own Start and Update rather than by the game controller.

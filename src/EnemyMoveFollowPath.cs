@@ -59,7 +59,7 @@ public class EnemyMoveFollowPath : EnemyController
     /// <summary>
     /// Reuses the existing SplineAnimator across pool reuse and adds one only the first time.
     /// </summary>
-    public virtual void InitPath(Dreamteck.Splines.Spline path, WrapMode wrapMode)
+    public virtual void InitPath(Spline path, WrapMode wrapMode)
     {
         if (splineAnimator == null)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.FSM;
-using UI.Controller;
 using SkyForce;
 
 public class FSMController

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using System.Collections;
-using UGUIPath;
 
 /// <summary>
 /// A diving enemy. It is hidden and can't be hurt until EventAppear, then flies straight toward the

@@ -23,7 +23,7 @@ public class GiftCodePanel : UIPopup {
         if (string.IsNullOrEmpty(gifcodeInput.text)) {
             SingletonUIPopup<DialogBehaviour>.Instance.ShowDialog(TypeTitlePopup.Error, TypeContentPopup.GiftCode_Empty, TypeButtonPopup.Blue);
         } else {
-            SingletonUICanvas<WaitingCanvas>.Instance.Show();
+            SingletonUICanvas<WaitingCanvas>.Instance.Show(string.Empty);
 
             string giftCode = gifcodeInput.text;
                     

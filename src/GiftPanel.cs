@@ -170,10 +170,10 @@ public class GiftPanel : UICanvas
                 GameManager.Instance.profileUser.AddFragment(TypeAircraft.Tr15, gift.Value);
                 break;
             case GiftCodeType.FRAG_AE1:
-                GameManager.Instance.profileUser.AddFragmentAE(TypeAE.AE1, gift.Value);
+                GameManager.Instance.profileUser.AddFragmentAE(TypeAE.AE5, gift.Value);
                 break;
             case GiftCodeType.FRAG_AE2:
-                GameManager.Instance.profileUser.AddFragmentAE(TypeAE.AE2, gift.Value);
+                GameManager.Instance.profileUser.AddFragmentAE(TypeAE.AE6, gift.Value);
                 break;
             case GiftCodeType.AE_BURST_GUN:
                 GameManager.Instance.profileUser.AddAE(TypeAE.BurstGun);
@@ -200,7 +200,7 @@ public class GiftPanel : UICanvas
                 GameManager.Instance.profileUser.AddSE(TypeSE.Mosquito);
                 break;
             case GiftCodeType.FRAG_SE1:
-                GameManager.Instance.profileUser.AddFragmentSE(TypeSE.SE1, gift.Value);
+                GameManager.Instance.profileUser.AddFragmentSE(TypeSE.SE5, gift.Value);
                 break;
             case GiftCodeType.SATELLITE_BEETLE:
                 GameManager.Instance.profileUser.AddSatellite(TypeSatellite.Beetle);
@@ -215,7 +215,7 @@ public class GiftPanel : UICanvas
                 GameManager.Instance.profileUser.AddSatellite(TypeSatellite.LaserIngot);
                 break;
             case GiftCodeType.FRAG_SATELLITE_VT1:
-                GameManager.Instance.profileUser.AddFragmentSatellte(TypeSatellite.VT1, gift.Value);
+                GameManager.Instance.profileUser.AddFragmentSatellte(TypeSatellite.VT5, gift.Value);
                 break;
             case GiftCodeType.DEVICE_IRON_GUN:
                 // The middle argument is the device tier: 0 iron, 1 bronze, 2 silver, 3 steel1 for

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.BattleShip;
 using SkyForce;
 
 public class HandBigBoss4 : PartEnemy

@@ -1980,7 +1980,7 @@ public static class Helper
     /// <summary>
     /// The click sound plays before the action. A null action only plays the sound.
     /// </summary>
-    public static void AddListenerWithSound(Button button, Action action)
+    public static void AddListenerWithSound(this Button button, Action action)
     {
         button.onClick.AddListener(() =>
         {

@@ -598,7 +598,7 @@ public class MapLoader : UICanvas
         // The short delay gives the level elements a chance to be laid out before the tutorial
         // reads level 1's position.
         yield return new WaitForSeconds(0.2f);
-        Singleton<GameManager>.Instance.tutorialController.CheckShowTutorialStartGame(Singleton<UIMainMenuController>.Instance.mainCam, posLevel1(), ObjLevel1());
+        Singleton<GameManager>.Instance.tutorialController.CheckShowTutorialStartGame(Singleton<UIMainMenuController>.Instance.mainCam, posLevel1(), ObjLevel1(), Vector3.zero, Vector3.one);
     }
 
     private void OnClickBtnModeEndless()

@@ -2,13 +2,9 @@ using Common.FSM;
 using UnityEngine;
 using System.Collections;
 using SkyForce;
-using Stores;
 using I2.Loc;
-using UI.Controller;
 using DG.Tweening;
 using System.Collections.Generic;
-using Fiber.Editor.Logging;
-using CustomLib;
 
 /// <summary>
 /// Transition between endless levels: clears enemies, loads the next level, plays the cloud

@@ -2,7 +2,6 @@ using UnityEngine;
 using Common.FSM;
 using DG.Tweening;
 using UbhUtils;
-using Pool;
 
 /// <summary>
 /// State for the second attack stage; it only stores the tank and adds no behaviour of its own.

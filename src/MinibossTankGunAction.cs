@@ -4,7 +4,6 @@ using UnityEngine;
 using Common.FSM;
 using DG.Tweening;
 using UbhUtils;
-using Pool;
 
 public class MinibossTankGunAction : FSMAction
 {

@@ -132,7 +132,7 @@ public class PVPControler : Singleton<PVPControler>
 
         // Both modes always use coin with n 0. The values are stored in PVPRoomInfo so that
         // OnJoinedLobby can rebuild the same room properties later.
-        if (SingletonUIPopup<PVP_Lobby>.Instance.getPVPMode() == TypePlayerPVP.Multi1vs1)
+        if (SingletonUIPopup<PVP_Lobby>.Instance.getPVPMode() == PVPMode.Mode1vs1)
         {
             TypeMoney typeMoney = TypeMoney.Coin;
             int n = 0;

@@ -145,7 +145,7 @@ public class PVP_Result1vs1 : SingletonUICanvasAutoClose<PVP_Result1vs1>
     /// </summary>
     public void ShowFail(bool is1vs3 = false)
     {
-        this.Show();
+        this.Show(true);
         this.ShowTopBar();
         // The clip is played after a short timer, so the animator is enabled and started only once
         // the canvas is shown and active.
@@ -308,7 +308,7 @@ public class PVP_Result1vs1 : SingletonUICanvasAutoClose<PVP_Result1vs1>
     public void ShowNormal(PVPResult1vs1Data data)
     {
         this.data = data;
-        this.Show();
+        this.Show(true);
         ShowTopBar();
 
         SingletonUICanvas<WaitingCanvas>.Instance.Show(false,false);

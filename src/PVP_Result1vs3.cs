@@ -56,7 +56,7 @@ public class PVP_Result1vs3 : SingletonUICanvasAutoClose<PVP_Result1vs3>
 
     public void ShowResult(PVPResult1vs3Data data)
     {
-        Show();
+        Show(true);
         this.ShowTopBar();
         // Rows are filled after a short delay once the canvas is shown; exactly four items are
         // read, so data.items and resultItem need at least four entries.

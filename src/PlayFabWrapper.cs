@@ -1,11 +1,6 @@
 using System;
 using UniRx;
 
-public interface IPlayFabEvent
-{
-    
-}
-
 public class PlayFabWrapper
 {
     private event Action<IPlayFabEvent> eventStream = _ => { };

@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using DG.Tweening;
-using Scripts.Network;
-using Scripts.Network.Data;
 using PlayFab.Json.Internal;
 using SkyForce;
 
@@ -166,7 +164,7 @@ public class PlayfabHelper
         }, resultAction, errorAction);
     }
 
-    public static void UpdateAvatarUrl(string url, Action<EmptyResult> resultAction, Action<PlayFabError> errorAction)
+    public static void UpdateAvatarUrl(string url, Action<EmptyResult> resultAction = null, Action<PlayFabError> errorAction = null)
     {
         PlayFabClientAPI.UpdateAvatarUrl(new UpdateAvatarUrlRequest()
         {
@@ -174,7 +172,7 @@ public class PlayfabHelper
         }, resultAction, errorAction);
     }
 
-    public static void UpdatePvpPoint(int pvpPoint, Action<ExecuteCloudScriptResult> resultAction, Action<PlayFabError> errorAction)
+    public static void UpdatePvpPoint(int pvpPoint, Action<ExecuteCloudScriptResult> resultAction = null, Action<PlayFabError> errorAction = null)
     {
         ExecuteCloudScriptRequest request = new ExecuteCloudScriptRequest();
         request.FunctionName = Func_UpdatePlayerInfo;
@@ -919,7 +917,7 @@ public class PlayfabHelper
     }
 
     public static void UpdatePointLeaderBoard(string functionName, string statisticName, int point,
-        Action<PlayFab.ClientModels.ExecuteCloudScriptResult> resultAction, Action<PlayFab.PlayFabError> errorAction)
+        Action<PlayFab.ClientModels.ExecuteCloudScriptResult> resultAction = null, Action<PlayFab.PlayFabError> errorAction = null)
     {
         // When not signed in, this does nothing and neither callback is called.
         if (isLoggedIn())

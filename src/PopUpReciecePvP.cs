@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using R_Services;
 using SkyForce;
 
 public class PopUpReciecePvP : UICanvas

@@ -57,8 +57,8 @@ public class PopUpShop : UIPopup
 
         // The description shows only inside two RechargeType ranges. This depends on the enum
         // order, so inserting values there changes which offers show it.
-        if ((data.type >= SkyForce.RechargeType.War_coin_index_20k && data.type <= SkyForce.RechargeType.War_coin_index_2000k) ||
-            (data.type >= SkyForce.RechargeType.Ingots_70k && data.type <= SkyForce.RechargeType.Ingots_3000k))
+        if ((data.type >= SkyForce.TypeProductShop.War_coin_index_20k && data.type <= SkyForce.TypeProductShop.War_coin_index_2000k) ||
+            (data.type >= SkyForce.TypeProductShop.Ingots_70k && data.type <= SkyForce.TypeProductShop.Ingots_3000k))
         {
             objTextDescription.SetActive(true);
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using R_Services;
 
 public class PopUpStartPvP : UICanvas
 {

@@ -119,7 +119,7 @@ public class PreStartModeBoss : UICanvas
 		// Play is refused while energy is below the cost; equal energy is enough, leaving zero.
 		if (Singleton<GameManager>.Instance.profileUser.GetEnergy() < spentEnergy)
 		{
-			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(_value: true, TypeNotEnough.Energy);
+			Singleton<UIMainMenuController>.Instance.ShowNotEnoughResourcesPanel(true, TypeNotEnough.Energy);
 			return;
 		}
 		// The mode must be set before the load starts so the loaded scene runs as a boss fight;

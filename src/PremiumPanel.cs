@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
 using SkyForce;
-using SkyForce.SelriTo.SkyForce;
 /// <summary>
 /// Daily premium reward screen that grants a reward pack, shows the day number and plays the
 /// diamond and energy fly-in animation.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using SkyForce;
-using SkyForce.SelriTo.SkyForce;
 /// <summary>
 /// Sale offer window that shows one sale panel per TypeSaleTop, with either close and purchase
 /// buttons or a single claim button.

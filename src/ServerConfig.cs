@@ -344,56 +344,56 @@ public class ServerConfig
                         coin = 100,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Arrow
+                        shipType = (int) TypeAircraft.LinnetAircraft
                     },
                     new WarZoneItemConfig()
                     {
                         coin = 200,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Blast
+                        shipType = (int) TypeAircraft.LarkAircraft
                     },
                     new WarZoneItemConfig()
                     {
                         coin = 300,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Claw
+                        shipType = (int) TypeAircraft.SwallowAircraft
                     },
                     new WarZoneItemConfig()
                     {
                         coin = 400,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Deformer
+                        shipType = (int) TypeAircraft.EagleAircraft
                     },
                     new WarZoneItemConfig()
                     {
                         coin = 500,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Eagle
+                        shipType = (int) TypeAircraft.PH90
                     },
                     new WarZoneItemConfig()
                     {
                         coin = 600,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Fang
+                        shipType = (int) TypeAircraft.HawkT2
                     },
                     new WarZoneItemConfig()
                     {
                         coin = 700,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Ghost
+                        shipType = (int) TypeAircraft.DarkBatAircraft
                     },
                     new WarZoneItemConfig()
                     {
                         coin = 800,
                         maxTurn = 5,
                         medal = 1,
-                        shipType = (int) TypeAircraft.Hunter
+                        shipType = (int) TypeAircraft.Tr15
                     }
                 },
                 rewards = new[]

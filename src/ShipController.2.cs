@@ -402,7 +402,7 @@ public class ShipController : BaseShip, IHealth
         if (aeLeftController != null)
             aeLeftController.InitAE(this, true);
         if (aeRightController != null)
-            aeRightController.InitAE(this);
+            aeRightController.InitAE(this, false);
         if (seController != null)
             seController.InitSE(this);
         if (satelliteController != null)

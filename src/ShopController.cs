@@ -1,8 +1,6 @@
 using System;
 using DG.Tweening;
 using Firebase.Analytics;
-using AlroRex.CommonBase;
-using AlroRex.Sdk.Services.Utils;
 using Sirenix.OdinInspector;
 using SkyForce;
 using UnityEngine;

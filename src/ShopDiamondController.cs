@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AlroRex.CommonBase;
 using AlroRex.Sdk.Services.Manager;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using System.Collections;
-using AlroRex.CommonBase;
 using AlroRex.Sdk.Services.Manager;
-using AlroRex.Sdk.Services.Utils;
 using SkyForce;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
-using AlroRex.CommonBase;
 using SkyForce;
 using UnityEngine;
 using UnityEngine.UI;

@@ -156,7 +156,7 @@ public class SoundManager : Singleton<SoundManager>
         fxSoundTxtCombo.Stop();
     }
 
-    public void PlayMusic(string nameMusic, bool isLoop)
+    public void PlayMusic(string nameMusic, bool isLoop = true)
     {
         bgMusic.loop = isLoop;
         bgMusic.clip = bgMusicClips[nameMusic];

@@ -34,17 +34,6 @@ public enum StateShoot
     Finished,
 }
 
-public enum TypeAttackBigBoss8
-{
-    MoveStart,
-    Slash,
-    Spin,
-    Body_Gun,
-    Gun_Laze,
-    Hand_Gun,
-    Gun_Rocket,
-}
-
 public enum StateMoveAttackStraight
 {
     Move_Straight,
@@ -69,6 +58,7 @@ public enum TypeAttack : byte
     MoveToPlayer,
     SpawnBomb,
     Shoot,
+    AttackV3 = Shoot,
 }
 
 public enum TypeBullet : byte

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Utilities;
 using DG.Tweening;
 
 public class TabViewController : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Controller;
 
 
 public class TestGame : MonoBehaviour

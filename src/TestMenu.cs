@@ -1,6 +1,5 @@
 using System;
 using System.CodeDom;
-using FacebookPVP.Scripts.Core;
 using UnityEngine;
 using UnityEngine.UI;
 

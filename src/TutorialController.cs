@@ -1,8 +1,6 @@
 using SkyForce;
 using UnityEngine;
 using DG.Tweening;
-using SkyForce.Core;
-using static SkyForce.PlayerNormalDamageReceiver;
 using UnityEngine.UI;
 
 
@@ -31,7 +29,7 @@ public class TutorialController : MonoBehaviour
     /// Any canvas left from an earlier step is removed before a new one is added. Back navigation
     /// stays blocked until the step is hidden.
     /// </summary>
-    public void ShowTutorial(bool isShow, Camera mainCamera, Vector3 posTut, GameObject obj, Vector3 rotationHand, Vector3 localScale)
+    public void ShowTutorial(bool isShow = false, Camera mainCamera = null, Vector3 posTut = default, GameObject obj = null, Vector3 rotationHand = default, Vector3 localScale = default)
     {
         if (isShow)
         {

@@ -1,6 +1,7 @@
 public enum TypeEventGame
 {
     Halloween,
+    PumpkinThrow,
     /// <summary>
     /// None is pinned at 9999, so Halloween stays 0 and events added before None keep None
     /// unchanged.

@@ -5,4 +5,5 @@
     /// </summary>
     C_GunSmall,
     X_GunSmall,
+    C = C_GunSmall,
 }

@@ -1,8 +1,9 @@
 /// <summary>
-/// Byte-backed, so values must fit 0 to 255; these two are 0 and 1.
+/// Byte-backed, so values must fit 0 to 255; these are 0, 1 and 2.
 /// </summary>
 public enum TypeLiveI3 : byte
 {
     LiveOnTime,//Search on time
-    LiveWhenDie//always search when has die
+    LiveWhenDie,//always search when has die
+    MoveOut
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void OnChangeName(string value);
 /// <summary>
 /// Rename popup: the first change is free, and every later one costs priceChangeName diamonds.
 /// </summary>

@@ -1,4 +1,3 @@
-using Mp.Pvp;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

@@ -86,7 +86,7 @@ public class UITopMainMenu : MonoBehaviour
     #region Events
     private void OnClickCoin()
     {
-        SingletonUIPopup<BuyResourcePopup>.Instance.Show(SkyForce.TypeNotEnoughPopup.Coin);
+        SingletonUIPopup<BuyResourcePopup>.Instance.Show(SkyForce.TypeNotEnoughPopup.Coin, true, false);
         Singleton<SoundManager>.Instance.PlayFxSound("button-click 1");
     }
 

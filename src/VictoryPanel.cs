@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Rocket.Foundation;
 using AlroRex.Sdk.Services.Manager;
 using SkyForce;
 using Sirenix.OdinInspector;

@@ -395,7 +395,7 @@ public class War_Lobby : SingletonUICanvasAutoClose<War_Lobby>
                 SingletonUICanvas<Popup>.Instance.Show(LocalizePvp.timeout, LocalizePvp.cannot_join_room_try_again, true);
                 ClientRoom.cleanClientRoomIfNeeded();
             }, 10 /*joinRoom time out*/);
-            ClientRoom.joinRandomRoom_Bot((byte)2, Helper.RoomProperties(m, value, waiting: true, Helper.GetCurrentLevelShip()),
+            ClientRoom.joinRandomRoom_Bot((byte)2, Helper.RoomProperties(m, value, true, Helper.GetCurrentLevelShip()),
                 Helper.LobbyProperties,
                OnJoinSuccess,
                () =>

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Google.Play.Common;
 using System;
-using UniCore;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,6 +7,7 @@ using Common.FSM;
 /// </summary>
 public class fsmCircleDieController
 {
+    public enum State { START = (int)SkyForce.MinibossCircleDieState.StartMove }
 #region PUBLIC
     public FSM GameFSM { get; private set; }
 

@@ -7,6 +7,7 @@ using Common.FSM;
 /// </summary>
 public class fsmInvisibleController
 {
+    public enum State { START = (int)SkyForce.MinibossInvisibleState.StartMove }
 #region PUBLIC
     public FSM GameFSM { get; private set; }
 

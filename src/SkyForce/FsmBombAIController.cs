@@ -20,6 +20,7 @@ namespace SkyForce
 /// </summary>
 public class FsmBombAIController
 {
+    public enum STATE_BOMBAI { APPEAR = (int)BombAIState.StartMove }
     private FSMState startMoveState;
     private BombAIStartAction startMoveAction;
 

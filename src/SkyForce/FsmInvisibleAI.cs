@@ -15,6 +15,7 @@ namespace SkyForce
     /// </summary>
     public class FsmEnemyInvisibleAI
     {
+        public enum State { MOVING = (int)InvisibleAIState.StartMove }
         public FSM GameFSM { get; private set; }
         private FSMState startMoveState;
         private EnemyInvisibleAIStartMoveAction startMoveAction;

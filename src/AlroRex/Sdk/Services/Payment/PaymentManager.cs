@@ -10,6 +10,7 @@ namespace AlroRex.Sdk.Services.Payment
     public class PaymentManager : MonoBehaviour, IPaymentManager, IG2Service
     {
         public static PaymentManager instance;
+        public enum PurchaseValidationMethod { LocalValidation, ServerValidation }
         public PurchaseValidationMethod purchaseValidationMethod;
         public long userId { get; private set; }
         public Action onInitializeSuccess {

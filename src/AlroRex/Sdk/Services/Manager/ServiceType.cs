@@ -1,0 +1,7 @@
+namespace AlroRex.Sdk.Services.Manager
+{
+    public enum ServiceType
+    {
+        PAYMENT,
+    }
+}

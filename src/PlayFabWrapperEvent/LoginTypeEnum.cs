@@ -1,0 +1,6 @@
+namespace PlayFabWrapperEvent
+{
+    public enum LoginTypeEnum
+    {
+    }
+}

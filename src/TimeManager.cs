@@ -1,0 +1,35 @@
+using System;
+
+/// <summary>
+/// Time spans of the events, in seconds, and their countdown text.
+/// </summary>
+public static class TimeManager
+{
+    /// <summary>
+    /// Seconds from one time to the other; negative when "to" is earlier.
+    /// </summary>
+    public static float CaculateTime(DateTime from, DateTime to)
+    {
+        return (float)(to - from).TotalSeconds;
+    }
+
+    /// <summary>
+    /// A span of a day or more shows only its days ("2d"); a shorter one shows hh:mm:ss.
+    /// </summary>
+    public static void ShowTimeOnlyDay(ref string text, long seconds)
+    {
+        if (seconds < 0)
+        {
+            seconds = 0;
+        }
+        TimeSpan span = TimeSpan.FromSeconds(seconds);
+        if (span.Days > 0)
+        {
+            text = span.Days + "d";
+        }
+        else
+        {
+            text = Helper.FormatTime(span.Hours, span.Minutes, span.Seconds);
+        }
+    }
+}

@@ -1,0 +1,120 @@
+// Stand-in for Google Mobile Ads (ads): an ad loads (loaded raised on the frame loop), shows, and reports closed; a rewarded ad reports its reward through the listener's own handler.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class CustomNativeEventArgs : EventArgs { }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class InitializationStatus { }
+
+    public static class MobileAds
+    {
+        public static void Initialize(Action<InitializationStatus> initCompleteAction)
+        {
+            AdFrameQueue.Post(() => initCompleteAction?.Invoke(new InitializationStatus()));
+        }
+    }
+
+    // One full-screen ad unit: LoadAd -> OnAdLoaded next frame; Show -> OnAdOpening, then (rewarded: OnUserEarnedReward and) OnAdClosed next frame.
+    public abstract class FullScreenAd
+    {
+        public string AdUnitId { get; private set; }
+        private bool loaded;
+        private bool destroyed;
+        private int loadRequest;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        protected FullScreenAd(string adUnitId) { AdUnitId = adUnitId; }
+
+        public void LoadAd(AdRequest request)
+        {
+            int id = ++loadRequest;
+            AdFrameQueue.Post(() =>
+            {
+                if (destroyed || id != loadRequest) return;
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public bool IsLoaded() { return loaded && !destroyed; }
+
+        public void Show()
+        {
+            if (!IsLoaded()) return;
+            loaded = false;
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            AdFrameQueue.Post(() =>
+            {
+                if (destroyed) return;
+                Completed();
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        protected virtual void Completed() { }
+
+        public void Destroy() { destroyed = true; loaded = false; }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) : base(adUnitId) { }
+    }
+
+    public class RewardedAd : FullScreenAd
+    {
+        public event EventHandler<Reward> OnUserEarnedReward;
+
+        public RewardedAd(string adUnitId) : base(adUnitId) { }
+
+        // The ad was watched to the end.
+        protected override void Completed() { OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 }); }
+    }
+
+    // Delivers ad callbacks on the engine's frame loop, as the SDK does on the main thread.
+    internal static class AdFrameQueue
+    {
+        private static readonly List<Action> pending = new List<Action>();
+        private static bool hooked;
+
+        public static void Post(Action action)
+        {
+            if (!hooked) { hooked = true; FrameLoop.Tick += Drain; }
+            pending.Add(action);
+        }
+
+        private static void Drain()
+        {
+            if (pending.Count == 0) return;
+            Action[] now = pending.ToArray();
+            pending.Clear();
+            foreach (Action a in now) a();
+        }
+    }
+}
