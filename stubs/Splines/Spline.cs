@@ -50,12 +50,18 @@ public class Spline : MonoBehaviour
     }
 
     // Point at fraction t (0..1) of the curve's length; Vector3.zero when the spline has no nodes.
+    // Reaching 1 calls the requesting SplineAnimator's CompletePath.
     public Vector3 GetPositionOnSpline(float t, Component requester)
     {
         Vector3[] points = Points();
         if (points.Length == 0)
         {
             return Vector3.zero;
+        }
+        // The end of the path is reported to the animator that asked.
+        if (t >= 1f && requester is SplineAnimator animator)
+        {
+            animator.CompletePath();
         }
         if (points.Length == 1)
         {

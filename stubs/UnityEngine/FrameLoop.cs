@@ -54,8 +54,10 @@ namespace UnityEngine
 
         // Lets the host hold a prefab: the object keeps its components and values but is out of the scene
         // (no messages, not found, kept across scene loads); Instantiate clones it into the scene.
-        public static GameObject MakePrefab(GameObject prefab)
+        // With a path, Resources.Load finds it there, as a prefab in the host's Resources folder.
+        public static GameObject MakePrefab(GameObject prefab, string resourcesPath = null)
         {
+            if (resourcesPath != null) Resources.assets[resourcesPath] = prefab;
             prefab.asset = true;
             prefab.HierarchyChanged();
             return prefab;
@@ -71,6 +73,7 @@ namespace UnityEngine
             pendingDestroys.Clear();
             delayedDestroys.Clear();
             Coroutines.Clear();
+            Resources.assets.Clear();
             fixedAccum = 0;
             Time.Reset();
             SceneManager.Reset();

@@ -57,10 +57,14 @@ namespace UnityEngine
     // No asset database here: art types load as blank placeholders, prefabs and data assets as null (not found).
     public static class Resources
     {
-        public static Object Load(string path) => null;
+        // What the host's Resources folders hold: prefabs the host made with FrameLoop.MakePrefab(go, path).
+        internal static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
+        public static Object Load(string path) => assets.TryGetValue(path, out var go) && go ? go : null;
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type type)
         {
+            if (assets.TryGetValue(path, out var go) && go)
+                return type.IsInstanceOfType(go) ? go : typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
             if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type)
                 || type == typeof(Object) || type.IsAbstract) return null;
             Object o = Placeholder(type);
