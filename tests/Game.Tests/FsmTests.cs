@@ -26,7 +26,7 @@ namespace Game.Tests
 
         void OnLog(string message, string stack, LogType type)
         {
-            if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
+            if (type == LogType.Exception || type == LogType.Error) errors.Add(message + "\n" + stack);
         }
 
         // Private [SerializeField] fields, set as the engine's deserializer does.
@@ -58,12 +58,14 @@ namespace Game.Tests
             return go.AddComponent<T>();
         }
 
-        // The game-flow machine that GameController.Awake builds (FSMController.InitFSM), driven by the game's own
-        // triggers: play, the pause button, the pause panel's continue button (a 3 s real-time countdown while time
-        // is stopped), then GameOver. The PrepareStartGame state is left out: its OnEnter builds the level map, a
-        // Resources prefab that a headless run has none of (GameController.Start loads it, so that is not run).
+        // The game-flow machine that GameController.Awake builds (FSMController.InitFSM), started at its first state
+        // as GameController.Start does (level loaded from Resources by GetLevel, then GameFSM.Start(1)), and driven
+        // by the game's own triggers: the start state's 3 s GoShoot coroutine, the pause button, the pause panel's
+        // continue button (a 3 s real-time countdown while time is stopped), then GameOver. GameController itself
+        // stays disabled: its Start also pools item/FX prefabs, spawns and sets up the ship prefab and inits the
+        // whole HUD (top panel, backup panel, missions), far more than this flow needs; so no OnUpdate runs.
         [Fact]
-        public void GameFlowRunsEachStateActionFromPlayThroughPauseResumeToGameOver()
+        public void GameFlowRunsEachStateActionFromStartThroughPlayPauseResumeToGameOver()
         {
             new GameObject("PlayerDataManager").AddComponent<PlayerDataManager>();
             new GameObject("SpaceXServices").AddComponent<SpaceXServices>();
@@ -75,6 +77,9 @@ namespace Game.Tests
             gm.dataShopPack.listDataShopPack = new List<ElementShopPackConfig>();
             gm.dataPlayer = ScriptableObject.CreateInstance<DataPlayerConfig>();
             gm.dataPlayer.timeShieldRivive = 2f;
+            gm.dataPlayer.MaxLevelZone = 10;
+            gm.dataPlayer.levelsBoss = new List<int>();
+            gm.dataPlayer.levelPlayerSupport = new List<int>();
             gm.dataUI = ScriptableObject.CreateInstance<DataUIConfig>();
             gm.dataVip = ScriptableObject.CreateInstance<DataVip>();
             gm.dataVip.listConfigMaxEnergey = new List<float> { 0 };
@@ -86,8 +91,14 @@ namespace Game.Tests
             gm.satelliteData.listDataSatellite = new List<DataSatellite>();
             gm.listSEData = ScriptableObject.CreateInstance<ListSEData>();
             gm.listSEData.listSEData = new List<SEData>();
+            gm.listDataEnemys = ScriptableObject.CreateInstance<ListEnemyData>();
+            gm.listDataEnemys.enemyData = new List<EnemyData>();
+            gm.tranSideBottom = new GameObject("SideBottom").transform;
+            gm.tranSideBottom.position = new Vector3(0, -5, 0);
             Set(gm, "paymentManager", gmGo.AddComponent<PaymentManager>());
+            gm.tutorialController = gmGo.AddComponent<TutorialController>();
             gmGo.SetActive(true);
+            gm.profileUser.SetCurrentLevelSelect(1); // the level the lobby chose
 
             var soundGo = new GameObject("SoundManager");
             soundGo.SetActive(false);
@@ -99,13 +110,36 @@ namespace Game.Tests
             sound.audioList = new[] { Resources.Load<AudioClip>("button-click 1") };
             soundGo.SetActive(true);
 
+            // The level map prefab in the host's Resources: a level with no waves and no islands.
+            var levelGo = new GameObject("Level_1");
+            var level = levelGo.AddComponent<LevelController>();
+            level.listPath = new List<PathData>();
+            level.listIsLand = new List<IslandData>();
+            FrameLoop.MakePrefab(levelGo, "LevelMap/Level_1");
+            // The zone's start cloud and in-game cloud layer (no clouds in it), as IngameData lists them.
+            var cloudStart = FrameLoop.MakePrefab(new GameObject("CloudStart"));
+            var cloudIngame = new GameObject("CloudIngame").AddComponent<CloundController>();
+            cloudIngame.listClound = new List<Transform>();
+            FrameLoop.MakePrefab(cloudIngame.gameObject);
+
             var gcGo = new GameObject("GameController");
             gcGo.SetActive(false);
             var gc = gcGo.AddComponent<GameController>();
-            // Its Start loads the level map prefab (Resources), which a headless run has none of.
-            gc.enabled = false;
+            gc.enabled = false; // see above
             gc.data = ScriptableObject.CreateInstance<IngameData>();
-            gc.mapController = Child<MapController>(gc, "Map");
+            Set(gc.data, "listCloudStartGame", new List<GameObject> { cloudStart });
+            Set(gc.data, "listCloudIngame", new List<CloundController> { cloudIngame });
+            gc.poolController = Child<PoolController>(gc, "Pool");
+            var map = gc.mapController = Child<MapController>(gc, "Map");
+            map.listLevelCloud = new List<int>();
+            map.objCloud = new GameObject("Cloud");
+            map.moveBgStart = Child<MoveBgStartGame>(map, "BgStart");
+            map.moveBgStart.gameObject.SetActive(false);
+            Set(map, "transListIsland", Child<Transform>(map, "ListIsland"));
+            var storm = Child<SpawnStorm>(map, "Storm");
+            storm.dataStorm = ScriptableObject.CreateInstance<DataStorm>();
+            storm.dataStorm.dataStorm = new Dictionary<int, List<DataElementStorm>>();
+            Set(map, "spawnStorm", storm);
             gc.playerInput = Child<PlayerInput>(gc, "Input");
             gc.uiController = Child<UIController>(gc, "UI");
             var top = gc.uiController.topUIPanel = Child<TopUIPanel>(gc.uiController, "TopUI");
@@ -139,18 +173,35 @@ namespace Game.Tests
             animGo.SetActive(false);
             animGo.transform.SetParent(ship.transform);
             var anim = ship.shipData.animationShipController = animGo.AddComponent<AnimationShipController>();
-            Set(anim, "skeletonAnimation", animGo.AddComponent<Spine.Unity.SkeletonAnimation>());
+            var skeleton = animGo.AddComponent<Spine.Unity.SkeletonAnimation>();
+            Set(anim, "skeletonAnimation", skeleton);
+            anim.ANI_START1 = "start1";
+            anim.ANI_ATTACK = "attack";
             animGo.SetActive(true);
             gcGo.SetActive(true);
             gc.shipController = ship;
 
             FSM fsm = gc.fsmController.GameFSM;
-            FrameLoop.Step(1 / 60f);
+            gc.GetLevel();
+            Assert.Same(level, gc.levelController);
+            fsm.Start((int)GameState.PrepareStartGame);
+            Assert.Equal((int)GameState.PrepareStartGame, fsm.GetCurrentState());
+            Assert.True(map.moveBgStart.gameObject.activeSelf);
+            Assert.Equal(new Vector3(2f, 2f, 1f), ship.transform.localScale);
+            Assert.False(top.btnBomb.interactable);
+            Assert.False(map.isStopBG);
+            Assert.Equal(1, map.moveBgStart.transform.childCount); // the zone's start cloud
+            Assert.Equal(1, map.objCloud.transform.childCount); // its in-game cloud layer
 
-            gc.fsmController.ChangeState(GameState.InGame);
-            Assert.Equal((int)GameState.InGame, fsm.GetCurrentState());
+            for (int i = 0; i < 60 * 3 - 5; i++) FrameLoop.Step(1 / 60f);
+            Assert.Equal((int)GameState.PrepareStartGame, fsm.GetCurrentState());
+            Assert.Equal(Vector3.one, ship.transform.localScale); // SetAniPrepareShoot scaled it back from 1.1 s
+            Assert.Equal("attack", skeleton.state.GetCurrent(0).Animation.Name); // start1, then the attack loop
+            for (int i = 0; i < 10; i++) FrameLoop.Step(1 / 60f);
+            Assert.Equal((int)GameState.InGame, fsm.GetCurrentState()); // GoShoot, after 3 s
+            Assert.False(map.moveBgStart.gameObject.activeSelf);
             Assert.True(gc.isActionIngame);
-            Assert.False(gc.mapController.isStopBG);
+            Assert.False(map.isStopBG);
             Assert.True(top.btnBomb.interactable);
 
             top.OnClickPauseGame();
@@ -172,7 +223,8 @@ namespace Game.Tests
             gc.GameOver();
             Assert.Equal((int)GameState.GameOver, fsm.GetCurrentState());
             Assert.True(gm.isNoBack);
-            Assert.Empty(errors);
+            Assert.True(PlayerDataManager.Instance.GetConditionUnlockShip(1)); // level 1's reward
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
 
         sealed class Probe : FSMAction
