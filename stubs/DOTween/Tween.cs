@@ -133,7 +133,7 @@ namespace DG.Tweening
 
         internal static void Add(Tween t)
         {
-            if (!hooked) { hooked = true; FrameLoop.Tick += Update; }
+            if (!hooked) { hooked = true; FrameLoop.Tick += Update; FrameLoop.Resetting += tweens.Clear; }
             tweens.Add(t);
         }
 

@@ -105,7 +105,7 @@ namespace GoogleMobileAds.Api
 
         public static void Post(Action action)
         {
-            if (!hooked) { hooked = true; FrameLoop.Tick += Drain; }
+            if (!hooked) { hooked = true; FrameLoop.Tick += Drain; FrameLoop.Resetting += pending.Clear; }
             pending.Add(action);
         }
 

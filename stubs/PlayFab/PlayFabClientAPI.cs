@@ -45,6 +45,7 @@ namespace PlayFab
             {
                 hooked = true;
                 UnityEngine.FrameLoop.Tick += Pump;
+                UnityEngine.FrameLoop.Resetting += () => pending.Clear();
             }
             pending.Add(answer);
         }

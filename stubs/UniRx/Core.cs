@@ -162,7 +162,7 @@ namespace UniRx
 
         internal static IDisposable Add(Func<bool> step)
         {
-            if (!hooked) { hooked = true; FrameLoop.Tick += Update; }
+            if (!hooked) { hooked = true; FrameLoop.Tick += Update; FrameLoop.Resetting += items.Clear; }
             var item = new Item { step = step, bornFrame = Time.frameCount };
             items.Add(item);
             return new ActionDisposable(() => item.done = true);

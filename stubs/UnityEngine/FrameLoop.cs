@@ -11,6 +11,8 @@ namespace UnityEngine
         public static event Action Tick;
         // Raised on each fixed step after FixedUpdate (2D physics and trigger messages).
         public static event Action Physics;
+        // Raised by Reset, so the replacements drop what they had scheduled for the old world.
+        public static event Action Resetting;
 
         internal static readonly List<Object> pendingDestroys = new List<Object>();
         internal static readonly List<(Object obj, float at)> delayedDestroys = new List<(Object, float)>();
@@ -74,6 +76,7 @@ namespace UnityEngine
             delayedDestroys.Clear();
             Coroutines.Clear();
             Resources.assets.Clear();
+            Resetting?.Invoke();
             fixedAccum = 0;
             Time.Reset();
             SceneManager.Reset();
