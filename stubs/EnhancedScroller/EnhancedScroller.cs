@@ -14,8 +14,6 @@ namespace EnhancedUI.EnhancedScroller
 
     public class EnhancedScrollerCellView : MonoBehaviour
     {
-        public int cellIndex;
-        public int dataIndex;
         internal EnhancedScrollerCellView prefab;
     }
 
@@ -29,8 +27,6 @@ namespace EnhancedUI.EnhancedScroller
         private readonly List<float> cellSizes = new List<float>();
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
-        // Distance scrolled from the first cell.
-        public float ScrollPosition { get; private set; }
 
         // Recycles the current views, then asks the delegate for every cell anew and scrolls back to the top.
         public void ReloadData()
@@ -38,15 +34,12 @@ namespace EnhancedUI.EnhancedScroller
             foreach (var view in activeViews) { view.gameObject.SetActive(false); recycledViews.Add(view); }
             activeViews.Clear();
             cellSizes.Clear();
-            ScrollPosition = 0f;
             if (Delegate == null) return;
             int count = Delegate.GetNumberOfCells(this);
             for (int i = 0; i < count; i++) cellSizes.Add(Delegate.GetCellViewSize(this, i));
             for (int i = 0; i < count; i++)
             {
                 var view = Delegate.GetCellView(this, i, i);
-                view.dataIndex = i;
-                view.cellIndex = i;
                 view.transform.SetAsLastSibling();
                 activeViews.Add(view);
             }
@@ -76,7 +69,6 @@ namespace EnhancedUI.EnhancedScroller
             for (int i = 0; i < cellSizes.Count; i++) { if (i == dataIndex) start = total; total += cellSizes[i]; }
             float cellSize = dataIndex >= 0 && dataIndex < cellSizes.Count ? cellSizes[dataIndex] : 0f;
             float pos = start + cellOffset * cellSize - scrollerOffset * viewSize;
-            ScrollPosition = Mathf.Clamp(pos, 0f, Mathf.Max(0f, total - viewSize));
             if (jumpComplete != null) jumpComplete();
         }
     }

@@ -5,12 +5,9 @@ namespace Firebase.Analytics
 {
     public class Parameter
     {
-        public string Name { get; private set; }
-        public object Value { get; private set; }
 
-        public Parameter(string parameterName, string parameterValue) { Name = parameterName; Value = parameterValue; }
-        public Parameter(string parameterName, long parameterValue) { Name = parameterName; Value = parameterValue; }
-        public Parameter(string parameterName, double parameterValue) { Name = parameterName; Value = parameterValue; }
+        public Parameter(string parameterName, string parameterValue) { }
+        public Parameter(string parameterName, long parameterValue) { }
     }
 
     public static class FirebaseAnalytics
@@ -20,7 +17,6 @@ namespace Firebase.Analytics
         public static void LogEvent(string name) { }
         public static void LogEvent(string name, string parameterName, string parameterValue) { }
         public static void LogEvent(string name, string parameterName, long parameterValue) { }
-        public static void LogEvent(string name, string parameterName, double parameterValue) { }
         public static void LogEvent(string name, params Parameter[] parameters) { }
         public static void SetUserProperty(string name, string property) { }
         public static void SetUserId(string userId) { }

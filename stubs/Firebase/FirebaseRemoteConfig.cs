@@ -34,11 +34,6 @@ namespace Firebase.RemoteConfig
                 return double.TryParse(StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? (long)d : 0L;
             }
         }
-
-        public double DoubleValue
-        {
-            get { return double.TryParse(StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : 0.0; }
-        }
     }
 
     public sealed class FirebaseRemoteConfig
@@ -55,12 +50,10 @@ namespace Firebase.RemoteConfig
             return Task.CompletedTask;
         }
 
-        public Task FetchAsync() { return Task.CompletedTask; }
         public Task FetchAsync(TimeSpan cacheExpiration) { return Task.CompletedTask; }
 
         // Nothing was fetched, so nothing new is activated.
         public Task<bool> ActivateAsync() { return Task.FromResult(false); }
-        public Task<bool> FetchAndActivateAsync() { return Task.FromResult(false); }
 
         public ConfigValue GetValue(string key)
         {

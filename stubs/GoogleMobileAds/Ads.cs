@@ -15,31 +15,18 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class CustomNativeEventArgs : EventArgs { }
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
         public double Amount { get; set; }
-    }
-
-    public class InitializationStatus { }
-
-    public static class MobileAds
-    {
-        public static void Initialize(Action<InitializationStatus> initCompleteAction)
-        {
-            AdFrameQueue.Post(() => initCompleteAction?.Invoke(new InitializationStatus()));
-        }
     }
 
     // One full-screen ad unit: LoadAd -> OnAdLoaded next frame; Show -> OnAdOpening, then (rewarded: OnUserEarnedReward and) OnAdClosed next frame.
     public abstract class FullScreenAd
     {
-        public string AdUnitId { get; private set; }
         private bool loaded;
         private bool destroyed;
         private int loadRequest;
@@ -49,7 +36,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        protected FullScreenAd(string adUnitId) { AdUnitId = adUnitId; }
+        protected FullScreenAd(string adUnitId) { }
 
         public void LoadAd(AdRequest request)
         {
@@ -78,8 +65,6 @@ namespace GoogleMobileAds.Api
         }
 
         protected virtual void Completed() { }
-
-        public void Destroy() { destroyed = true; loaded = false; }
     }
 
     public class InterstitialAd : FullScreenAd
@@ -94,7 +79,7 @@ namespace GoogleMobileAds.Api
         public RewardedAd(string adUnitId) : base(adUnitId) { }
 
         // The ad was watched to the end.
-        protected override void Completed() { OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 }); }
+        protected override void Completed() { OnUserEarnedReward?.Invoke(this, new Reward { Amount = 1 }); }
     }
 
     // Delivers ad callbacks on the engine's frame loop, as the SDK does on the main thread.

@@ -9,16 +9,13 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.Method)]
     public class ButtonAttribute : Attribute
     {
-        public string Name;
-        public int ButtonHeight;
-        public ButtonAttribute(string name, int buttonHeight) { Name = name; ButtonHeight = buttonHeight; }
+        public ButtonAttribute(string name, int buttonHeight) { }
     }
 
     [AttributeUsage(AttributeTargets.All)]
     public class PropertyOrderAttribute : Attribute
     {
-        public float Order;
-        public PropertyOrderAttribute(float order) { Order = order; }
+        public PropertyOrderAttribute(float order) { }
     }
 }
 

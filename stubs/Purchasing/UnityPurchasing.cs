@@ -46,11 +46,6 @@ namespace UnityEngine.Purchasing
         public string localizedPriceString { get; private set; }
         public decimal localizedPrice { get; private set; }
         public string isoCurrencyCode { get; private set; }
-
-        public ProductMetadata(string priceString, decimal price, string currencyCode)
-        {
-            localizedPriceString = priceString; localizedPrice = price; isoCurrencyCode = currencyCode;
-        }
     }
 
     public class Product
@@ -137,8 +132,7 @@ namespace UnityEngine.Purchasing
     {
         private class StoreConfiguration : IGooglePlayConfiguration, IMicrosoftConfiguration
         {
-            public string PublicKey;
-            public void SetPublicKey(string key) { PublicKey = key; }
+            public void SetPublicKey(string key) { }
             public bool useMockBillingSystem { get; set; }
         }
 

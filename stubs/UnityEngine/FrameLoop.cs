@@ -137,7 +137,6 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : dt;
         public static float unscaledDeltaTime => udt;
         public static float time => (float)t;
-        public static float unscaledTime => (float)ut;
         // Advances with the frame loop (not the wall clock), unaffected by timeScale.
         public static float realtimeSinceStartup => (float)rt;
         public static float timeSinceLevelLoad => (float)level;

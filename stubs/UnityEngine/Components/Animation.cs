@@ -55,6 +55,5 @@ namespace UnityEngine
         public bool isPlaying => playing != null;
         public bool Play() { playing = clip != null ? clip.name : ""; return true; }
         public bool Play(string animation) { playing = animation; return true; }
-        public void Stop() => playing = null;
     }
 }

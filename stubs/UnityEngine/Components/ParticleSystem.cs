@@ -30,7 +30,6 @@ namespace UnityEngine
         public MainModule main => new MainModule(this);
         public Color startColor { get => mainStartColor.color; set => mainStartColor = value; }
         public float startSize { get => mainStartSize.constant; set => mainStartSize = value; }
-        public bool isPlaying => playing;
         public void Play(bool withChildren = true) { playing = true; ForChildren(withChildren, p => p.playing = true); }
         public void Stop(bool withChildren = true) { playing = false; ForChildren(withChildren, p => p.playing = false); }
         void ForChildren(bool withChildren, Action<ParticleSystem> a)

@@ -97,7 +97,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
@@ -112,9 +111,6 @@ namespace UnityEngine
             names[8] = "PlayerBullet"; names[9] = "Enemy"; names[10] = "Player"; names[11] = "EnemyBullet"; names[12] = "EnemySky";
             names[13] = "EnemyWater"; names[14] = "PlayerSupport"; names[15] = "DPS_Enemy"; names[16] = "FrenceBigBoss6"; names[21] = "PlayerBulletDPS";
         }
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
         public static int GetMask(params string[] layerNames)
         {
@@ -263,7 +259,7 @@ namespace UnityEngine
             {
                 float t; Vector2 n;
                 if (!Ray(c, origin, dir, out t, out n) || t > distance) continue;
-                hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, normal = n, distance = t });
+                hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
             }
             hits.Sort((p, q) => p.distance.CompareTo(q.distance));
             return hits.ToArray();

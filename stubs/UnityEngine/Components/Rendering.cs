@@ -67,7 +67,6 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Material : Object
@@ -87,12 +86,7 @@ namespace UnityEngine
             foreach (var kv in source.colors) colors[kv.Key] = kv.Value;
             foreach (var kv in source.textures) textures[kv.Key] = kv.Value;
         }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => textures.TryGetValue("_MainTex", out var t) ? t : null; set => textures["_MainTex"] = value; }
-        public void SetFloat(string n, float v) => floats[n] = v;
         public float GetFloat(string n) => floats.TryGetValue(n, out var v) ? v : 0f;
-        public void SetColor(string n, Color v) => colors[n] = v;
-        public Color GetColor(string n) => colors.TryGetValue(n, out var v) ? v : Color.white;
         public void SetVector(string n, Vector4 v) => vectors[n] = v;
         public Vector4 GetVector(string n) => vectors.TryGetValue(n, out var v) ? v : Vector4.zero;
         // Texture offset/scale are kept as one vector (scale.xy, offset.zw) per texture, like the engine's _ST values.
@@ -147,7 +141,6 @@ namespace UnityEngine
     public static class ImageConversion
     {
         public static byte[] EncodeToJPG(Texture2D tex) => tex.EncodeToJPG();
-        public static byte[] EncodeToPNG(Texture2D tex) => tex.EncodeToPNG();
         public static bool LoadImage(Texture2D tex, byte[] data) => tex.LoadImage(data);
     }
 

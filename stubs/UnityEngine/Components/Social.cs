@@ -6,7 +6,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 }
@@ -15,7 +14,6 @@ namespace UnityEngine.SocialPlatforms.Impl
 {
     public class LocalUser : ILocalUser
     {
-        public bool authenticated => false;
         public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
     }
 }

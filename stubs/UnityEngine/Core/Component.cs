@@ -20,13 +20,9 @@ namespace UnityEngine
         public bool CompareTag(string tag) => go.tag == tag;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => go.SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 
         internal virtual void OnDestroyed() { destroyed = true; }
     }
@@ -43,7 +39,6 @@ namespace UnityEngine
             get => enabledValue;
             set { if (enabledValue == value) return; enabledValue = value; if (go != null && !destroyed && !dying) Refresh(false); }
         }
-        public bool isActiveAndEnabled => !destroyed && enabledValue && go != null && go.activeInHierarchy;
 
         // Awake once the object is first active, then OnEnable/OnDisable as the enabled-and-active state flips.
         internal void Refresh(bool fromHierarchy)
@@ -119,24 +114,12 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            Msg m = Messages.Find(GetType(), methodName);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            return Coroutines.Start(this, Call(m, value) as IEnumerator, methodName);
-        }
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => c.root == routine);
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => c == routine);
-        public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.methodName == methodName);
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
         public void Invoke(string methodName, float time) => Coroutines.AddInvoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Coroutines.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Coroutines.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Coroutines.CancelInvokes(this, methodName ?? "");
-        public bool IsInvoking() => Coroutines.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Coroutines.IsInvoking(this, methodName ?? "");
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
-        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int kind, frame;
@@ -60,19 +59,11 @@ namespace UnityEngine
         public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         internal void Finish() { progress = 1f; isDone = true; }
     }
 
@@ -98,7 +89,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine, methodName = name };
+            var c = new Coroutine { owner = owner, root = routine };
             c.stack.Push(routine);
             running.Add(c);
             Advance(c);
@@ -179,8 +170,6 @@ namespace UnityEngine
             foreach (var i in invokes) if (ReferenceEquals(i.owner, owner) && (name == null || i.name == name)) i.gone = true;
             invokes.RemoveAll(i => i.gone);
         }
-
-        internal static bool IsInvoking(Behaviour owner, string name) => invokes.Exists(i => !i.gone && ReferenceEquals(i.owner, owner) && (name == null || i.name == name));
 
         internal static void RunInvokes()
         {

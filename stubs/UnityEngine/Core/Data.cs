@@ -45,7 +45,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out var v) ? v : defaultValue;
         public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
         public static void DeleteKey(string key) => Remove(key);
-        public static void DeleteAll() { S.ints.Clear(); S.floats.Clear(); S.strings.Clear(); }
         public static void Save()
         {
             if (store == null) return;

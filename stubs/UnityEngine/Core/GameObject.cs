@@ -19,13 +19,11 @@ namespace UnityEngine
             all.Add(this);
             tr = (Transform)AddRaw(typeof(Transform));
         }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
 
         public GameObject gameObject => this;
         public Transform transform => tr;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => !destroyed && selfActive && !asset && !building && (tr.par == null || tr.par.gameObject.activeInHierarchy);
 
@@ -97,11 +95,6 @@ namespace UnityEngine
             foreach (var c in components) if (c is T t && !c.destroyed) r.Add(t);
             return r.ToArray();
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var r = GetComponentsInChildren<T>(includeInactive);
-            return r.Length > 0 ? r[0] : default;
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var r = new List<T>();
@@ -124,13 +117,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (var c in components.ToArray())
-                if (c is Behaviour b && !b.destroyed) b.Message(methodName, value);
-        }
-
         // ---- find ----
         public static GameObject Find(string name)
         {
@@ -151,13 +137,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var g in all.ToArray()) if (g.tag == tag && g.activeInHierarchy) return g;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag) => all.FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         // ---- destroy ----
         internal void DestroyNow()

@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
         internal string sceneName;
         public string name => sceneName;
         public int buildIndex => index;
-        public bool isLoaded => true;
     }
 
     public static class SceneManager
@@ -25,14 +24,11 @@ namespace UnityEngine.SceneManagement
         sealed class Pending { public int index; public LoadSceneMode mode; public AsyncOperation op; public int frame; }
         static readonly List<Pending> pending = new List<Pending>();
 
-        public static int sceneCountInBuildSettings => scenesInBuild.Length;
         public static Scene GetActiveScene() => Make(active);
         static Scene Make(int i) => new Scene { index = i, sceneName = i >= 0 && i < scenesInBuild.Length ? scenesInBuild[i] : "" };
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(IndexOf(sceneName), mode, null);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Queue(Check(sceneBuildIndex), mode, null);
 
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => QueueAsync(IndexOf(sceneName), mode);

@@ -8,7 +8,6 @@ namespace UnityEngine.EventSystems
         // The most recently enabled event system, as the engine keeps it.
         public static EventSystem current { get; set; }
         public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
         private void OnEnable() { current = this; }
         private void OnDisable() { if (current == this) current = null; }
     }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        public static void InitState(int seed) { rng = new System.Random(seed); }
         public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
         public static int Range(int min, int max) => min < max ? rng.Next(min, max) : max < min ? max + 1 + rng.Next(0, min - max) : min;
         public static float Range(float min, float max) => min + (max - min) * value;

@@ -82,7 +82,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequest request;
     }
 
     public class UnityWebRequest : IDisposable
@@ -100,7 +99,7 @@ namespace UnityEngine.Networking
         {
             var up = uploadHandler;
             task = WebResult.Send(url, method, up?.data, up?.contentType, headers);
-            var op = new UnityWebRequestAsyncOperation { request = this };
+            var op = new UnityWebRequestAsyncOperation();
             Action poll = null;
             poll = () => { if (isDone) { FrameLoop.Tick -= poll; op.Finish(); } };
             FrameLoop.Tick += poll;
@@ -121,7 +120,6 @@ namespace UnityEngine.Networking
         }
         public bool isDone => R != null;
         public bool isNetworkError => R != null && R.networkError;
-        public bool isHttpError => R != null && !R.networkError && R.code >= 400;
         public long responseCode => R?.code ?? 0;
         public string error => R?.error;
         public void Dispose() { }
@@ -149,7 +147,6 @@ namespace UnityEngine
         public override bool keepWaiting => !isDone;
         public string error => R?.error;
         public byte[] bytes => R?.body ?? new byte[0];
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
         public Texture2D texture
         {
             get

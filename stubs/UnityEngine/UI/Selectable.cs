@@ -47,7 +47,7 @@ namespace UnityEngine.UI
     public class Dropdown : Selectable
     {
         public class DropdownEvent : UnityEvent<int> { }
-        public class OptionData { public string text { get; set; } }
+        public class OptionData { }
         private int _value;
         public List<OptionData> options { get; set; } = new List<OptionData>();
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
@@ -65,7 +65,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public void AddOptions(List<string> texts) { foreach (string t in texts) options.Add(new OptionData { text = t }); }
+        public void AddOptions(List<string> texts) { foreach (string t in texts) options.Add(new OptionData()); }
         public void ClearOptions() { options.Clear(); _value = 0; }
     }
 

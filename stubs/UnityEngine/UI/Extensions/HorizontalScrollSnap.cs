@@ -8,13 +8,11 @@ namespace UnityEngine.UI.Extensions
     {
         public class SelectionPageChangedEvent : UnityEvent<int> { }
         public SelectionPageChangedEvent OnSelectionPageChangedEvent { get; set; } = new SelectionPageChangedEvent();
-        public int CurrentPage { get; private set; }
 
         // Snaps to the page (child index) at once and reports it, also when it is the current page.
         public void GoToScreen(int screenIndex)
         {
             if (screenIndex < 0 || (transform.childCount > 0 && screenIndex >= transform.childCount)) return;
-            CurrentPage = screenIndex;
             OnSelectionPageChangedEvent.Invoke(screenIndex);
         }
     }
