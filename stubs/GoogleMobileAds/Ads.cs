@@ -28,7 +28,6 @@ namespace GoogleMobileAds.Api
     public abstract class FullScreenAd
     {
         private bool loaded;
-        private bool destroyed;
         private int loadRequest;
 
         public event EventHandler<EventArgs> OnAdLoaded;
@@ -43,25 +42,21 @@ namespace GoogleMobileAds.Api
             int id = ++loadRequest;
             AdFrameQueue.Post(() =>
             {
-                if (destroyed || id != loadRequest) return;
+                if (id != loadRequest) return;
                 loaded = true;
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
             });
         }
 
-        public bool IsLoaded() { return loaded && !destroyed; }
+        public bool IsLoaded() { return loaded; }
 
         public void Show()
         {
             if (!IsLoaded()) return;
             loaded = false;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            AdFrameQueue.Post(() =>
-            {
-                if (destroyed) return;
-                Completed();
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            });
+            AdFrameQueue.Post(Completed);
+            AdFrameQueue.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
 
         protected virtual void Completed() { }
@@ -99,7 +94,11 @@ namespace GoogleMobileAds.Api
             if (pending.Count == 0) return;
             Action[] now = pending.ToArray();
             pending.Clear();
-            foreach (Action a in now) a();
+            foreach (Action a in now)
+            {
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
         }
     }
 }
