@@ -977,11 +977,12 @@ public class ClientRoom : Photon.PunBehaviour
 		Destroy (this);
 		Destroy (this.gameObject);
 		instance = null;
+		// Not added to disposables: the Destroy above runs OnDisable, whose Clear would cancel the timer and the callback would never run.
 		Observable.Timer (TimeSpan.FromSeconds (.1)).Subscribe ((i) => {
 			if(leftRoomCallback != null){
 				leftRoomCallback.Invoke();
 			}
-		}).AddTo (disposables);
+		});
 	}
 
     public void LockRoom(){
