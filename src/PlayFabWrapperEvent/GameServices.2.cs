@@ -1,26 +1,19 @@
-using UnityEngine;
-
 /// <summary>
-/// The player's own avatar and flag, loaded after a login: the default pictures until the real
-/// ones arrive.
+/// The player's own avatar and flag, fetched into their caches after a login.
 /// </summary>
 public partial class GameServices
 {
-    private Texture2D myAvatar;
-    private Texture2D myFlag;
-
     /// <summary>
-    /// Loads the Facebook picture at AvatarLink through the day-long file cache; without a link
-    /// the default avatar stays.
+    /// Fetches the Facebook picture at AvatarLink into the day-long file cache; without a link
+    /// nothing is fetched.
     /// </summary>
     private void LoadAvatar()
     {
-        myAvatar = defaultAvatar;
         if (string.IsNullOrEmpty(AvatarLink))
         {
             return;
         }
-        DownloadOrCache(this, AvatarLink, "avatar_" + PlayerID, (texture) => myAvatar = texture, null);
+        DownloadOrCache(this, AvatarLink, "avatar_" + PlayerID, null, null);
     }
 
     /// <summary>
@@ -28,7 +21,6 @@ public partial class GameServices
     /// </summary>
     private void LoadMyFlag()
     {
-        myFlag = defaultFlag;
         FlagLoader.CacheFlag(PlayfabHelper.CountryCode);
     }
 }
