@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.PlayFabTests;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using AlroRex.Sdk.Services.Payment;
 using Common.FSM;
 using SkyForce;
 using UnityEngine;
@@ -29,16 +27,6 @@ namespace Game.Tests
             if (type == LogType.Exception || type == LogType.Error) errors.Add(message + "\n" + stack);
         }
 
-        // Private [SerializeField] fields, set as the engine's deserializer does.
-        static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
 
         static T Child<T>(Component parent, string name) where T : Component
         {
@@ -69,35 +57,19 @@ namespace Game.Tests
         {
             new GameObject("PlayerDataManager").AddComponent<PlayerDataManager>();
             new GameObject("SpaceXServices").AddComponent<SpaceXServices>();
-            var gmGo = new GameObject("GameManager");
-            gmGo.SetActive(false);
-            var gm = gmGo.AddComponent<GameManager>();
-            gm.enabled = false; // only Awake: its Start signs in and loads the lobby's data
-            gm.dataShopPack = ScriptableObject.CreateInstance<DataShopPackConfig>();
-            gm.dataShopPack.listDataShopPack = new List<ElementShopPackConfig>();
-            gm.dataPlayer = ScriptableObject.CreateInstance<DataPlayerConfig>();
-            gm.dataPlayer.timeShieldRivive = 2f;
-            gm.dataPlayer.MaxLevelZone = 10;
-            gm.dataPlayer.levelsBoss = new List<int>();
-            gm.dataPlayer.levelPlayerSupport = new List<int>();
-            gm.dataUI = ScriptableObject.CreateInstance<DataUIConfig>();
-            gm.dataVip = ScriptableObject.CreateInstance<DataVip>();
-            gm.dataVip.listConfigMaxEnergey = new List<float> { 0 };
-            gm.dataLevelPlayer = ScriptableObject.CreateInstance<ListPlayerData>();
-            gm.dataLevelPlayer.listPlayerData = new List<PlayerData>();
-            gm.listAEData = ScriptableObject.CreateInstance<ListAEData>();
-            gm.listAEData.aeData = new List<AEData>();
-            gm.satelliteData = ScriptableObject.CreateInstance<ListSatelliteData>();
-            gm.satelliteData.listDataSatellite = new List<DataSatellite>();
-            gm.listSEData = ScriptableObject.CreateInstance<ListSEData>();
-            gm.listSEData.listSEData = new List<SEData>();
-            gm.listDataEnemys = ScriptableObject.CreateInstance<ListEnemyData>();
-            gm.listDataEnemys.enemyData = new List<EnemyData>();
-            gm.tranSideBottom = new GameObject("SideBottom").transform;
-            gm.tranSideBottom.position = new Vector3(0, -5, 0);
-            Set(gm, "paymentManager", gmGo.AddComponent<PaymentManager>());
-            gm.tutorialController = gmGo.AddComponent<TutorialController>();
-            gmGo.SetActive(true);
+            var gm = TestScene.GameManager(false, g =>
+            {
+                g.dataPlayer.timeShieldRivive = 2f;
+                g.dataPlayer.MaxLevelZone = 10;
+                g.dataPlayer.levelsBoss = new List<int>();
+                g.dataPlayer.levelPlayerSupport = new List<int>();
+                g.dataUI = ScriptableObject.CreateInstance<DataUIConfig>();
+                g.listDataEnemys = ScriptableObject.CreateInstance<ListEnemyData>();
+                g.listDataEnemys.enemyData = new List<EnemyData>();
+                g.tranSideBottom = new GameObject("SideBottom").transform;
+                g.tranSideBottom.position = new Vector3(0, -5, 0);
+                g.tutorialController = g.gameObject.AddComponent<TutorialController>();
+            });
             gm.profileUser.SetCurrentLevelSelect(1); // the level the lobby chose
 
             var soundGo = new GameObject("SoundManager");
@@ -127,54 +99,54 @@ namespace Game.Tests
             var gc = gcGo.AddComponent<GameController>();
             gc.enabled = false; // see above
             gc.data = ScriptableObject.CreateInstance<IngameData>();
-            Set(gc.data, "listCloudStartGame", new List<GameObject> { cloudStart });
-            Set(gc.data, "listCloudIngame", new List<CloundController> { cloudIngame });
+            TestScene.Set(gc.data, "listCloudStartGame", new List<GameObject> { cloudStart });
+            TestScene.Set(gc.data, "listCloudIngame", new List<CloundController> { cloudIngame });
             gc.poolController = Child<PoolController>(gc, "Pool");
             var map = gc.mapController = Child<MapController>(gc, "Map");
             map.listLevelCloud = new List<int>();
             map.objCloud = new GameObject("Cloud");
             map.moveBgStart = Child<MoveBgStartGame>(map, "BgStart");
             map.moveBgStart.gameObject.SetActive(false);
-            Set(map, "transListIsland", Child<Transform>(map, "ListIsland"));
+            TestScene.Set(map, "transListIsland", Child<Transform>(map, "ListIsland"));
             var storm = Child<SpawnStorm>(map, "Storm");
             storm.dataStorm = ScriptableObject.CreateInstance<DataStorm>();
             storm.dataStorm.dataStorm = new Dictionary<int, List<DataElementStorm>>();
-            Set(map, "spawnStorm", storm);
+            TestScene.Set(map, "spawnStorm", storm);
             gc.playerInput = Child<PlayerInput>(gc, "Input");
             gc.uiController = Child<UIController>(gc, "UI");
             var top = gc.uiController.topUIPanel = Child<TopUIPanel>(gc.uiController, "TopUI");
-            Set(top, "btnPause", Child<Button>(top, "Pause"));
-            Set(top, "imgBG", Child<Image>(top, "BG"));
-            Set(top, "txtCountDown", Child<Text>(top, "CountDown"));
-            Set(top, "transSkill", Child<RectTransform>(top, "Skill"));
-            Set(top, "transSkillModeBoss", Child<RectTransform>(top, "SkillModeBoss"));
+            TestScene.Set(top, "btnPause", Child<Button>(top, "Pause"));
+            TestScene.Set(top, "imgBG", Child<Image>(top, "BG"));
+            TestScene.Set(top, "txtCountDown", Child<Text>(top, "CountDown"));
+            TestScene.Set(top, "transSkill", Child<RectTransform>(top, "Skill"));
+            TestScene.Set(top, "transSkillModeBoss", Child<RectTransform>(top, "SkillModeBoss"));
             top.btnBomb = Child<Button>(top, "Bomb");
             top.btnShield = Child<Button>(top, "Shield");
             top.btnSkillSatellite = Child<Button>(top, "Satellite");
             var topInfo = gc.uiController.uiTopInfo = Panel<UITop>(gc.uiController, "TopInfo");
             foreach (var t in new[] { "txtEnergy", "txtCoin", "txtDiamond" })
-                Set(topInfo, t, Child<Text>(topInfo, t));
+                TestScene.Set(topInfo, t, Child<Text>(topInfo, t));
             var pause = gc.uiController.pauseGamePanel = Panel<PausegamePanel>(gc.uiController, "Pause");
             var btnContinue = Child<Button>(pause, "btnContinue");
-            Set(pause, "btnContinue", btnContinue);
+            TestScene.Set(pause, "btnContinue", btnContinue);
             foreach (var b in new[] { "btnClosePopup", "btnHome", "btnLevelMap", "btnSelectControlTouch", "btnSelectControlSwipe", "btnCtrLeft", "btnCtrRight", "btnBuyBomb", "btnBuyShield" })
-                Set(pause, b, Child<Button>(pause, b));
+                TestScene.Set(pause, b, Child<Button>(pause, b));
             foreach (var o in new[] { "objSelectControlSwipe", "objSelectControlTouch", "objSelectCtrL", "objSelectCtrR", "objBuyMaxBomb", "objBuyMaxShield" })
-                Set(pause, o, new GameObject(o));
+                TestScene.Set(pause, o, new GameObject(o));
             foreach (var t in new[] { "txtNumberBomb", "txtNumberOverdriveBomb", "txtPriceBomb", "txtPriceBombDisable", "txtNumberShield", "txtNumberOverdriveShield", "txtPriceShield", "txtPriceShieldDisable" })
-                Set(pause, t, Child<Text>(pause, t));
+                TestScene.Set(pause, t, Child<Text>(pause, t));
             pause.gameObject.SetActive(true);
             gc.uiController.uiTopInfo.gameObject.SetActive(true);
 
             var ship = new GameObject("Ship").AddComponent<ShipController>();
             ship.shipData = ship.gameObject.AddComponent<ShipData>();
-            Set(ship.shipData, "shieldRivive", new GameObject("ShieldRivive"));
+            TestScene.Set(ship.shipData, "shieldRivive", new GameObject("ShieldRivive"));
             var animGo = new GameObject("Skin");
             animGo.SetActive(false);
             animGo.transform.SetParent(ship.transform);
             var anim = ship.shipData.animationShipController = animGo.AddComponent<AnimationShipController>();
             var skeleton = animGo.AddComponent<Spine.Unity.SkeletonAnimation>();
-            Set(anim, "skeletonAnimation", skeleton);
+            TestScene.Set(anim, "skeletonAnimation", skeleton);
             anim.ANI_START1 = "start1";
             anim.ANI_ATTACK = "attack";
             animGo.SetActive(true);

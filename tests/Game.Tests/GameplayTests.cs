@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AlroRex.Sdk.Services.Payment;
 using SkyForce;
 using UnityEngine;
 using Xunit;
@@ -37,27 +36,7 @@ namespace Game.Tests
         {
             new GameObject("PlayerDataManager").AddComponent<PlayerDataManager>();
             new GameObject("SpaceXServices").AddComponent<SpaceXServices>();
-            var gmGo = new GameObject("GameManager");
-            gmGo.SetActive(false);
-            var gm = gmGo.AddComponent<GameManager>();
-            gm.enabled = false; // only Awake: its Start signs in and loads the lobby's data
-            gm.dataShopPack = ScriptableObject.CreateInstance<DataShopPackConfig>();
-            gm.dataShopPack.listDataShopPack = new List<ElementShopPackConfig>();
-            gm.dataPlayer = ScriptableObject.CreateInstance<DataPlayerConfig>();
-            gm.dataVip = ScriptableObject.CreateInstance<DataVip>();
-            gm.dataVip.listConfigMaxEnergey = new List<float> { 0 };
-            gm.dataLevelPlayer = ScriptableObject.CreateInstance<ListPlayerData>();
-            gm.dataLevelPlayer.listPlayerData = new List<PlayerData>();
-            gm.listAEData = ScriptableObject.CreateInstance<ListAEData>();
-            gm.listAEData.aeData = new List<AEData>();
-            gm.satelliteData = ScriptableObject.CreateInstance<ListSatelliteData>();
-            gm.satelliteData.listDataSatellite = new List<DataSatellite>();
-            gm.listSEData = ScriptableObject.CreateInstance<ListSEData>();
-            gm.listSEData.listSEData = new List<SEData>();
-            typeof(GameManager).GetField("paymentManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(gm, gmGo.AddComponent<PaymentManager>());
-            gm.endlessModeController = gmGo.AddComponent<EndlessModeController>();
-            gmGo.SetActive(true);
+            var gm = TestScene.GameManager(false, g => g.endlessModeController = g.gameObject.AddComponent<EndlessModeController>());
 
             gm.profileUser.SetModeSelect(mode);
             gm.endlessModeController.SetModeEndlessWhenPause(1200, 35, 2, 1);

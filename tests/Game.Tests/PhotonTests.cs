@@ -30,12 +30,12 @@ namespace Game.Tests
         public void BotMatchOpensAnOfflineRoomAndTheReadyRpcReachesTheLocalView()
         {
             PlayFabTests.BootScene();
-            PlayFabTests.Frames(0.1f);
+            TestScene.Frames(0.1f);
             PhotonNetwork.offlineMode = true;
             bool joined = false, failed = false;
             var props = Helper.RoomProperties(TypeMoney.Coin, 0, true, Helper.GetCurrentLevelShip());
             var room = ClientRoom.joinRandomRoom_Bot(2, props, Helper.LobbyProperties, () => joined = true, () => failed = true);
-            PlayFabTests.Frames(0.1f);
+            TestScene.Frames(0.1f);
 
             Assert.True(joined && !failed);
             Assert.Equal(ClientRoomState.CONNECTED, room.roomState);
@@ -45,7 +45,7 @@ namespace Game.Tests
 
             bool left = false;
             room.LeaveRoom(() => left = true);
-            PlayFabTests.Frames(1f, () => left);
+            TestScene.Frames(1f, () => left);
             Assert.True(left);
             Assert.False(PhotonNetwork.inRoom);
             Assert.Null(ClientRoom.getCurrentRoom());

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using AlroRex.Sdk.Services.Interfaces;
 using AlroRex.Sdk.Services.Payment;
 using UnityEngine;
@@ -56,69 +55,43 @@ namespace Game.Tests
             var waiting = new GameObject("WaitingCanvas");
             waiting.AddComponent<Canvas>();
             waiting.SetActive(false);
-            Set(waiting.AddComponent<WaitingCanvas>(), "text", waiting.AddComponent<Text>());
+            TestScene.Set(waiting.AddComponent<WaitingCanvas>(), "text", waiting.AddComponent<Text>());
             waiting.SetActive(true);
-            var go = new GameObject("GameManager");
-            go.SetActive(false);
-            var gm = go.AddComponent<GameManager>();
-            gm.dataPlayer = ScriptableObject.CreateInstance<DataPlayerConfig>();
-            gm.dataShopPack = ScriptableObject.CreateInstance<DataShopPackConfig>();
-            gm.dataShopPack.listDataShopPack = new List<ElementShopPackConfig>();
-            gm.dataLevelPlayer = ScriptableObject.CreateInstance<ListPlayerData>();
-            gm.dataLevelPlayer.listPlayerData = new List<PlayerData>();
-            gm.listAEData = ScriptableObject.CreateInstance<ListAEData>();
-            gm.listAEData.aeData = new List<AEData>();
-            gm.listSEData = ScriptableObject.CreateInstance<ListSEData>();
-            gm.listSEData.listSEData = new List<SEData>();
-            gm.satelliteData = ScriptableObject.CreateInstance<ListSatelliteData>();
-            gm.satelliteData.listDataSatellite = new List<DataSatellite>();
-            gm.progressQuestDataConfig = ScriptableObject.CreateInstance<ProgressQuestDataConfig>();
-            gm.progressQuestDataConfig.listData = new List<ElementProgressQuestData>();
-            gm.dataVip = ScriptableObject.CreateInstance<DataVip>();
-            gm.dataVip.listConfigMaxEnergey = new List<float> { 0 };
-            var payment = go.AddComponent<PaymentManager>();
-            payment.productList = products ?? new List<InAppProduct>();
-            Set(gm, "paymentManager", payment);
-            gm.iapController = go.AddComponent<IapController>();
-            gm.facebookController = go.AddComponent<FacebookController>();
-            gm.tutorialController = go.AddComponent<TutorialController>();
-            gm.endlessModeController = go.AddComponent<EndlessModeController>();
-            gm.modeBossController = go.AddComponent<ModeBossController>();
-            gm.modeBossController.valueIdBoss = new int[0];
-            go.SetActive(true);
-            return gm;
-        }
-
-        // A private [SerializeField] field, set as the engine's deserializer does.
-        internal static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
-        internal static void Frames(float seconds, Func<bool> until = null)
-        {
-            for (float t = 0; t < seconds && (until == null || !until()); t += 1 / 60f) FrameLoop.Step(1 / 60f);
+            return TestScene.GameManager(true, gm =>
+            {
+                var go = gm.gameObject;
+                gm.progressQuestDataConfig = ScriptableObject.CreateInstance<ProgressQuestDataConfig>();
+                gm.progressQuestDataConfig.listData = new List<ElementProgressQuestData>();
+                var payment = go.GetComponent<PaymentManager>();
+                payment.productList = products ?? new List<InAppProduct>();
+                gm.iapController = go.AddComponent<IapController>();
+                gm.facebookController = go.AddComponent<FacebookController>();
+                gm.tutorialController = go.AddComponent<TutorialController>();
+                gm.endlessModeController = go.AddComponent<EndlessModeController>();
+                gm.modeBossController = go.AddComponent<ModeBossController>();
+                gm.modeBossController.valueIdBoss = new int[0];
+            });
         }
 
         [Fact]
         public void SignInSavesProgressToTheCloudAndSyncBringsItBack()
         {
             var gm = BootScene();
-            Frames(0.1f);
+            TestScene.Frames(0.1f);
             string id = null;
             PlayfabHelper.LoginPlayfab(r => id = r.PlayFabId, e => errors.Add(e.ErrorMessage));
-            Frames(1f, () => id != null);
+            TestScene.Frames(1f, () => id != null);
             Assert.True(id != null, string.Join("\n", errors));
             Assert.Equal(id, gm.profileUser.idPlayer);
 
             gm.profileUser.AddCoin(1234 - gm.profileUser.GetCoin(), "test");
             PlayfabHelper.SyncDataToCloud();
-            Frames(0.1f);
+            TestScene.Frames(0.1f);
             gm.profileUser.AddCoin(-1000, "test");
             Assert.Equal(234, PlayerDataManager.Instance.GetCoin());
 
             PlayfabHelper.SysncDataFromCloud();
-            Frames(0.5f);
+            TestScene.Frames(0.5f);
             Assert.Equal(1234, PlayerDataManager.Instance.GetCoin());
             Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
@@ -137,12 +110,12 @@ namespace Game.Tests
                     ids.Add(r.PlayFabId);
                     PlayfabHelper.UpdatePointLeaderBoard_(stat, points, null, null);
                 }, null);
-                Frames(0.1f);
+                TestScene.Frames(0.1f);
             }
             List<PlayFab.ClientModels.PlayerLeaderboardEntry> top = null, around = null;
             PlayfabHelper.GetPointLeaderBoard(stat, 0, 2, r => top = r.Leaderboard, null);
             PlayfabHelper.GetPointLeaderBoardAroundPlayer(stat, 1, r => around = r.Leaderboard, null);
-            Frames(0.1f);
+            TestScene.Frames(0.1f);
 
             Assert.Equal(new[] { ids[1], ids[2] }, top.ConvertAll(e => e.PlayFabId));
             Assert.Equal(new[] { 300, 120 }, top.ConvertAll(e => e.StatValue));

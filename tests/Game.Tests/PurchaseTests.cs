@@ -9,6 +9,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.PlayFabTests;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {

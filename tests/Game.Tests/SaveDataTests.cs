@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using AlroRex.Sdk.Services.Payment;
 using SkyForce;
 using UnityEngine;
 using Xunit;
@@ -49,29 +47,11 @@ namespace Game.Tests
         {
             new GameObject("PlayerDataManager").AddComponent<PlayerDataManager>();
             new GameObject("SpaceXServices").AddComponent<SpaceXServices>();
-            GameManager Launch()
+            // Awake builds the profile from the saved data.
+            GameManager Launch() => TestScene.GameManager(true, g =>
             {
-                var go = new GameObject("GameManager");
-                go.SetActive(false);
-                var gm = go.AddComponent<GameManager>();
-                gm.dataPlayer = ScriptableObject.CreateInstance<DataPlayerConfig>();
-                gm.dataVip = ScriptableObject.CreateInstance<DataVip>();
-                gm.dataVip.listConfigMaxEnergey = new List<float> { 0 };
-                gm.dataLevelPlayer = ScriptableObject.CreateInstance<ListPlayerData>();
-                gm.dataLevelPlayer.listPlayerData = new List<PlayerData>();
-                for (int i = 0; i < 9; i++) gm.dataLevelPlayer.listPlayerData.Add(new PlayerData());
-                gm.listAEData = ScriptableObject.CreateInstance<ListAEData>();
-                gm.listAEData.aeData = new List<AEData>();
-                gm.listSEData = ScriptableObject.CreateInstance<ListSEData>();
-                gm.listSEData.listSEData = new List<SEData>();
-                gm.satelliteData = ScriptableObject.CreateInstance<ListSatelliteData>();
-                gm.satelliteData.listDataSatellite = new List<DataSatellite>();
-                gm.dataShopPack = ScriptableObject.CreateInstance<DataShopPackConfig>();
-                gm.dataShopPack.listDataShopPack = new List<ElementShopPackConfig>();
-                typeof(GameManager).GetField("paymentManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gm, go.AddComponent<PaymentManager>());
-                go.SetActive(true); // Awake builds the profile from the saved data
-                return gm;
-            }
+                for (int i = 0; i < 9; i++) g.dataLevelPlayer.listPlayerData.Add(new PlayerData());
+            });
 
             var first = Launch();
             Assert.Equal(TypeAircraft.LinnetAircraft, (TypeAircraft)first.profileUser.GetCurrentPlayerSelect());

@@ -28,7 +28,7 @@ namespace Game.Tests
         public void RemoteConfigAnswersTheGamesDefaultsAfterFirebaseStarts()
         {
             PlayFabTests.BootScene();
-            PlayFabTests.Frames(0.1f);
+            TestScene.Frames(0.1f);
             var general = new GenaralConfig { listStar = new List<int> { 1 } };
             general.ReloadConfig();
             Assert.Equal(44, general.GetStar(3));
@@ -47,11 +47,11 @@ namespace Game.Tests
             foreach (var name in new[] { "btnFriend", "btnMail", "btnTryagain", "btnLogin" })
             {
                 buttons[name] = new GameObject(name).AddComponent<Button>();
-                PlayFabTests.Set(panel, name, buttons[name]);
+                TestScene.Set(panel, name, buttons[name]);
             }
             var friends = new GameObject("FriendsPanel");
             friends.SetActive(false);
-            PlayFabTests.Frames(0.1f);
+            TestScene.Frames(0.1f);
             // The main menu holds the options screen with both panels (its own Start is not needed here).
             var menu = new GameObject("UIMainMenuController").AddComponent<UIMainMenuController>();
             var options = new GameObject("OptionController");
@@ -59,7 +59,7 @@ namespace Game.Tests
             menu.optionController = options.AddComponent<OptionController>();
             menu.optionController.uiFriendsPanel = panel;
             menu.optionController.friendsPanel = friends.AddComponent<FriendsPanel>();
-            PlayFabTests.Set(menu.optionController.friendsPanel, "txtNoFriends", friends.AddComponent<Text>());
+            TestScene.Set(menu.optionController.friendsPanel, "txtNoFriends", friends.AddComponent<Text>());
 
             buttons["btnLogin"].onClick.Invoke();
 

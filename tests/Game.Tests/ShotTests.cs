@@ -10,9 +10,6 @@ namespace Game.Tests
     {
         public ShotTests() { FrameLoop.Reset(); }
 
-        static void Set(object target, string field, object value) =>
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-
         // A lobby SE ship (BeeSELobby) with a BulletController holding a WaveShip1 fan of ShipBullets, as its prefab holds them.
         static BeeSELobby MakeLobbyShip(float bulletSpeed, bool bulletCollider = false)
         {
@@ -145,8 +142,8 @@ namespace Game.Tests
             animator.spline = path;
             animator.speed = 0.5f; // the whole path in 2 s
             var landing = go.AddComponent<EnemyLanding>();
-            Set(landing, "tranRotation", rotation);
-            Set(landing, "tranShadow", shadow);
+            TestScene.Set(landing, "tranRotation", rotation);
+            TestScene.Set(landing, "tranShadow", shadow);
             go.SetActive(true);
 
             FrameLoop.Step(0.05f);

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using AlroRex.Sdk.Services.Payment;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,34 +16,10 @@ namespace Game.Tests
             Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t6-ui-" + Guid.NewGuid().ToString("N"));
         }
 
-        // A private [SerializeField] field, set as the engine's deserializer does.
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
-        // GameManager as the boot scene holds it (only its Awake: it owns the back/close stack).
         static GameManager BootGameManager()
         {
             new GameObject("PlayerDataManager").AddComponent<PlayerDataManager>();
-            var go = new GameObject("GameManager");
-            go.SetActive(false);
-            var gm = go.AddComponent<GameManager>();
-            gm.enabled = false;
-            gm.dataShopPack = ScriptableObject.CreateInstance<DataShopPackConfig>();
-            gm.dataPlayer = ScriptableObject.CreateInstance<DataPlayerConfig>();
-            gm.dataVip = ScriptableObject.CreateInstance<DataVip>();
-            gm.dataVip.listConfigMaxEnergey = new List<float> { 0 };
-            gm.dataLevelPlayer = ScriptableObject.CreateInstance<ListPlayerData>();
-            gm.dataLevelPlayer.listPlayerData = new List<PlayerData>();
-            gm.listAEData = ScriptableObject.CreateInstance<ListAEData>();
-            gm.listAEData.aeData = new List<AEData>();
-            gm.satelliteData = ScriptableObject.CreateInstance<ListSatelliteData>();
-            gm.satelliteData.listDataSatellite = new List<DataSatellite>();
-            gm.listSEData = ScriptableObject.CreateInstance<ListSEData>();
-            gm.listSEData.listSEData = new List<SEData>();
-            Set(gm, "paymentManager", go.AddComponent<PaymentManager>());
-            go.SetActive(true);
+            var gm = TestScene.GameManager(false);
             return gm;
         }
 
@@ -62,7 +36,7 @@ namespace Game.Tests
             panel.btnClose.transform.SetParent(go.transform);
             var scroller = new GameObject("Scroller").AddComponent<EnhancedScroller>();
             scroller.transform.SetParent(go.transform);
-            Set(panel, "scroller", scroller);
+            TestScene.Set(panel, "scroller", scroller);
             go.SetActive(true);
             FrameLoop.Step(1 / 60f);
 
