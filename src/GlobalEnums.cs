@@ -35,12 +35,13 @@ public enum TypeFruit
 }
 
 /// <summary>
-/// Scene build indexes.
+/// Scene build indexes: 0 is the boot scene (LoadingStartScreen), 2 GamePlay, and LoadingStart the loading scene
+/// between two scenes (LoadingScreen), which loads the scene that GameManager.GetCurrentScene names.
 /// </summary>
 public enum TypeScene
 {
-    LoadingStart = 0,
     MainMenu = 1,
+    LoadingStart = 3,
 }
 
 /// <summary>

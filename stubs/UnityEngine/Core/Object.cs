@@ -155,6 +155,17 @@ namespace UnityEngine
                 foreach (var x in src) { var e = CopyValue(x, map, depth + 1, engine); if (e != Skip) r.Add(e); }
                 return r;
             }
+            if (v is IDictionary d && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                // Odin-serialized tables (SerializedMonoBehaviour): the entries are copied as the other values are.
+                var r = (IDictionary)Activator.CreateInstance(t);
+                foreach (DictionaryEntry x in d)
+                {
+                    var k = CopyValue(x.Key, map, depth + 1, engine); var e = CopyValue(x.Value, map, depth + 1, engine);
+                    if (k != Skip && e != Skip) r[k] = e;
+                }
+                return r;
+            }
             if (t.IsDefined(typeof(SerializableAttribute), false) || IsEngine(t))
             {
                 if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return engine ? v : Skip;
