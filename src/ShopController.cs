@@ -188,6 +188,7 @@ public class ShopController : SerializedMonoBehaviour
                     obj.transform.SetParent(content,false);
                     shopCoinController = obj.GetComponent<ShopCoinController>();
                     shopCoinController.Init();
+                    shopCoinController.SetInfo(TypeShop.CSHOP);
                     shopCoinController.Show(true);
                 });
         }
@@ -341,6 +342,15 @@ public class ShopController : SerializedMonoBehaviour
 
     private void AutoResetShop()
     {
+        if (shopCoinController != null)
+        {
+            shopCoinController.ResetShopCoin();
+        }
+
+        if (shopDiamondController != null)
+        {
+            shopDiamondController.ResetShopCoin();
+        }
     }
 
     /// <summary>

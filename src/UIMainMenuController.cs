@@ -1038,9 +1038,8 @@ public class UIMainMenuController : Singleton<UIMainMenuController>
     public void OpenPanelShopCoin()
     {
         SingletonUICanvas<WaitingCanvas>.Instance.Show(string.Empty, null, 10f);
-        // The coin and diamond shops share one controller and one close action. SetInfo runs only
-        // when the controller is first created, so a later call keeps the shop type from that
-        // first creation.
+        // The coin and diamond shops share one controller and one close action; each opening sets
+        // its own shop type.
         Singleton<GameManager>.Instance.m_objectCloseStack.Push(ClosePanelShop);
         if (shopCoinController == null)
         {
@@ -1055,6 +1054,7 @@ public class UIMainMenuController : Singleton<UIMainMenuController>
         }
         else
         {
+            shopCoinController.SetInfo(TypeShop.CSHOP);
             shopCoinController.Show(true);
             SingletonUICanvas<WaitingCanvas>.Instance.Hide();
         }
@@ -1065,8 +1065,6 @@ public class UIMainMenuController : Singleton<UIMainMenuController>
     {
         SingletonUICanvas<WaitingCanvas>.Instance.Show(string.Empty, null, 10f);
         Singleton<GameManager>.Instance.m_objectCloseStack.Push(ClosePanelShop);
-        // The first call picks the shop type (DSHOP here). If the controller already exists, it is
-        // shown as it was last set up.
         if (shopCoinController == null)
         {
             CreateLayer("UI/UIShop/UIShopIngame/CanvasShopCoin", delegate (GameObject obj)
@@ -1080,6 +1078,7 @@ public class UIMainMenuController : Singleton<UIMainMenuController>
         }
         else
         {
+            shopCoinController.SetInfo(TypeShop.DSHOP);
             shopCoinController.Show(true);
             SingletonUICanvas<WaitingCanvas>.Instance.Hide();
         }

@@ -22,8 +22,9 @@ public class WaitingCanvas : SingletonUICanvas<WaitingCanvas> {
 		// close.
 		this.timeoutAction = timeoutAction;
 		timeoutObservable = Observable.Timer(TimeSpan.FromSeconds(timeout)).Subscribe(i => {
+			Action action = this.timeoutAction;
 			this.Hide();
-			if (this.timeoutAction != null) this.timeoutAction();
+			if (action != null) action();
 		});
 	}
 

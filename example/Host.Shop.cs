@@ -1,0 +1,145 @@
+// The host's part for the shops, the real-money shop and VIP, the online-time reward, settings, profile, rating and
+// the developer test menu: their prefabs in the Resources folder and the lobby's shop tab and cheat panel.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Boot
+{
+    static partial void ShopResources()
+    {
+        // The coin/diamond shop (one controller, CSHOP or DSHOP offers) and its offer tile.
+        Prefab<ShopCoinController>("UI/UIShop/UIShopIngame/CanvasShopCoin", c =>
+        {
+            Widgets(c);
+            c.dataShopCoin = Asset<DataShopCoinConfig>("DataShopCoin");
+            c.dataShopDiamond = Asset<DataShopCoinConfig>("DataShopDiamond");
+            var tile = Widgets(PrefabObject("ElementShopCoin").AddComponent<ElementShopCoin>());
+            tile.txtNameProduct = Child<UILocalize>(tile, "Name");
+            c.prefabsElementShopCoin = tile.gameObject;
+        });
+        // The confirm popup of an offer, in the lobby's popup canvas.
+        var popups = Resources.Load<GameObject>("UI/CanvasPopup").GetComponent<PopupController>();
+        popups.popUpShop = Widgets(Child<PopUpShop>(popups, "PopUpShop"));
+
+        Prefab<OnlineRewardPanel>("UI/OnlineReward/CanvasOnlineReward", c =>
+        {
+            Widgets(c);
+            int n = 0;
+            Set(c, "listElementOnlineReward", new List<ElementOnlineReward>(Many(c, "Reward", Enum.GetValues(typeof(SkyForce.TypeItemOnlineReward)).Length, t =>
+            {
+                var e = Widgets(t.gameObject.AddComponent<ElementOnlineReward>());
+                e.typeItemOnlineReward = (SkyForce.TypeItemOnlineReward)n++;
+                return e;
+            })));
+        });
+
+        // The real-money shop (the remote config's default picks the newer layout): one row per diamond pack, VIP detail.
+        Prefab<ShopIAP>("UI/UIShop/UIShopPurchase/CanvasShopPurchase2", c =>
+        {
+            Widgets(c);
+            int n = 0;
+            var packs = new[] { SkyForce.IdPackIap.One, SkyForce.IdPackIap.Heap, SkyForce.IdPackIap.Pack, SkyForce.IdPackIap.Cloth_Sack, SkyForce.IdPackIap.Iron_Case, SkyForce.IdPackIap.GoldenChest };
+            Set(c, "listElementShopPurchase", new List<ElementShopPurchase>(Many(c, "Row", packs.Length, t =>
+            {
+                ElementShopPurchase row = Widgets(t.gameObject.AddComponent<ElementShopPurchaseNew>());
+                row.type = packs[n++];
+                return row;
+            })));
+            var vip = Widgets(Child<DetailVipController>(c, "DetailVip"));
+            Set(vip, "elementVip", Widgets(Child<ElementVip>(vip, "ElementVip")));
+            Set(vip, "listDetailVip", new List<ElementDetailVip>(Many(vip, "Tier", 8, t =>
+            {
+                var d = Widgets(t.gameObject.AddComponent<ElementDetailVip>());
+                Set(d, "listBenefitVip", new List<ElementBenefitVip>(Many(d, "Benefit", 1, b => Widgets(b.gameObject.AddComponent<ElementBenefitVip>()))));
+                return d;
+            })));
+            Set(c, "detailVipController", vip);
+        });
+
+        Prefab<BuyResourcePopup>("UI/UIShop/CanvasBuyResourcePopup", c =>
+        {
+            Art(Widgets(c), "UI/BuyResource");
+            c.ipQuantiy = Child<InputField>(c, "Quantity");
+        });
+
+        Prefab<SettingPanel>("UI/UISetting/CanvasSetting", c =>
+        {
+            Widgets(c);
+            Set(c, "slider", Child<Slider>(c, "Quality"));
+            var langs = c.multiLanguage = Widgets(Child<MultiLanguage>(c, "Language"));
+            var list = new Dictionary<string, ElementMultiLanguage>();
+            foreach (var l in new[] { SystemLanguage.English, SystemLanguage.Vietnamese })
+            {
+                var e = Widgets(Child<ElementMultiLanguage>(langs, l.ToString()));
+                e.gameObject.AddComponent<Image>().sprite = Resources.Load<Sprite>("UI/Flag/" + l);
+                e.language = l;
+                list[l.ToString()] = e;
+            }
+            Set(langs, "listLanguage", list);
+        });
+
+        Prefab<ProfileController>("UI/UIProfile/CanvasProfile", c =>
+        {
+            Widgets(c);
+            Set(c, "flagLoader", Child<Image>(c, "Flag").gameObject.AddComponent<FlagLoader>());
+            c.gHonor = Child<Dropdown>(c, "Honor");
+            c.listHonor = new List<string>(Enum.GetNames(typeof(TypeHonor))); // the honors' localisation keys
+        });
+        Prefab<UIChangeName>("UI/UIProfile/CanvasChangeName", c =>
+        {
+            Widgets(c);
+            c.inpName = Child<InputField>(c, "Name");
+        });
+        Prefab<UIChangeAvatar>("UI/UIProfile/CanvasChangeAvatar", c =>
+        {
+            Widgets(c);
+            c.prefabChangeAvatar = Widgets(PrefabObject("ElementAvatar").AddComponent<ElementAvatar>()).gameObject;
+        });
+
+        Prefab<RateGamePanel>("UI/UIRateGame/CanvasRateGame", c =>
+        {
+            Art(Widgets(c), "UI/RateGame");
+            Set(c, "sprStar", Resources.Load<Sprite>("UI/RateGame/Star"));
+            Set(c, "sprStarDisable", Resources.Load<Sprite>("UI/RateGame/StarDisable"));
+            Set(c, "listBtnRate", new List<Button>(Many(c, "Star", 5, t => { t.gameObject.AddComponent<Image>(); return t.gameObject.AddComponent<Button>(); })));
+        });
+
+        // The developer menu that the cheat panel fills with commands: one text button per command.
+        Prefab<TestMenu>("TestMenu", c =>
+        {
+            c.menuContainer = Child<Transform>(c, "Container").gameObject;
+            var item = PrefabObject("MenuItem");
+            item.AddComponent<Text>();
+            item.AddComponent<Button>();
+            c.menuItemPrefab = item;
+        });
+    }
+
+    static partial void ShopBoot(GameManager gm)
+    {
+        gm.dataVip.listSpriteTick = Blanks<Sprite>("UI/Vip/Tick", 2); // reached, not reached (art)
+        gm.dataUI.spriteSFx = Blanks<Sprite>("UI/Setting/Sfx", 2).ToArray(); // off, on (art)
+        gm.dataUI.spriteMusic = Blanks<Sprite>("UI/Setting/Music", 2).ToArray();
+    }
+
+    static partial void ShopLobby(UIMainMenuController lobby)
+    {
+        // Shop art the offers and packs pick by index.
+        lobby.dataLobby.listIconShop = Blanks<Sprite>("UI/Shop/Icon", 8);
+        lobby.dataLobby.listBGProduct = Blanks<Sprite>("UI/Shop/Bg", 9);
+        lobby.dataLobby.listSprBgShopIAP = Blanks<Sprite>("UI/Shop/IapBg", Enum.GetValues(typeof(SkyForce.Bg_Package)).Length);
+        lobby.dataLobby.listSprTitleShopIAP = Blanks<Sprite>("UI/Shop/IapTitle", Enum.GetValues(typeof(SkyForce.Bg_Package)).Length);
+        lobby.dataLobby.listSpriteItemEnableOnlineReward = Blanks<Sprite>("UI/OnlineReward/Item", 5);
+        lobby.dataLobby.listSpriteItemDisableOnlineReward = Blanks<Sprite>("UI/OnlineReward/ItemOff", 5);
+
+        // The shop tab: coin, diamond and pack tabs with the paid restock; its coin list is loaded when the tab opens.
+        Widgets(Child<ShopController>(lobby.tabViewController, "ShopTab"));
+
+        // The cheat panel (the developer build's lobby).
+        var hack = Widgets(Child<HackController>(lobby, "HackController"));
+        foreach (var f in new[] { "ipDay", "ipNumLvl", "ipNumStar", "ipNumLvlEndless", "ipModeEndless" })
+            Set(hack, f, Child<InputField>(hack, f));
+    }
+}
