@@ -128,7 +128,7 @@ public static partial class Boot
     {
         // Shop art the offers and packs pick by index.
         lobby.dataLobby.listIconShop = Blanks<Sprite>("UI/Shop/Icon", 8);
-        lobby.dataLobby.listBGProduct = Blanks<Sprite>("UI/Shop/Bg", 9);
+        lobby.dataLobby.listBGProduct = Blanks<Sprite>("UI/Shop/Bg", 10);
         lobby.dataLobby.listSprBgShopIAP = Blanks<Sprite>("UI/Shop/IapBg", Enum.GetValues(typeof(SkyForce.Bg_Package)).Length);
         lobby.dataLobby.listSprTitleShopIAP = Blanks<Sprite>("UI/Shop/IapTitle", Enum.GetValues(typeof(SkyForce.Bg_Package)).Length);
         lobby.dataLobby.listSpriteItemEnableOnlineReward = Blanks<Sprite>("UI/OnlineReward/Item", 5);
