@@ -376,5 +376,21 @@ namespace Game.Tests
             Assert.Equal(1, Data.GetHonorSelected());
             NoErrors();
         }
+
+        // The waiting overlay (Sync, purchases, panels loading): its timeout hides it and runs the timeout action (Sync's
+        // network dialog); a normal close before the timeout drops the action.
+        [Fact]
+        public void WaitingOverlayTimeoutRunsItsActionUnlessClosedFirst()
+        {
+            var ran = new List<string>();
+            WaitingCanvas.Instance.Show("", () => ran.Add("closed early"), 1f);
+            WaitingCanvas.Instance.Hide();
+            WaitingCanvas.Instance.Show("", () => ran.Add("timed out"), 1f);
+            Frames(0.9f);
+            Assert.True(WaitingCanvas.Instance.isShow);
+            Frames(0.3f);
+            Assert.False(WaitingCanvas.Instance.isShow);
+            Assert.Equal(new[] { "timed out" }, ran);
+        }
     }
 }
