@@ -78,6 +78,17 @@ namespace Game.Tests
             Assert.False(Data.GetStatusProductShopCoin(0) || Data.GetStatusProductShopCoin(1));
             Assert.False(tiles[0].btnBuyDisable.activeSelf);
 
+            Profile.AddCoin(500 - Profile.GetCoin(), "test");
+            Click(tiles[1].btnBuy); Click(confirm.btnBuy);   // too few coins for the nuts: the not-enough panel
+            Assert.False(Data.GetStatusProductShopCoin(1));
+            Click(Get<Button>(Get<NotResourcesPanel>(Lobby, "notResourcesPanel"), "btnBuy"));
+            var topUp = BuyResourcePopup.Instance;           // its top-up: 2 x 1000 coins for 20 diamonds
+            Profile.AddDiamond(25, "test", false);
+            topUp.ipQuantiy.text = "2";
+            Click(topUp.btnBuy);
+            Assert.Equal(2500, Profile.GetCoin());
+            Assert.Equal(10, Profile.GetDiamond());
+
             Click(tiles[2].btnBuy); Click(confirm.btnBuy);   // gas, then a restock falls due 12 hours later
             Assert.True(Data.GetStatusProductShopCoin(2));
             Data.SaveTimeResetShop(DateTime.Now.AddHours(-13).ToString());
@@ -94,7 +105,7 @@ namespace Game.Tests
             coins = Profile.GetCoin();
             Click(offers[0].btnBuy); Click(confirm.btnBuy);  // 5000 coins for 20 diamonds
             Assert.Equal(coins + 5000, Profile.GetCoin());
-            Assert.Equal(85, Profile.GetDiamond());
+            Assert.Equal(90, Profile.GetDiamond());
             Assert.True(Data.GetStatusProductShopDamond(0));
             NoErrors();
         }
@@ -346,8 +357,8 @@ namespace Game.Tests
             var profile = Options.uiProfile;
             Click(profile.btnChangeName);
             var rename = Options.uiChangeName;
-            int diamonds = Profile.GetDiamond() + 150;
-            Profile.AddDiamond(150, "test", false);
+            int diamonds = 150;
+            Profile.AddDiamond(diamonds - Profile.GetDiamond(), "test", false);
 
             rename.inpName.text = "  ";
             Click(rename.btnChangeName);
@@ -363,6 +374,12 @@ namespace Game.Tests
             Click(rename.btnChangeName);
             Assert.Equal("Ace Two", Data.GetUseName());
             Assert.Equal(diamonds - 100, Profile.GetDiamond());
+            Click(profile.btnChangeName);
+            rename.inpName.text = "Third Try";               // 50 diamonds left: refused, not-enough panel
+            Click(rename.btnChangeName);
+            Assert.Equal("Ace Two", Data.GetUseName());
+            Assert.Equal(diamonds - 100, Profile.GetDiamond());
+            Assert.Equal(TypeNotEnough.Diamond, Lobby.typeNotEnoughResource);
 
             Click(profile.btnChangeAvatar);
             var avatars = profile.uiChangeAvatar.parent.GetComponentsInChildren<ElementAvatar>();
