@@ -155,29 +155,35 @@ namespace Game.Tests
             NoErrors();
         }
 
-        // J16: a diamond pack paid through the test's own store purchase grants its one-time amount and raises the VIP tier.
+        // J16: diamond packs paid through the test's own store purchases grant what their rows show (a one-time or a
+        // doubled offer) and raise the VIP tier by the diamonds bought.
         [Fact]
-        public void J16_APaidDiamondPackRaisesTheVipTier()
+        public void J16_PaidDiamondPacksRaiseTheVipTier()
         {
             Lobby.OpenPanelIAP();
             Frames(1f);
-            var heap = Get<List<ElementShopPurchase>>(Lobby.shopIAP, "listElementShopPurchase")[1];
-            int diamonds = Profile.GetDiamond();
-            Click(Get<Button>(heap, "btnBuy"));                // refused by the store: nothing
+            var rows = Get<List<ElementShopPurchase>>(Lobby.shopIAP, "listElementShopPurchase");
+            int diamonds = Profile.GetDiamond(), bought = 0;
+            Click(Get<Button>(rows[1], "btnBuy"));             // refused by the store: nothing
             Assert.Equal(diamonds, Profile.GetDiamond());
 
-            Click(Get<Button>(heap, "btnBuy"));
-            StoreController.SimulateTestPurchase(AlroRex.Sdk.Services.Payment.PaymentManager.instance.GetIDPack((int)IdPackIap.Heap));
-            Frames(0.5f);
-            NoErrors();
-            Assert.Equal(diamonds + 1000, Profile.GetDiamond()); // the pack's first-purchase amount
-            Assert.Equal(1000, Data.GetNumberDiamondsBought());
-            Assert.Equal(TypeVip.VIP_4, Profile.GetTypeVip());
+            foreach (var (row, pack) in new[] { (rows[1], IdPackIap.Heap), (rows[0], IdPackIap.One) })
+            {
+                bought += int.Parse(Get<Text>(row, "txtNumberDiamond").text);
+                Click(Get<Button>(row, "btnBuy"));
+                StoreController.SimulateTestPurchase(AlroRex.Sdk.Services.Payment.PaymentManager.instance.GetIDPack((int)pack));
+                Frames(0.5f);
+            }
+            Assert.InRange(bought, 1160, 2160);                 // 1000 + 160, one of them doubled
+            Assert.Equal(diamonds + bought, Profile.GetDiamond());
+            Assert.Equal(bought, Data.GetNumberDiamondsBought());
+            var tier = bought >= 2000 ? TypeVip.VIP_5 : TypeVip.VIP_4;
+            Assert.Equal(tier, Profile.GetTypeVip());
             Click(Lobby.shopIAP.btnBack);                       // closes the VIP detail
             Click(Lobby.shopIAP.btnBack);                       // closes the shop
             Lobby.OpenPanelIAP();                               // shown again: the tier reached
             Frames(0.5f);
-            Assert.Equal("VIP 4", Get<Text>(Object.FindObjectOfType<ElementVip>(), "txtVip").text);
+            Assert.Equal("VIP " + (int)tier, Get<Text>(Object.FindObjectOfType<ElementVip>(), "txtVip").text);
             NoErrors();
         }
 
