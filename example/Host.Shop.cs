@@ -61,13 +61,11 @@ public static partial class Boot
         Prefab<BuyResourcePopup>("UI/UIShop/CanvasBuyResourcePopup", c =>
         {
             Art(Widgets(c), "UI/BuyResource");
-            c.ipQuantiy = Child<InputField>(c, "Quantity");
         });
 
         Prefab<SettingPanel>("UI/UISetting/CanvasSetting", c =>
         {
             Widgets(c);
-            Set(c, "slider", Child<Slider>(c, "Quality"));
             var langs = c.multiLanguage = Widgets(Child<MultiLanguage>(c, "Language"));
             var list = new Dictionary<string, ElementMultiLanguage>();
             foreach (var l in new[] { SystemLanguage.English, SystemLanguage.Vietnamese })
@@ -87,11 +85,7 @@ public static partial class Boot
             c.gHonor = Child<Dropdown>(c, "Honor");
             c.listHonor = new List<string>(Enum.GetNames(typeof(TypeHonor))); // the honors' localisation keys
         });
-        Prefab<UIChangeName>("UI/UIProfile/CanvasChangeName", c =>
-        {
-            Widgets(c);
-            c.inpName = Child<InputField>(c, "Name");
-        });
+        Prefab<UIChangeName>("UI/UIProfile/CanvasChangeName", c => Widgets(c));
         Prefab<UIChangeAvatar>("UI/UIProfile/CanvasChangeAvatar", c =>
         {
             Widgets(c);
@@ -105,6 +99,9 @@ public static partial class Boot
             Set(c, "sprStarDisable", Resources.Load<Sprite>("UI/RateGame/StarDisable"));
             Set(c, "listBtnRate", new List<Button>(Many(c, "Star", 5, t => { t.gameObject.AddComponent<Image>(); return t.gameObject.AddComponent<Button>(); })));
         });
+
+        // The general message dialog (save, sync, purchase, rating, share...).
+        Prefab<DialogBehaviour>("CanvasPopupGeneral", c => Widgets(c));
 
         // The developer menu that the cheat panel fills with commands: one text button per command.
         Prefab<TestMenu>("TestMenu", c =>
@@ -138,8 +135,12 @@ public static partial class Boot
         Widgets(Child<ShopController>(lobby.tabViewController, "ShopTab"));
 
         // The cheat panel (the developer build's lobby).
-        var hack = Widgets(Child<HackController>(lobby, "HackController"));
-        foreach (var f in new[] { "ipDay", "ipNumLvl", "ipNumStar", "ipNumLvlEndless", "ipModeEndless" })
-            Set(hack, f, Child<InputField>(hack, f));
+        Widgets(Child<HackController>(lobby, "HackController"));
+
+        // The options screen's friends tab: the friend list (one claim row per friend) and its login/try-again buttons.
+        var options = lobby.optionController;
+        options.friendsPanel = Widgets(Child<FriendsPanel>(options, "Friends"));
+        options.friendsPanel.elementFriendClaim = Widgets(PrefabObject("ElementFriendClaim").AddComponent<ElementFriendClaim>());
+        options.uiFriendsPanel = Widgets(Child<UIFriendsPanel>(options, "FriendsTabs"));
     }
 }
