@@ -23,6 +23,21 @@ public static partial class Boot
         var popups = Resources.Load<GameObject>("UI/CanvasPopup").GetComponent<PopupController>();
         popups.popUpShop = Widgets(Child<PopUpShop>(popups, "PopUpShop"));
 
+        // The real-money packs (the shop tab's pack list, data/DataShopPackConfig.json) and their confirm popup, one page
+        // per pack.
+        Prefab<ShopPackController>("UI/UIShop/UIShopIngame/CanvasShopPack", c =>
+        {
+            Widgets(c);
+            c.prefabsElementShopPack = Widgets(PrefabObject("ElementShopPackage").AddComponent<ElementShopPackage>()).gameObject;
+        });
+        var packPopup = popups.popUpShopPackage = Widgets(Child<PopUpShopPackage>(popups, "PopUpShopPackage"));
+        var pages = new Dictionary<SkyForce.IdPackIap, ElementPopupPack>();
+        foreach (var pack in Asset<DataShopPackConfig>("DataShopPackConfig").listDataShopPack)
+            pages[pack.typePack] = Widgets(Child<ElementPopupPack>(packPopup, pack.typePack.ToString()));
+        Set(packPopup, "listPack", pages);
+        Set(packPopup, "listPackSpecial", new Dictionary<SkyForce.IdPackIap, ElementPackOffer>());
+        Set(packPopup, "packEvol", Widgets(Child<ElementPackEvol>(packPopup, "PackEvol")));
+
         Prefab<OnlineRewardPanel>("UI/OnlineReward/CanvasOnlineReward", c =>
         {
             Widgets(c);

@@ -135,23 +135,37 @@ namespace Game.Tests
             NoErrors();
         }
 
-        // J15: the real-money shop's buy buttons and a restore go to the billing stand-in, which refuses: nothing is granted.
+        // J15: the real-money shop's diamond rows, the shop tab's packs (after their confirm popup) and a restore go to the
+        // billing stand-in, which refuses: nothing is granted. A VIP pack sends a non-VIP player to the diamond shop.
         [Fact]
         public void J15_RealMoneyPurchasesAndRestoreAreRefusedAndGrantNothing()
         {
-            Lobby.OpenPanelIAP();
+            int diamonds = Profile.GetDiamond(), coins = Profile.GetCoin();
+            var tab = Object.FindObjectOfType<ShopController>();
+            Click(tab.btnPackage);
+            Frames(0.5f);
+            var packs = Object.FindObjectOfType<ShopPackController>().GetComponentsInChildren<ElementShopPackage>();
+            var confirm = Lobby.popupController.popUpShopPackage;
+            Click(packs.First(p => p.txtName.GetComponent<UILocalize>().key == "pack_big_coin").btnBuy);
+            Click(confirm.btnBuy);                          // 100000 coins, refused
+            Assert.True(GameManager.Instance.IsShowDialogRestorePurchase); // the store purchase was started
+            Assert.False(WaitingCanvas.Instance.isShow);
+            Click(packs.First(p => p.txtName.GetComponent<UILocalize>().key == "pack_materials").btnBuy);
+            Click(confirm.btnBuy);                          // needs VIP 1: the diamond shop opens instead
             Frames(1f);
+            Assert.True(Lobby.shopIAP.isShow);
+
             var rows = Get<List<ElementShopPurchase>>(Lobby.shopIAP, "listElementShopPurchase");
-            int diamonds = Profile.GetDiamond();
             Click(Get<Button>(rows[0], "btnBuy"));
             Click(Get<Button>(rows[2], "btnBuy"));
             GameManager.Instance.iapController.RestorePurchase();
             Frames(0.5f);
             Assert.Equal(diamonds, Profile.GetDiamond());
             Assert.Equal(diamonds, Data.GetDiamond());
+            Assert.Equal(coins, Data.GetCoin());
             Assert.Equal(TypeVip.NoneVip, Profile.GetTypeVip());
             Assert.False(WaitingCanvas.Instance.isShow);
-            Assert.False(Data.GetRestoreSuccess());
+            Assert.False(Data.GetRestoreSuccess() || Data.GetPurchaseSuccessPack((int)IdPackIap.Big_Coin_Pack));
             NoErrors();
         }
 
