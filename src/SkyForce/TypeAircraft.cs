@@ -46,7 +46,8 @@ namespace SkyForce
     }
 
     /// <summary>
-    /// Value = satellite id, in gift-code order; VT5 is the PvP satellite. None is last, the sentinel.
+    /// Value = satellite id, in gift-code order; VT5 is the PvP satellite. None is -1, the id saved
+    /// for no satellite.
     /// </summary>
     public enum TypeSatellite
     {
@@ -55,7 +56,7 @@ namespace SkyForce
         Flashlight,
         Beetle,
         VT5,
-        None,
+        None = -1,
     }
 
     public enum TypeSkillSatellite

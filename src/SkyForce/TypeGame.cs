@@ -224,19 +224,20 @@ namespace SkyForce
     }
 
     /// <summary>
-    /// Index into the item and item-text prefabs and pools; sent over the network as a byte.
+    /// Index into the item and item-text prefabs and pools (below 8, Shield = 3 as the PvP players
+    /// read it); sent over the network as a byte. Gold is never pooled.
     /// </summary>
     public enum TypeItem : byte
     {
         Coin,
-        Gold,
+        Health,
+        Magnet,
+        Shield,
+        Pow,
+        LevelPlus,
         Pumpkin,
         BoxDevice,
-        Shield,
-        Health,
-        LevelPlus,
-        Magnet,
-        Pow,
+        Gold,
     }
 
     public enum TypeBooster

@@ -1,0 +1,343 @@
+// The level part of the host: the map and pre-start panels of the lobby, the level prefabs of the Resources folder,
+// the level configs of the kept-alive GameManager, and what the GamePlay scene holds.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SkyForce;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Boot
+{
+    // GameManager's level configs (data/*.json) and the screen edges the level reads (its children, at the edges of
+    // the main camera's view: orthographic size 5 on a 1080x1920 screen).
+    static partial void LevelBoot(GameManager gm)
+    {
+        gm.listDataEnemys = Asset<ListEnemyData>("ListEnemyData");
+        gm.rewardCompletelevel = Asset<RewardCompleteLevel>("RewardCompleteLevel");
+        gm.rewardBossMode = Asset<RewardBossMode>("RewardBossMode");
+        gm.missionMode = Asset<MissionMode>("MissionMode");
+        gm.endlessModeController.dataReward = Asset<RewardEndlessConfig>("RewardEndlessConfig");
+        float halfWidth = 5f * 1080 / 1920;
+        gm.tranSideLeft = Edge(gm, "SideLeft", -halfWidth, 0);
+        gm.tranSideRight = Edge(gm, "SideRight", halfWidth, 0);
+        gm.tranSideTop = Edge(gm, "SideTop", 0, 5);
+        gm.tranSideBottom = Edge(gm, "SideBottom", 0, -5);
+    }
+
+    static Transform Edge(Component parent, string name, float x, float y)
+    {
+        var t = Child<Transform>(parent, name);
+        t.position = new Vector3(x, y, 0);
+        return t;
+    }
+
+    // The lobby's level panels (map, pre-start) and the levels themselves.
+    static partial void LevelResources()
+    {
+        Prefab<MapLoader>("UI/UIChooseMap/CanvasSelectLevel", c =>
+        {
+            Widgets(c);
+            Art(c, "UI/UIChooseMap");
+            Set(c, "listElementLevel", new List<ElementLevel>(Many(c, "Level", MaxLevelMap, t =>
+Widgets(t.gameObject.AddComponent<ElementLevel>()))));
+            Set(c, "elementComingSoon", new List<ElementLevelComingSoon>(Many(c, "ComingSoon", MaxLevelMap / MaxLevelZone + 1, t => Widgets(t.gameObject.AddComponent<ElementLevelComingSoon>()))));
+            Set(c, "arrow", Widgets(Child<ArrowSelectLevel>(c, "Arrow")));
+            Set(c, "gNotiAnimStarReward", Child<Animation>(c, "NotiStarReward"));
+            foreach (var b in new[] { "WarButton", "PVPButton", "btnModeEndless", "btnModeBoss" }) ((Button)Get(c, b)).gameObject.AddComponent<Image>();
+            Set(c, "infoBoxFragShip", Widgets(PrefabObject("InfoBoxFragShip").AddComponent<InfoBoxFragShip>()));
+            Set(c, "infoBoxRewardShip", Widgets(PrefabObject("InfoBoxRewardShip").AddComponent<InfoBoxRewardShip>()));
+        });
+        Prefab<PreStartGamePanel>("UI/UIChooseMap/CanvasPreStartGame", c =>
+        {
+            Widgets(c);
+            Set(c, "txtUnlockMode", Child<UILocalize>(c, "UnlockMode"));
+            c.listGift = new List<ElementGift>(Many(c, "Gift", 8, t => // coin, gas, nut, gear, chest, -, first heroic diamonds, ship
+            {
+                var g = Widgets(t.gameObject.AddComponent<ElementGift>());
+                t.gameObject.AddComponent<ElementPopupInfo>().btnInfo = t.gameObject.AddComponent<Button>();
+                return g;
+            }));
+            c.listMission = new List<ElementMission>(Many(c, "Mission", 3, t => Widgets(t.gameObject.AddComponent<ElementMission>())));
+            foreach (var stars in new[] { "listStarModeEasy", "listStarModeNormal", "listStarModeHeroic" })
+                Set(c, stars, new List<GameObject>(Many(c, stars, 3, t => t.gameObject)));
+        });
+        for (int i = 1; i <= MaxLevelMap; i++) Level("LevelMap/Level_" + i, i);
+        foreach (int boss in Read<BossLevels>("ModeBossController").valueIdBoss) Level("LevelBoss/LevelBoss_" + boss, boss);
+        Level("LevelHalloween/LevelHalloween", 1);
+        PrefabObject("BGZone0", "11 BGZone/BGZone0");
+        PrefabObject("BGHalloween", "11 BGZone/BGHalloween");
+    }
+
+    const int MaxLevelMap = 10, MaxLevelZone = 10; // data/DataPlayerConfig.json
+
+    sealed class BossLevels { public int[] valueIdBoss = new int[0]; }
+
+    // A level: two waves of the one enemy kind, flying down the middle of the screen on a path.
+    static void Level(string path, int level)
+    {
+        var go = PrefabObject(path.Substring(path.LastIndexOf('/') + 1), path);
+        var lc = go.AddComponent<LevelController>();
+        lc.level = level;
+        lc.typeMap = TypeMap.Dragon_Bay;
+        lc.listIsLand = new List<IslandData>();
+        lc.listPath = new List<PathData>();
+        for (int w = 0; w < 2; w++)
+        {
+            var wave = Child<InfoWave>(lc, "Wave" + w);
+            wave.listEnemy = new List<TypeEnemy> { Enemy, Enemy, Enemy };
+            wave.listPosEnemy = new List<Vector3>();
+            wave.listItemDrop = new List<ItemDrop>();
+            wave.offset = 0.6f;
+            wave.HPBonus = 0;
+            wave.pathSpeed = 0;
+            lc.listPath.Add(new PathData
+            {
+                infoWave = wave,
+                typeMove = TypeMove.Path,
+                posStart = 1f + 8f * w,
+                listPos = new List<Vector3> { new Vector3(0, 6), new Vector3(0, 1), new Vector3(0, -7) },
+            });
+        }
+    }
+
+    const TypeEnemy Enemy = TypeEnemy.I1; // the one enemy kind the levels hold (data/ListEnemyData.json)
+
+    static object Get(object target, string field)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null) return f.GetValue(target);
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    static partial void LevelLobby(UIMainMenuController lobby)
+    {
+    }
+
+    // The GamePlay scene: the camera, GameController with the scene objects its Awake/Start and its panels read.
+    static partial void GamePlayScene()
+    {
+        var cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        var camera = cam.AddComponent<Camera>();
+        camera.orthographicSize = 5f;
+        Make<GameController>("GameController", gc =>
+        {
+            gc.mainCam = camera;
+            gc.data = Ingame();
+            gc.playerInput = Child<PlayerInput>(gc, "PlayerInput");
+            gc.poolController = Child<PoolController>(gc, "Pool");
+            gc.itemController = Child<ItemController>(gc, "Items");
+            var map = gc.mapController = Child<MapController>(gc, "Map");
+            Set(map, "transListIsland", Child<Transform>(map, "Islands"));
+            var storm = Child<SpawnStorm>(map, "Storm");
+            storm.dataStorm = ScriptableObject.CreateInstance<DataStorm>();
+            storm.dataStorm.dataStorm = new Dictionary<int, List<DataElementStorm>>();
+            Set(map, "spawnStorm", storm);
+            map.moveBgStart = Child<MoveBgStartGame>(map, "BgStart");
+            map.objCloud = Child<Transform>(map, "Cloud").gameObject;
+            map.prefabObjGlowCloud = PrefabObject("GlowCloud");
+            map.listLevelCloud = new List<int>();
+            map.moveSpeed = 1f;
+            gc.skillBomb = Child<SkillBombController>(gc, "SkillBomb");
+            var combo = gc.comboController = Child<ComboController>(gc, "Combo");
+            var view = Widgets(Child<ComboView>(combo, "View"));
+            Set(view, "listTextCombo", new List<GameObject>(Many(view, "TextCombo", 5, t => t.gameObject)));
+            Set(view, "aniCombo", view.gameObject.AddComponent<Animation>());
+            Set(view, "txtCoin", Child<SpriteRenderer>(view, "Coin"));
+            Set(combo, "comboView", view);
+            gc.bgMapController = Child<BGMapController>(gc, "BGMap");
+            Set(gc, "warningBoss", Child<Transform>(gc, "WarningBoss").gameObject);
+            Set(gc, "sprWarningBoss", Sprite(gc, "WarningBossSprite"));
+            Set(gc, "hitDamage", Sprite(gc, "HitDamage").gameObject);
+            Set(gc, "alertShield", Sprite(gc, "AlertShield").gameObject);
+            gc.prefabsPlayerSupport = PlayerSupport();
+            gc.uiController = Hud(gc);
+        });
+    }
+
+    static SpriteRenderer Sprite(Component parent, string name)
+    {
+        var r = Child<SpriteRenderer>(parent, name);
+        r.sprite = Resources.Load<Sprite>("GamePlay/" + name);
+        r.gameObject.SetActive(false);
+        return r;
+    }
+
+    // The HUD and the level's panels (hidden until the game shows them).
+    static UIController Hud(GameController gc)
+    {
+        var ui = Child<UIController>(gc, "UI");
+        var top = ui.topUIPanel = Widgets(Child<TopUIPanel>(ui, "TopUIPanel"));
+        Art(top, "GamePlay/TopUI");
+        top.listNumShield = new List<Image>(Many(top, "NumShield", 3, t => t.gameObject.AddComponent<Image>()));
+        Set(top, "flagLoader", Child<Image>(top, "Flag").gameObject.AddComponent<FlagLoader>());
+        Set(top, "HideIn1vs1PVP", new GameObject[0]);
+        ui.needBackupPanel = Panel<NeedBackupPanel>(ui, "NeedBackup");
+        ui.needBackupPercentPanel = Panel<NeedBackupPanel>(ui, "NeedBackupPercent");
+        var win = ui.victoryPanel = Panel<VictoryPanel>(ui, "Victory");
+        Set(win, "starVictory", Child<StarVictory>(win, "Stars"));
+        Set(Get(win, "starVictory"), "skeleton", Child<Spine.Unity.SkeletonGraphic>(win, "StarsSkeleton"));
+        Set(win, "listElementRewad", new List<ElementReward>(Many(win, "Reward", 4, t => Widgets(t.gameObject.AddComponent<ElementReward>()))));
+        Set(win, "listMission", new List<ElementMission>(Many(win, "Mission", 3, t => Widgets(t.gameObject.AddComponent<ElementMission>()))));
+        Set(win, "animatorStar", Child<Animator>(win, "AnimStar"));
+        Set(win, "aniGroup", Child<Animator>(win, "AnimGroup"));
+        Set(win, "listObjStars", new List<GameObject>(Many(win, "Star", 3, t => t.gameObject)));
+        var lose = ui.missionFaildPanel = Panel<MissionFaildPanel>(ui, "MissionFaild");
+        var skull = Child<SkullMissionFaild>(lose, "Skull");
+        Set(skull, "skeleton", Child<Spine.Unity.SkeletonGraphic>(skull, "Skeleton"));
+        Set(lose, "skull", skull);
+        var sale = Widgets(Child<InfoPackSale>(lose, "Sales"));
+        Set(sale, "txt1", Child<UILocalize>(sale, "Txt1"));
+        Set(sale, "txt2", Child<UILocalize>(sale, "Txt2"));
+        Set(lose, "btnSales", sale);
+        for (int i = 1; i <= 6; i++) Set(lose, "arrPack" + i, new IdPackIap[0]);
+        ui.pauseGamePanel = Panel<PausegamePanel>(ui, "Pause");
+        var backup = ui.callForBackupPanel = Panel<CallForBackupPanel>(ui, "CallForBackup");
+        int ships = Enum.GetValues(typeof(TypeAircraft)).Length;
+        Set(backup, "listBtnShipSelecte", new List<Button>(Many(backup, "BtnShip", ships, t => t.gameObject.AddComponent<Button>())));
+        Set(backup, "listElementShipCallback", new List<ElementShipCallBack>(Many(backup, "Ship", ships, t =>
+        {
+            var e = Widgets(t.gameObject.AddComponent<ElementShipCallBack>());
+            e.type = (TypeAircraft)int.Parse(t.name.Substring(4));
+            return e;
+        })));
+        ui.notEnoughDiamondsPanel = Panel<NotEnoughDiamondsPanel>(ui, "NotEnoughDiamonds");
+        ui.notEnoughCoinPanel = Panel<NotEnoughCoinPanel>(ui, "NotEnoughCoin");
+        ui.uiTopInfo = Panel<UITop>(ui, "TopInfo");
+        var mission = ui.uiMissionIngame = Child<UIMissionIngame>(ui, "Mission");
+        mission.listIcon = Blanks<Sprite>("GamePlay/Mission/Icon", Enum.GetValues(typeof(TypeUIMission)).Length);
+        mission.bgProgress = Resources.Load<Sprite>("GamePlay/Mission/Progress");
+        mission.bgComplete = Resources.Load<Sprite>("GamePlay/Mission/Complete");
+        mission.elementUIMissionIngame1 = Widgets(Child<ElementUIMissionIngame>(mission, "Mission1"));
+        mission.elementUIMissionIngame2 = Widgets(Child<ElementUIMissionIngame>(mission, "Mission2"));
+        return ui;
+    }
+
+    // A hidden panel of the level (its Canvas off, as the scene keeps it until shown).
+    static T Panel<T>(Component parent, string name) where T : UICanvas
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        go.AddComponent<Canvas>().enabled = false;
+        return Widgets(go.AddComponent<T>());
+    }
+
+    // The level's prefabs (IngameData): a ship per aircraft, the enemy kind, items, their texts and the explosions.
+    static IngameData Ingame()
+    {
+        var d = ScriptableObject.CreateInstance<IngameData>();
+        var ships = new List<ShipController>();
+        foreach (TypeAircraft t in Enum.GetValues(typeof(TypeAircraft))) ships.Add(ShipPrefab(t));
+        Set(d, "listAircraft", ships);
+        Set(d, "listAE", new List<AEController>());
+        Set(d, "listSE", new List<SEController>());
+        Set(d, "listSatellite", new List<SatelliteController>());
+        int sats = Enum.GetValues(typeof(TypeSatellite)).Length - 1; // None excluded
+        d.listIconSkillSatelliteActive = Blanks<Sprite>("GamePlay/Satellite/Active", sats).ToArray();
+        d.listIconSkillSatelliteDeactive = Blanks<Sprite>("GamePlay/Satellite/Deactive", sats).ToArray();
+        var monsters = new List<EnemyController>();
+        for (int i = 0; i <= (int)Enemy; i++) monsters.Add(i == (int)Enemy ? EnemyPrefab(Enemy) : null);
+        Set(d, "listMonster", monsters);
+        d.fxExploision = new FX[15];
+        for (int i = 0; i < d.fxExploision.Length; i++)
+        {
+            var fx = PrefabObject("FX" + i).AddComponent<FX>();
+            fx.effectType = (TypeEffectExploision)i;
+            fx.timeDespawn = 0.5f;
+            d.fxExploision[i] = fx;
+        }
+        d.listItems = new BaseItem[8];
+        d.listTextItems = new DestroyTextItem[8];
+        for (int i = 0; i < 8; i++)
+        {
+            var item = PrefabObject("Item" + (TypeItem)i);
+            item.tag = "Item";
+            item.AddComponent<CircleCollider2D>().isTrigger = true;
+            d.listItems[i] = item.AddComponent<BaseItem>();
+            d.listItems[i].type = (TypeItem)i;
+            d.listTextItems[i] = PrefabObject("TextItem" + (TypeItem)i).AddComponent<DestroyTextItem>();
+            d.listTextItems[i].itemType = (TypeItem)i;
+        }
+        d.elementBomb = PrefabObject("ElementBomb").AddComponent<ElementBomb>();
+        int zones = MaxLevelMap / MaxLevelZone;
+        var clouds = new List<CloundController>();
+        var starts = new List<GameObject>();
+        for (int z = 0; z < zones; z++)
+        {
+            var cloud = PrefabObject("CloudIngame" + z).AddComponent<CloundController>();
+            cloud.listClound = new List<Transform>();
+            clouds.Add(cloud);
+            starts.Add(PrefabObject("CloudStart" + z));
+        }
+        Set(d, "listCloudIngame", clouds);
+        Set(d, "listBGLevelCloud", starts);
+        Set(d, "listCloudStartGame", starts);
+        Set(d, "listCloudStartGameGlow", starts);
+        return d;
+    }
+
+    // A ship: its collider (tag Player), the parts ShipData names, and one gun firing straight up.
+    static ShipController ShipPrefab(TypeAircraft type)
+    {
+        var go = PrefabObject("Ship" + type);
+        go.tag = "Player";
+        var col = go.AddComponent<CircleCollider2D>();
+        col.isTrigger = true;
+        col.radius = 0.4f;
+        var data = Widgets(go.AddComponent<ShipData>());
+        data.boxCollider = col;
+        data.animator = go.AddComponent<Animator>();
+        data.transformShip = go.transform;
+        data.colorUpgade = Child<ParticleSystem>(data, "ColorUpgrade");
+        var anim = data.animationShipController = Child<AnimationShipController>(data, "Anim");
+        Set(anim, "skeletonAnimation", anim.gameObject.AddComponent<Spine.Unity.SkeletonAnimation>());
+        anim.ANI_START = "Start"; anim.ANI_ATTACK = "Attack"; anim.ANI_SKEW_LEFT = "SkewLeft"; anim.ANI_SKEW_RIGHT = "SkewRight";
+        var gun = Child<BulletController>(data, "Gun");
+        var shot = gun.gameObject.AddComponent<UbhNwayShot>();
+        gun.bullet = shot;
+        shot.m_wayNum = 1;
+        shot.m_bulletNum = 1;
+        shot.m_centerAngle = 0;
+        shot.m_bulletSpeed = 15;
+        var bullet = PrefabObject("ShipBullet" + type);
+        bullet.tag = "PlayerBullet";
+        var bc = bullet.AddComponent<CircleCollider2D>();
+        bc.isTrigger = true;
+        bc.radius = 0.15f;
+        bullet.AddComponent<ShipBullet>();
+        shot.m_bulletPrefab = bullet;
+        data.bulletController = gun;
+        var ship = go.AddComponent<ShipController>();
+        return ship;
+    }
+
+    // The enemy kind: it flies its wave's path and dies to the player's bullets.
+    static EnemyController EnemyPrefab(TypeEnemy type)
+    {
+        var go = PrefabObject("Enemy" + type);
+        go.tag = "Enemy";
+        var col = go.AddComponent<CircleCollider2D>();
+        col.isTrigger = true;
+        col.radius = 0.5f;
+        var e = go.AddComponent<EnemyMoveFollowPath>();
+        e.col = col;
+        e.typeEnemy = type;
+        e.rotationEnemy = Child<Transform>(e, "Rotation");
+        return e;
+    }
+
+    static PlayerSupport PlayerSupport()
+    {
+        var go = PrefabObject("PlayerSupport");
+        go.tag = "PlayerSupport";
+        var s = go.AddComponent<PlayerSupport>();
+        s.col = go.AddComponent<CircleCollider2D>();
+        s.gHp = Child<Transform>(s, "Hp").gameObject;
+        s.transformHp = Child<Transform>(s, "HpBar");
+        return s;
+    }
+}
