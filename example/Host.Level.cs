@@ -18,6 +18,16 @@ public static partial class Boot
         gm.rewardBossMode = Asset<RewardBossMode>("RewardBossMode");
         gm.missionMode = Asset<MissionMode>("MissionMode");
         gm.endlessModeController.dataReward = Asset<RewardEndlessConfig>("RewardEndlessConfig");
+        gm.objectPooler.listSpriteGift = Blanks<Sprite>("UI/Gift/Gift", Enum.GetValues(typeof(TypeGift)).Length); // one per gift type (art)
+        int ships = Enum.GetValues(typeof(TypeAircraft)).Length;
+        var ui = gm.dataUI; // its art: per ship, and on/off for music and effects
+        ui.spriteSkinShip = Blanks<Sprite>("UI/Ship/Skin", ships).ToArray();
+        ui.spriteShipEnable = Blanks<Sprite>("UI/Ship/Enable", ships).ToArray();
+        ui.spriteShipDisable = Blanks<Sprite>("UI/Ship/Disable", ships).ToArray();
+        ui.sprRareEnableShip = Blanks<Sprite>("UI/Ship/Rare", ships).ToArray();
+        ui.spriteMusic = Blanks<Sprite>("UI/Pause/Music", 2).ToArray();
+        ui.spriteSFx = Blanks<Sprite>("UI/Pause/SFx", 2).ToArray();
+        { var view = gm.tutorialController.tutorialView = Widgets(Child<TutorialView>(gm, "TutorialView")); view.GetComponent<Canvas>().enabled = false; Set(view, "ani", view.gameObject.AddComponent<Animation>()); } // TEMPLEVEL until the event part merges
         float halfWidth = 5f * 1080 / 1920;
         gm.tranSideLeft = Edge(gm, "SideLeft", -halfWidth, 0);
         gm.tranSideRight = Edge(gm, "SideRight", halfWidth, 0);
@@ -190,17 +200,21 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
         var skull = Child<SkullMissionFaild>(lose, "Skull");
         Set(skull, "skeleton", Child<Spine.Unity.SkeletonGraphic>(skull, "Skeleton"));
         Set(lose, "skull", skull);
-        var sale = Widgets(Child<InfoPackSale>(lose, "Sales"));
-        Set(sale, "txt1", Child<UILocalize>(sale, "Txt1"));
-        Set(sale, "txt2", Child<UILocalize>(sale, "Txt2"));
-        Set(lose, "btnSales", sale);
+        Set(lose, "btnSales", Many(lose, "Sale", 3, t =>
+        {
+            var sale = Widgets(t.gameObject.AddComponent<InfoPackSale>());
+            Set(sale, "txt1", Child<UILocalize>(sale, "Txt1"));
+            Set(sale, "txt2", Child<UILocalize>(sale, "Txt2"));
+            return sale;
+        }));
         for (int i = 1; i <= 6; i++) Set(lose, "arrPack" + i, new IdPackIap[0]);
         ui.pauseGamePanel = Panel<PausegamePanel>(ui, "Pause");
         var backup = ui.callForBackupPanel = Panel<CallForBackupPanel>(ui, "CallForBackup");
-        int ships = Enum.GetValues(typeof(TypeAircraft)).Length;
+        int ships = Singleton<GameManager>.Instance.dataLevelPlayer.listPlayerData.Count; // one per ship in the player data
         Set(backup, "listBtnShipSelecte", new List<Button>(Many(backup, "BtnShip", ships, t => t.gameObject.AddComponent<Button>())));
         Set(backup, "listElementShipCallback", new List<ElementShipCallBack>(Many(backup, "Ship", ships, t =>
         {
+            t.gameObject.AddComponent<Button>();
             var e = Widgets(t.gameObject.AddComponent<ElementShipCallBack>());
             e.type = (TypeAircraft)int.Parse(t.name.Substring(4));
             return e;
@@ -295,7 +309,8 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
         data.colorUpgade = Child<ParticleSystem>(data, "ColorUpgrade");
         var anim = data.animationShipController = Child<AnimationShipController>(data, "Anim");
         Set(anim, "skeletonAnimation", anim.gameObject.AddComponent<Spine.Unity.SkeletonAnimation>());
-        anim.ANI_START = "Start"; anim.ANI_ATTACK = "Attack"; anim.ANI_SKEW_LEFT = "SkewLeft"; anim.ANI_SKEW_RIGHT = "SkewRight";
+        foreach (var f in typeof(AnimationShipController).GetFields()) // the skeleton's animation names
+            if (f.Name.StartsWith("ANI_") && f.Name != "ANI_TRAIL") f.SetValue(anim, f.Name.Substring(4));
         var gun = Child<BulletController>(data, "Gun");
         var shot = gun.gameObject.AddComponent<UbhNwayShot>();
         gun.bullet = shot;
@@ -330,12 +345,14 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
         return e;
     }
 
+    // The support ship of the first levels; its hull's collider is a child (enemies and their bullets find it by tag).
     static PlayerSupport PlayerSupport()
     {
-        var go = PrefabObject("PlayerSupport");
-        go.tag = "PlayerSupport";
-        var s = go.AddComponent<PlayerSupport>();
-        s.col = go.AddComponent<CircleCollider2D>();
+        var s = PrefabObject("PlayerSupport").AddComponent<PlayerSupport>();
+        var hull = Child<CircleCollider2D>(s, "Hull");
+        hull.isTrigger = true;
+        hull.gameObject.tag = "PlayerSupport";
+        s.col = hull;
         s.gHp = Child<Transform>(s, "Hp").gameObject;
         s.transformHp = Child<Transform>(s, "HpBar");
         return s;

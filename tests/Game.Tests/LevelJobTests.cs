@@ -41,6 +41,8 @@ namespace Game.Tests
 
         static void Click(object panel, string button) => Field<Button>(panel, button).onClick.Invoke();
 
+        void NoErrors() => Assert.True(errors.Count == 0, string.Join("\n", errors.Distinct()));
+
         GameController Game => UnityEngine.Object.FindObjectOfType<GameController>();
 
         // The lobby's map: level n's button, then the pre-start panel's Play.
@@ -49,6 +51,7 @@ namespace Game.Tests
             Lobby.OpenPanelChooseMap();
             TestScene.Frames(1, () => Lobby.mapLoader != null);
             Assert.True(Lobby.mapLoader != null, string.Join("\n", errors));
+            TestScene.Frames(0.1f); // the level buttons' Start adds their listeners
             var levels = Field<List<ElementLevel>>(Lobby.mapLoader, "listElementLevel");
             levels[level - 1].btnSelectLevel.onClick.Invoke();
             TestScene.Frames(1, () => Lobby.prestartGamePanel != null);
@@ -69,8 +72,12 @@ namespace Game.Tests
             Click(OpenLevel(1), "btnPlay");
             PlayUntilInGame();
             Assert.Equal(energy - GameManager.Instance.dataPlayer.GetEnegryZone(0), Data.GetEnergy());
+            int coin = Data.GetCoin();
             TestScene.Frames(60, () => Game.uiController.victoryPanel.isShow);
-            Assert.Empty(errors);
+            TestScene.Frames(3);
+            var game = Game;
+            System.Console.WriteLine($"VICTORY {game.uiController.victoryPanel.isShow} died {game.data.numEnemyDie}/{game.data.TotalEnemy} coin {game.data.coin} score {game.data.score.Value} coins {coin}->{Data.GetCoin()} reached {Data.GetLevelReached()} stars {Data.GetStarMode(1, TypeMode.Easy)} hp {game.shipController.currentHp}/{game.shipController.maxHp}");
+            NoErrors();
         }
     }
 }
