@@ -27,6 +27,8 @@ public static partial class Boot
         ui.sprRareEnableShip = Blanks<Sprite>("UI/Ship/Rare", ships).ToArray();
         ui.spriteMusic = Blanks<Sprite>("UI/Pause/Music", 2).ToArray();
         ui.spriteSFx = Blanks<Sprite>("UI/Pause/SFx", 2).ToArray();
+        foreach (IdPackIap p in Enum.GetValues(typeof(IdPackIap))) // the sale buttons' look of each pack
+            ui.dataPack[p] = new InfoPack { bg = Resources.Load<Sprite>("UI/Pack/Bg" + p), icon = Resources.Load<Sprite>("UI/Pack/Icon" + p), name = p.ToString() };
         { var view = gm.tutorialController.tutorialView = Widgets(Child<TutorialView>(gm, "TutorialView")); view.GetComponent<Canvas>().enabled = false; Set(view, "ani", view.gameObject.AddComponent<Animation>()); } // TEMPLEVEL until the event part merges
         float halfWidth = 5f * 1080 / 1920;
         gm.tranSideLeft = Edge(gm, "SideLeft", -halfWidth, 0);

@@ -65,18 +65,62 @@ namespace Game.Tests
             Assert.True(Game != null && Game.isActionIngame, string.Join("\n", errors));
         }
 
+        // J2: Play is refused without the energy the zone costs; with it the level loads through the loading scene,
+        // its two waves are shot down, and the victory panel pays the coins and saves stars and the next level.
         [Fact]
-        public void J2_CampaignLevel_EnergyTaken_WavesShotDown_WinSaved()
+        public void J2_CampaignLevelIsWonAndSaved()
         {
-            int energy = Data.GetEnergy();
+            var prestart = OpenLevel(1);
+            int cost = GameManager.Instance.dataPlayer.GetEnegryZone(0), energy = Data.GetEnergy();
+            GameManager.Instance.profileUser.AddEnergy(cost - 1 - energy, false);
+            Click(prestart, "btnPlay");
+            Assert.True(Field<UICanvas>(Lobby, "notResourcesPanel").isShow);
+            Assert.Equal(cost - 1, Data.GetEnergy());
+            GameManager.Instance.profileUser.AddEnergy(cost + 1, false);
+            int coin = Data.GetCoin();
+            Click(prestart, "btnPlay");
+            PlayUntilInGame();
+            Assert.Equal(cost, Data.GetEnergy());
+            Assert.True(Game.shipController.gameObject.activeSelf);
+
+            TestScene.Frames(60, () => Game.uiController.victoryPanel.isShow);
+            Assert.True(Game.uiController.victoryPanel.isShow);
+            Assert.Equal(6, Game.data.numEnemyDie); // two waves of three
+            Assert.True(Game.data.coin > 0);
+            Assert.Equal(coin + Game.data.coin, Data.GetCoin());
+            Assert.Equal(2, Data.GetLevelReached());
+            Assert.Equal(3, Data.GetStarMode(1, TypeMode.Easy));
+            NoErrors();
+        }
+
+        // J2: the ship is shot down; a revive costs diamonds, brings the ship back
+        // with the revive share of its HP, and once it is down again, leaving shows the failure panel and counts a loss.
+        [Fact]
+        public void J2_LostLevelIsRevivedByDiamondsThenFailed()
+        {
             Click(OpenLevel(1), "btnPlay");
             PlayUntilInGame();
-            Assert.Equal(energy - GameManager.Instance.dataPlayer.GetEnegryZone(0), Data.GetEnergy());
-            int coin = Data.GetCoin();
-            TestScene.Frames(60, () => Game.uiController.victoryPanel.isShow);
-            TestScene.Frames(3);
-            var game = Game;
-            System.Console.WriteLine($"VICTORY {game.uiController.victoryPanel.isShow} died {game.data.numEnemyDie}/{game.data.TotalEnemy} coin {game.data.coin} score {game.data.score.Value} coins {coin}->{Data.GetCoin()} reached {Data.GetLevelReached()} stars {Data.GetStarMode(1, TypeMode.Easy)} hp {game.shipController.currentHp}/{game.shipController.maxHp}");
+            var ui = Game.uiController;
+            var ship = Game.shipController;
+            int price = ServerConfigManager.Instance.Config.genaralConfig.spawn[0];
+            GameManager.Instance.profileUser.AddDiamond(price - Data.GetDiamond(), "test");
+            ship.HP(ship.maxHp);
+            Assert.True(ui.needBackupPanel.isShow);
+            Click(ui.needBackupPanel, "btnContinueDiamond");
+            Assert.Equal(0, Data.GetDiamond());
+            PlayUntilInGame();
+            Assert.True(ship.gameObject.activeSelf);
+            Assert.Equal(GameManager.Instance.dataUI.percentBackupDiamon * ship.maxHp, ship.currentHp);
+
+            TestScene.Frames(GameManager.Instance.dataPlayer.timeShieldRivive + 0.5f); // the revive shield wears off
+            ship.HP(ship.maxHp);
+            Click(ui.needBackupPanel, "btnClose");
+            Assert.True(ui.callForBackupPanel.isShow);
+            Click(ui.callForBackupPanel, "btnLeave");
+            TestScene.Frames(1);
+            Assert.True(ui.missionFaildPanel.isShow);
+            Assert.Equal(1, Data.GetNumLose(1));
+            Assert.Equal(1, Data.GetLevelReached());
             NoErrors();
         }
     }
