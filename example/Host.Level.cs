@@ -53,7 +53,7 @@ public static partial class Boot
             Art(c, "UI/UIChooseMap");
             Set(c, "listElementLevel", new List<ElementLevel>(Many(c, "Level", MaxLevelMap, t =>
 Widgets(t.gameObject.AddComponent<ElementLevel>()))));
-            Set(c, "elementComingSoon", new List<ElementLevelComingSoon>(Many(c, "ComingSoon", MaxLevelMap / MaxLevelZone + 1, t => Widgets(t.gameObject.AddComponent<ElementLevelComingSoon>()))));
+            Set(c, "elementComingSoon", new List<ElementLevelComingSoon>(Many(c, "ComingSoon", Zones + 1, t => Widgets(t.gameObject.AddComponent<ElementLevelComingSoon>()))));
             Set(c, "arrow", Widgets(Child<ArrowSelectLevel>(c, "Arrow")));
             Set(c, "gNotiAnimStarReward", Child<Animation>(c, "NotiStarReward"));
             foreach (var b in new[] { "WarButton", "PVPButton", "btnModeEndless", "btnModeBoss" }) ((Button)Get(c, b)).gameObject.AddComponent<Image>();
@@ -74,14 +74,107 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
             foreach (var stars in new[] { "listStarModeEasy", "listStarModeNormal", "listStarModeHeroic" })
                 Set(c, stars, new List<GameObject>(Many(c, stars, 3, t => t.gameObject)));
         });
+        Prefab<PrestartEndlessMode>("UI/UIChooseMap/CanvasPreStartEndless", c =>
+        {
+            Widgets(c);
+            c.listSpriteEpic = Blanks<Sprite>("UI/Endless/Epic", 2); // not claimed, claimed
+            Set(c, "listElementRewardEndless", new List<ElementRewardEndless>(Many(c, "Reward", EndlessTiers, t =>
+            {
+                var e = Widgets(t.gameObject.AddComponent<ElementRewardEndless>());
+                Set(e, "aniBox", t.gameObject.AddComponent<Animator>());
+                Set(e, "listInfoRewardEndless", new List<InfoRewardEndless>(Many(e, "Gift", EndlessGifts, g => Widgets(g.gameObject.AddComponent<InfoRewardEndless>()))));
+                return e;
+            })));
+            c.listElementBoosters = Boosters(c);
+        });
+        Prefab<ClaimRewardEndlessPanel>("UI/UIChooseMap/CanvasRewardEndless", c =>
+        {
+            Widgets(c);
+            Set(c, "listReward", new List<InfoRewardEndless>(Many(c, "Gift", EndlessGifts, g => Widgets(g.gameObject.AddComponent<InfoRewardEndless>()))));
+        });
+        int bosses = Read<BossLevels>("ModeBossController").valueIdBoss.Length;
+        Prefab<MapLoaderModeBoss>("UI/UIChooseMap/CanvasSelectBossMode", c =>
+        {
+            Widgets(c);
+            Set(c, "listElementLevelBoss", new List<ElementLevelBoss>(Many(c, "Boss", bosses, t =>
+            {
+                var e = Widgets(t.gameObject.AddComponent<ElementLevelBoss>());
+                Set(e, "animationAvatar", t.gameObject.AddComponent<Animation>());
+                e.typeLevelBoss = (TypeBoss)Read<BossLevels>("ModeBossController").valueIdBoss[int.Parse(t.name.Substring(4))];
+                return e;
+            })));
+        });
+        Prefab<PreStartModeBoss>("UI/UIChooseMap/CanvasPreStartModeBoss", c =>
+        {
+            Widgets(c);
+            c.txtUnlockMode = Child<UILocalize>(c, "UnlockMode");
+            c.listElementGift = new List<ElementGiftBossMode>();
+            foreach (TypeGift g in BossGifts) c.listElementGift.Add(BossGift(c, g));
+            c.listElementBoosters = Boosters(c);
+            c.listElementSelectModes = new List<ElementSelectMode>();
+            foreach (TypeMode m in Enum.GetValues(typeof(TypeMode)))
+            {
+                var e = Widgets(Child<ElementSelectMode>(c, "Mode" + m));
+                Set(e, "type", m);
+                c.listElementSelectModes.Add(e);
+            }
+        });
+        Prefab<VictoryModeBoss>("UI/Victory/CanvasVictoryModeBoss", c =>
+        {
+            Widgets(c);
+            var gifts = new List<ElementGiftBossMode>();
+            foreach (TypeGift g in BossGifts) gifts.Add(BossGift(c, g));
+            Set(c, "listElementGift", gifts);
+        });
+        // The popup of a ship (or support unit) received, which a won level or the lobby's unlock check opens.
+        Prefab<PopUpReciecePvP>("Pvp/Popup_Recieve_ShipPvP", c =>
+        {
+            Widgets(c);
+            c.listSprAirCraft = Icons<TypeAircraft>("Pvp/Receive/Aircraft");
+            c.listSprAE = Icons<TypeAE>("Pvp/Receive/AE");
+            c.listSprSE = Icons<TypeSE>("Pvp/Receive/SE");
+            c.listSprSatellite = Icons<TypeSatellite>("Pvp/Receive/Satellite");
+        });
         for (int i = 1; i <= MaxLevelMap; i++) Level("LevelMap/Level_" + i, i);
         foreach (int boss in Read<BossLevels>("ModeBossController").valueIdBoss) Level("LevelBoss/LevelBoss_" + boss, boss);
         Level("LevelHalloween/LevelHalloween", 1);
-        PrefabObject("BGZone0", "11 BGZone/BGZone0");
+        for (int z = 0; z < Zones; z++) PrefabObject("BGZone" + z, "11 BGZone/BGZone" + z);
         PrefabObject("BGHalloween", "11 BGZone/BGHalloween");
     }
 
-    const int MaxLevelMap = 10, MaxLevelZone = 10; // data/DataPlayerConfig.json
+    static DataPlayerConfig levels;
+    static DataPlayerConfig Levels => levels ?? (levels = Asset<DataPlayerConfig>("DataPlayerConfig")); // the map's levels and zones
+    static int MaxLevelMap => Levels.MaxLevelMap;
+    static int Zones => Levels.MaxLevelMap / Levels.MaxLevelZone;
+    const int EndlessTiers = 5, EndlessGifts = 2; // data/RewardEndlessConfig.json
+    static readonly TypeGift[] BossGifts = { TypeGift.Coin, TypeGift.Gas, TypeGift.Diamond }; // data/RewardBossMode.json
+
+    static Dictionary<E, Sprite> Icons<E>(string path) where E : struct, Enum
+    {
+        var d = new Dictionary<E, Sprite>();
+        foreach (E e in Enum.GetValues(typeof(E))) d[e] = Resources.Load<Sprite>(path + e);
+        return d;
+    }
+
+    static ElementGiftBossMode BossGift(Component parent, TypeGift type)
+    {
+        var e = Widgets(Child<ElementGiftBossMode>(parent, "Gift" + type));
+        Set(e, "type", type);
+        return e;
+    }
+
+    // The booster rows of the endless and boss pre-start panels, one per booster.
+    static List<ElementBoosterModeBoss> Boosters(Component parent)
+    {
+        var l = new List<ElementBoosterModeBoss>();
+        foreach (TypeBooster b in Enum.GetValues(typeof(TypeBooster)))
+        {
+            var e = Widgets(Child<ElementBoosterModeBoss>(parent, "Booster" + b));
+            Set(e, "typeBoosterIngame", b);
+            l.Add(e);
+        }
+        return l;
+    }
 
     sealed class BossLevels { public int[] valueIdBoss = new int[0]; }
 
@@ -127,6 +220,9 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
 
     static partial void LevelLobby(UIMainMenuController lobby)
     {
+        int bosses = Read<BossLevels>("ModeBossController").valueIdBoss.Length;
+        lobby.dataLobby.listSprModeBossEnable = Blanks<Sprite>("UI/ModeBoss/Enable", bosses);
+        lobby.dataLobby.listSprModeBossDisable = Blanks<Sprite>("UI/ModeBoss/Disable", bosses);
     }
 
     // The GamePlay scene: the camera, GameController with the scene objects its Awake/Start and its panels read.
@@ -136,6 +232,16 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
         cam.tag = "MainCamera";
         var camera = cam.AddComponent<Camera>();
         camera.orthographicSize = 5f;
+        // The edges of the play area that take bullets back, just outside the view.
+        var arena = new GameObject("DestroyArena");
+        foreach (var (x, y, w, h) in new[] { (0f, 7f, 12f, 1f), (0f, -9f, 12f, 1f), (-4.5f, 0f, 1f, 18f), (4.5f, 0f, 1f, 18f) })
+        {
+            var edge = Child<BoxCollider2D>(arena.transform, "Edge");
+            edge.gameObject.tag = "DestroyArena";
+            edge.isTrigger = true;
+            edge.size = new Vector2(w, h);
+            edge.transform.position = new Vector3(x, y, 0);
+        }
         Make<GameController>("GameController", gc =>
         {
             gc.mainCam = camera;
@@ -279,7 +385,7 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
             d.listTextItems[i].itemType = (TypeItem)i;
         }
         d.elementBomb = PrefabObject("ElementBomb").AddComponent<ElementBomb>();
-        int zones = MaxLevelMap / MaxLevelZone;
+        int zones = Zones;
         var clouds = new List<CloundController>();
         var starts = new List<GameObject>();
         for (int z = 0; z < zones; z++)

@@ -123,5 +123,54 @@ namespace Game.Tests
             Assert.Equal(1, Data.GetLevelReached());
             NoErrors();
         }
+    
+        MapLoader OpenMap()
+        {
+            Lobby.OpenPanelChooseMap();
+            TestScene.Frames(1, () => Lobby.mapLoader != null);
+            TestScene.Frames(0.1f);
+            return Lobby.mapLoader;
+        }
+
+        // J23: endless mode is locked until level 12 is reached; then it plays the levels of a group one after another,
+        // adding up the score; pausing saves the run's save point; back in the lobby the first time reward (a minute of
+        // play) is claimed once.
+        [Fact]
+        public void J23_EndlessModePlaysLevelsInTurnSavesOnPauseAndPaysTimeRewards()
+        {
+            var map = OpenMap();
+            Click(map, "btnModeEndless");
+            Assert.Null(Lobby.uiEndless.prestartEndlessMode); // locked: the attention dialog instead
+            Data.SaveLevelReached(12);
+            Click(map, "btnModeEndless");
+            TestScene.Frames(0.1f);
+            Click(Lobby.uiEndless.prestartEndlessMode, "btnPlay");
+            PlayUntilInGame();
+            var endless = GameManager.Instance.endlessModeController;
+            var played = new HashSet<int> { GameManager.Instance.profileUser.GetCurrentLevelSelect() };
+            TestScene.Frames(120, () => played.Add(GameManager.Instance.profileUser.GetCurrentLevelSelect()) && false || endless.timePlayEndless >= 62);
+            Assert.True(played.Count >= 2, string.Join(",", played));
+            Assert.Equal(GameMode.Endless, GameManager.Instance.profileUser.GetCurrentGameModeSelect());
+            int score = Game.data.score.Value;
+            Assert.True(score > 0);
+
+            Click(Game.uiController.topUIPanel, "btnPause");
+            Assert.True(Data.IsSavePointEndless());
+            Assert.Equal(score, Data.GetScoreEndless());
+            Click(Game.uiController.pauseGamePanel, "btnHome");
+            TestScene.Frames(10, () => Lobby != null && Lobby.uiTopMainMenu.txtCoin.text != "");
+            int coin = Data.GetCoin();
+            Click(OpenMap(), "btnModeEndless");
+            TestScene.Frames(0.1f);
+            var rewards = Field<List<ElementRewardEndless>>(Lobby.uiEndless.prestartEndlessMode, "listElementRewardEndless");
+            Click(rewards[1], "btnClaim"); // 15 minutes not reached: nothing opens
+            Assert.Null(Lobby.uiEndless.claimRewardEndless);
+            Click(rewards[0], "btnClaim");
+            TestScene.Frames(0.1f);
+            Click(Lobby.uiEndless.claimRewardEndless, "btnClaim");
+            Assert.Equal(coin + 500, Data.GetCoin());
+            Assert.True(Data.IsReviceEpicEndless(0));
+            NoErrors();
+        }
     }
 }

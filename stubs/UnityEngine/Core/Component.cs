@@ -56,6 +56,12 @@ namespace UnityEngine
             if (fromHierarchy && !active) Coroutines.StopAll(this);
         }
 
+        // Disabled ahead of a destroy (OnDisable once; OnDestroyed then skips it).
+        internal void Disabling()
+        {
+            if (live && !destroyed) { live = false; Call(Msgs.OnDisable); }
+        }
+
         internal override void OnDestroyed()
         {
             if (destroyed || dying) return;

@@ -139,9 +139,16 @@ namespace UnityEngine
         }
 
         // ---- destroy ----
+        internal void DisableAll()
+        {
+            foreach (var c in components.ToArray()) if (c is Behaviour b) b.Disabling();
+            foreach (var child in tr.kids.ToArray()) child.gameObject.DisableAll();
+        }
+
         internal void DestroyNow()
         {
             if (destroyed || dying) return;
+            if (tr.par == null || !tr.par.gameObject.dying) DisableAll(); // as the engine does, the whole hierarchy is disabled before any of it is destroyed
             dying = true;
             foreach (var c in components.ToArray()) if (c != tr) c.OnDestroyed();
             foreach (var child in tr.kids.ToArray()) child.gameObject.DestroyNow();

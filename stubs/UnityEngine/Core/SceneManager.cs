@@ -81,8 +81,9 @@ namespace UnityEngine.SceneManagement
         {
             if (mode == LoadSceneMode.Single)
             {
-                foreach (var g in GameObject.all.ToArray())
-                    if (!g.destroyed && g.transform.parent == null && !g.keep && !g.asset) g.DestroyNow();
+                var roots = GameObject.all.FindAll(g => !g.destroyed && g.transform.parent == null && !g.keep && !g.asset);
+                foreach (var g in roots) g.DisableAll(); // the scene's objects are all disabled before any is destroyed
+                foreach (var g in roots) g.DestroyNow();
                 active = index;
                 Time.LevelLoaded();
             }
