@@ -147,7 +147,7 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
     static int MaxLevelMap => Levels.MaxLevelMap;
     static int Zones => Levels.MaxLevelMap / Levels.MaxLevelZone;
     const int EndlessTiers = 5, EndlessGifts = 2; // data/RewardEndlessConfig.json
-    static readonly TypeGift[] BossGifts = { TypeGift.Coin, TypeGift.Gas, TypeGift.Diamond }; // data/RewardBossMode.json
+    static readonly TypeGift[] BossGifts = { TypeGift.Coin, TypeGift.Gas, TypeGift.Nut }; // data/RewardBossMode.json
 
     static Dictionary<E, Sprite> Icons<E>(string path) where E : struct, Enum
     {

@@ -82,6 +82,8 @@ namespace Game.Tests
             PlayUntilInGame();
             Assert.Equal(cost, Data.GetEnergy());
             Assert.True(Game.shipController.gameObject.activeSelf);
+            Assert.False(Game.uiController.topUIPanel.btnSkillSatellite.gameObject.activeSelf); // no satellite: the HUD without its skill
+            Assert.True(Field<Button>(Game.uiController.topUIPanel, "btnPause").gameObject.activeSelf);
 
             TestScene.Frames(60, () => Game.uiController.victoryPanel.isShow);
             Assert.True(Game.uiController.victoryPanel.isShow);
@@ -170,6 +172,37 @@ namespace Game.Tests
             Click(Lobby.uiEndless.claimRewardEndless, "btnClaim");
             Assert.Equal(coin + 500, Data.GetCoin());
             Assert.True(Data.IsReviceEpicEndless(0));
+            NoErrors();
+        }
+    
+        // J24: boss mode is locked until level 8 is reached; then the boss map opens the first boss, its Play takes the
+        // energy, the boss level is won, the victory pays its rewards, counts the play and offers the next boss.
+        [Fact]
+        public void J24_BossModeLevelIsWonRewardedAndCounted()
+        {
+            var map = OpenMap();
+            Click(map, "btnModeBoss");
+            Assert.Null(Lobby.mapLoaderModeBoss); // locked: the attention dialog instead
+            Data.SaveLevelReached(12);
+            Click(map, "btnModeBoss");
+            TestScene.Frames(0.1f);
+            var bosses = Field<List<ElementLevelBoss>>(Lobby.mapLoaderModeBoss, "listElementLevelBoss");
+            Assert.Equal(0, Data.GetLevelBoss(5));
+            Click(bosses[0], "btnSelectLevel");
+            TestScene.Frames(0.1f);
+            int energy = Data.GetEnergy(), coin = Data.GetCoin(), gas = Data.GetGas();
+            Click(Lobby.preStartModeBoss, "btnPlay");
+            PlayUntilInGame();
+            Assert.Equal(GameMode.BossMode, GameManager.Instance.profileUser.GetCurrentGameModeSelect());
+            Assert.Equal(energy - GameManager.Instance.dataPlayer.GetEnegryModeBoss(0), Data.GetEnergy());
+            TestScene.Frames(60, () => Game.uiController.victoryModeBoss != null && Game.uiController.victoryModeBoss.isShow);
+            var win = Game.uiController.victoryModeBoss;
+            Assert.True(win != null && win.isShow);
+            Assert.Equal(1, Data.GetLevelBoss(5));
+            Assert.Equal(gas + 2, Data.GetGas());
+            Assert.Equal(coin + Game.data.coin, Data.GetCoin()); // the level's coins and the boss's 200
+            Assert.True(Game.data.coin >= 200);
+            Assert.True(Field<Button>(win, "btnNext").gameObject.activeSelf); // the boss of level 10 is open
             NoErrors();
         }
     }
