@@ -379,7 +379,7 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
             var item = PrefabObject("Item" + (TypeItem)i);
             item.tag = "Item";
             item.AddComponent<CircleCollider2D>().isTrigger = true;
-            d.listItems[i] = item.AddComponent<BaseItem>();
+            d.listItems[i] = (BaseItem)item.AddComponent(ItemKinds[i]);
             d.listItems[i].type = (TypeItem)i;
             d.listTextItems[i] = PrefabObject("TextItem" + (TypeItem)i).AddComponent<DestroyTextItem>();
             d.listTextItems[i].itemType = (TypeItem)i;
@@ -401,6 +401,9 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
         Set(d, "listCloudStartGameGlow", starts);
         return d;
     }
+
+    // The project's item kinds, by TypeItem.
+    static readonly Type[] ItemKinds = { typeof(CoinItem), typeof(HealthItem), typeof(MagnetItem), typeof(ShieldItem), typeof(PowItem), typeof(LevelPlusItem), typeof(PumpkinItem), typeof(BoxDeviceItem) };
 
     // A ship: its collider (tag Player), the parts ShipData names, and one gun firing straight up.
     static ShipController ShipPrefab(TypeAircraft type)
