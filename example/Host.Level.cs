@@ -50,9 +50,7 @@ public static partial class Boot
         Prefab<MapLoader>("UI/UIChooseMap/CanvasSelectLevel", c =>
         {
             Widgets(c);
-            Art(c, "UI/UIChooseMap");
-            Set(c, "listElementLevel", new List<ElementLevel>(Many(c, "Level", MaxLevelMap, t =>
-Widgets(t.gameObject.AddComponent<ElementLevel>()))));
+            Set(c, "listElementLevel", new List<ElementLevel>(Many(c, "Level", MaxLevelMap, t => Widgets(t.gameObject.AddComponent<ElementLevel>()))));
             Set(c, "elementComingSoon", new List<ElementLevelComingSoon>(Many(c, "ComingSoon", Zones + 1, t => Widgets(t.gameObject.AddComponent<ElementLevelComingSoon>()))));
             Set(c, "arrow", Widgets(Child<ArrowSelectLevel>(c, "Arrow")));
             Set(c, "gNotiAnimStarReward", Child<Animation>(c, "NotiStarReward"));
@@ -92,15 +90,15 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
             Widgets(c);
             Set(c, "listReward", new List<InfoRewardEndless>(Many(c, "Gift", EndlessGifts, g => Widgets(g.gameObject.AddComponent<InfoRewardEndless>()))));
         });
-        int bosses = Read<BossLevels>("ModeBossController").valueIdBoss.Length;
+        int[] bossLevels = Read<BossLevels>("ModeBossController").valueIdBoss;
         Prefab<MapLoaderModeBoss>("UI/UIChooseMap/CanvasSelectBossMode", c =>
         {
             Widgets(c);
-            Set(c, "listElementLevelBoss", new List<ElementLevelBoss>(Many(c, "Boss", bosses, t =>
+            Set(c, "listElementLevelBoss", new List<ElementLevelBoss>(Many(c, "Boss", bossLevels.Length, t =>
             {
                 var e = Widgets(t.gameObject.AddComponent<ElementLevelBoss>());
                 Set(e, "animationAvatar", t.gameObject.AddComponent<Animation>());
-                e.typeLevelBoss = (TypeBoss)Read<BossLevels>("ModeBossController").valueIdBoss[int.Parse(t.name.Substring(4))];
+                e.typeLevelBoss = (TypeBoss)bossLevels[int.Parse(t.name.Substring(4))]; // TypeBoss is the boss's level
                 return e;
             })));
         });
@@ -136,7 +134,7 @@ Widgets(t.gameObject.AddComponent<ElementLevel>()))));
             c.listSprSatellite = Icons<TypeSatellite>("Pvp/Receive/Satellite");
         });
         for (int i = 1; i <= MaxLevelMap; i++) Level("LevelMap/Level_" + i, i);
-        foreach (int boss in Read<BossLevels>("ModeBossController").valueIdBoss) Level("LevelBoss/LevelBoss_" + boss, boss);
+        foreach (int boss in bossLevels) Level("LevelBoss/LevelBoss_" + boss, boss);
         Level("LevelHalloween/LevelHalloween", 1);
         for (int z = 0; z < Zones; z++) PrefabObject("BGZone" + z, "11 BGZone/BGZone" + z);
         PrefabObject("BGHalloween", "11 BGZone/BGHalloween");
