@@ -293,7 +293,7 @@ public static partial class Boot
         Set(top, "flagLoader", Child<Image>(top, "Flag").gameObject.AddComponent<FlagLoader>());
         Set(top, "HideIn1vs1PVP", new GameObject[0]);
         ui.needBackupPanel = Panel<NeedBackupPanel>(ui, "NeedBackup");
-        ui.needBackupPercentPanel = Panel<NeedBackupPanel>(ui, "NeedBackupPercent");
+        ui.needBackupPercentPanel = Panel<NeedBackupPanel2>(ui, "NeedBackupPercent");
         var win = ui.victoryPanel = Panel<VictoryPanel>(ui, "Victory");
         Set(win, "starVictory", Child<StarVictory>(win, "Stars"));
         Set(Get(win, "starVictory"), "skeleton", Child<Spine.Unity.SkeletonGraphic>(win, "StarsSkeleton"));

@@ -95,20 +95,22 @@ namespace Game.Tests
             NoErrors();
         }
 
-        // J2: the ship is shot down; a revive costs diamonds, brings the ship back
-        // with the revive share of its HP, and once it is down again, leaving shows the failure panel and counts a loss.
+        // J2: the ship is shot down; a revive costs diamonds, brings the ship back with the revive share of its HP, and
+        // once it is down again, leaving shows the failure panel and counts a loss; the replay's enemies are weaker.
         [Fact]
         public void J2_LostLevelIsRevivedByDiamondsThenFailed()
         {
             Click(OpenLevel(1), "btnPlay");
             PlayUntilInGame();
+            TestScene.Frames(5, () => Game.listEnemy.Count > 0);
+            float hp = Game.listEnemy[0].hpMax;
             var ui = Game.uiController;
             var ship = Game.shipController;
             int price = ServerConfigManager.Instance.Config.genaralConfig.spawn[0];
             GameManager.Instance.profileUser.AddDiamond(price - Data.GetDiamond(), "test");
             ship.HP(ship.maxHp);
-            Assert.True(ui.needBackupPanel.isShow);
-            Click(ui.needBackupPanel, "btnContinueDiamond");
+            Assert.True(ui.needBackupPercentPanel.isShow); // the first wave is out: half the level is done
+            Click(ui.needBackupPercentPanel, "btnContinueDiamond");
             Assert.Equal(0, Data.GetDiamond());
             PlayUntilInGame();
             Assert.True(ship.gameObject.activeSelf);
@@ -116,13 +118,19 @@ namespace Game.Tests
 
             TestScene.Frames(GameManager.Instance.dataPlayer.timeShieldRivive + 0.5f); // the revive shield wears off
             ship.HP(ship.maxHp);
-            Click(ui.needBackupPanel, "btnClose");
+            Click(ui.needBackupPercentPanel, "btnClose");
             Assert.True(ui.callForBackupPanel.isShow);
             Click(ui.callForBackupPanel, "btnLeave");
             TestScene.Frames(1);
             Assert.True(ui.missionFaildPanel.isShow);
             Assert.Equal(1, Data.GetNumLose(1));
             Assert.Equal(1, Data.GetLevelReached());
+
+            Click(ui.missionFaildPanel, "btnReplay");
+            TestScene.Frames(2);
+            PlayUntilInGame();
+            TestScene.Frames(5, () => Game.listEnemy.Count > 0);
+            Assert.Equal(hp * 0.8f, Game.listEnemy[0].hpMax, 3); // after one loss
             NoErrors();
         }
     
