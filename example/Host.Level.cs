@@ -138,6 +138,7 @@ public static partial class Boot
         Level("LevelHalloween/LevelHalloween", 1);
         for (int z = 0; z < Zones; z++) PrefabObject("BGZone" + z, "11 BGZone/BGZone" + z);
         PrefabObject("BGHalloween", "11 BGZone/BGHalloween");
+        foreach (var fx in new[] { "Shield", "ShieldTimeCountDown" }) PrefabObject(fx, "Prefabs/FX/" + fx).AddComponent<Animator>(); // the ship's shields
     }
 
     static DataPlayerConfig levels;
@@ -259,6 +260,9 @@ public static partial class Boot
             map.listLevelCloud = new List<int>();
             map.moveSpeed = 1f;
             gc.skillBomb = Child<SkillBombController>(gc, "SkillBomb");
+            Set(gc.skillBomb, "numberBomb", 4); // a row of five bombs
+            Set(gc.skillBomb, "distanceBomb", 1.2f);
+            Set(gc.skillBomb, "timeDelayToMove", 0.1f);
             var combo = gc.comboController = Child<ComboController>(gc, "Combo");
             var view = Widgets(Child<ComboView>(combo, "View"));
             Set(view, "listTextCombo", new List<GameObject>(Many(view, "TextCombo", 5, t => t.gameObject)));
@@ -382,7 +386,10 @@ public static partial class Boot
             d.listTextItems[i] = PrefabObject("TextItem" + (TypeItem)i).AddComponent<DestroyTextItem>();
             d.listTextItems[i].itemType = (TypeItem)i;
         }
-        d.elementBomb = PrefabObject("ElementBomb").AddComponent<ElementBomb>();
+        var bomb = PrefabObject("ElementBomb");
+        bomb.tag = "Bomb";
+        bomb.AddComponent<CircleCollider2D>().isTrigger = true;
+        d.elementBomb = bomb.AddComponent<ElementBomb>();
         int zones = Zones;
         var clouds = new List<CloundController>();
         var starts = new List<GameObject>();
