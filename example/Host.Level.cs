@@ -293,7 +293,7 @@ public static partial class Boot
         var ui = Child<UIController>(gc, "UI");
         var top = ui.topUIPanel = Widgets(Child<TopUIPanel>(ui, "TopUIPanel"));
         Art(top, "GamePlay/TopUI");
-        top.listNumShield = new List<Image>(Many(top, "NumShield", 3, t => t.gameObject.AddComponent<Image>()));
+        top.listNumShield = new List<Image>(Many(top, "NumShield", 10, t => t.gameObject.AddComponent<Image>()));
         Set(top, "flagLoader", Child<Image>(top, "Flag").gameObject.AddComponent<FlagLoader>());
         Set(top, "HideIn1vs1PVP", new GameObject[0]);
         ui.needBackupPanel = Panel<NeedBackupPanel>(ui, "NeedBackup");
