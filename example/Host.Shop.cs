@@ -109,7 +109,7 @@ public static partial class Boot
 
         Prefab<RateGamePanel>("UI/UIRateGame/CanvasRateGame", c =>
         {
-            Art(Widgets(c), "UI/RateGame");
+            Widgets(c);
             Set(c, "sprStar", Resources.Load<Sprite>("UI/RateGame/Star"));
             Set(c, "sprStarDisable", Resources.Load<Sprite>("UI/RateGame/StarDisable"));
             Set(c, "listBtnRate", new List<Button>(Many(c, "Star", 5, t => { t.gameObject.AddComponent<Image>(); return t.gameObject.AddComponent<Button>(); })));
