@@ -95,7 +95,7 @@ namespace Game.Tests
             NoErrors();
         }
 
-        // J2: the ship is shot down; a revive costs diamonds, brings the ship back with the revive share of its HP, and
+        // J2: the ship is shot down; a revive costs diamonds (refused while they are too few), brings the ship back with the revive share of its HP, and
         // once it is down again, leaving shows the failure panel and counts a loss; the replay's enemies are weaker.
         [Fact]
         public void J2_LostLevelIsRevivedByDiamondsThenFailed()
@@ -107,9 +107,14 @@ namespace Game.Tests
             var ui = Game.uiController;
             var ship = Game.shipController;
             int price = ServerConfigManager.Instance.Config.genaralConfig.spawn[0];
-            GameManager.Instance.profileUser.AddDiamond(price - Data.GetDiamond(), "test");
+            GameManager.Instance.profileUser.AddDiamond(price - 1 - Data.GetDiamond(), "test");
             ship.HP(ship.maxHp);
             Assert.True(ui.needBackupPercentPanel.isShow); // the first wave is out: half the level is done
+            Click(ui.needBackupPercentPanel, "btnContinueDiamond");
+            Assert.True(ui.notEnoughDiamondsPanel.isShow);
+            Assert.Equal(price - 1, Data.GetDiamond());
+            Click(ui.notEnoughDiamondsPanel, "btnClose");
+            GameManager.Instance.profileUser.AddDiamond(1, "test");
             Click(ui.needBackupPercentPanel, "btnContinueDiamond");
             Assert.Equal(0, Data.GetDiamond());
             PlayUntilInGame();
