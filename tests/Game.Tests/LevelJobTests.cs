@@ -95,8 +95,9 @@ namespace Game.Tests
             NoErrors();
         }
 
-        // J2: the ship is shot down; a revive costs diamonds (refused while they are too few), brings the ship back with the revive share of its HP, and
-        // once it is down again, leaving shows the failure panel and counts a loss; the replay's enemies are weaker.
+        // J2: the ship is shot down; a revive costs diamonds (refused while they are too few) and brings the ship back
+        // with the revive share of its HP; once it is down again, leaving shows the failure panel and counts a loss; the
+        // replay's enemies are weaker.
         [Fact]
         public void J2_LostLevelIsRevivedByDiamondsThenFailed()
         {
