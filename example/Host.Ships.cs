@@ -45,6 +45,8 @@ public static partial class Boot
         Prefab<CanvasCombineDevices>("UI/UIDevices/CanvasCombine", c =>
         {
             Set(c, "listElementDevices", new List<ElementDevice> { ShipsDevice<ElementCombineGun>("ElementCombineGun"), ShipsDevice<ElementCombineWing>("ElementCombineWing"), ShipsDevice<ElementCombineArmor>("ElementCombineArmor") });
+            // The merge preview, one per catalog.
+            Set(c, "listElementDisplayMerge", new List<ElementDevice> { ShipsUi(Child<ElementCombineGun>(c, "MergeGun")), ShipsUi(Child<ElementCombineWing>(c, "MergeWing")), ShipsUi(Child<ElementCombineArmor>(c, "MergeArmor")) });
             ShipsUi(c);
         });
     }

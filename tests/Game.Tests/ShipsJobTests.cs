@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.Linq;
+using SkyForce;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // J4-J6: ships, support units and devices, driven from the lobby's aircraft screen.
+    public class ShipsJobTests : LobbyTest
+    {
+        readonly List<string> errors = new List<string>();
+        readonly Application.LogCallback onLog;
+
+        public ShipsJobTests()
+        {
+            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m); };
+            Application.logMessageReceived += onLog;
+        }
+
+        public override void Dispose()
+        {
+            Application.logMessageReceived -= onLog;
+            base.Dispose();
+        }
+
+        Profile User => GameManager.Instance.profileUser;
+        ProfileDevice Devices => User.profileDevice;
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
+        static void Click(object panel, string button) { Field<Button>(panel, button).onClick.Invoke(); TestScene.Frames(0.2f); }
+        bool NotEnoughShown(TypeNotEnough type) => Field<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow && Lobby.typeNotEnoughResource == type;
+        void CloseNotEnough() { Lobby.ShowNotEnoughResourcesPanel(false, Lobby.typeNotEnoughResource); TestScene.Frames(0.5f); }
+
+        // J6: best-equip fills a set, a spare gun goes into the empty cell, an upgrade takes the shown coins and gear
+        // (refused once with too few coins) up to level 10, four level-10 guns combine, a sold gun stays sold.
+        [Fact]
+        public void DevicesEquipUpgradeCombineAndSell()
+        {
+            Devices.AddDevice(CatalogDevices.Gun, 0, 1);
+            Devices.AddDevice(CatalogDevices.Wing, 0, 1);
+            Devices.AddDevice(CatalogDevices.Armor, 0, 1);
+            Lobby.aircraftController.ShowCanvasMainDevices(true);
+            TestScene.Frames(0.5f);
+            var equip = Lobby.uiDevices.canvasMainDevices;
+            Click(equip, "btnEquippedBest");
+            Assert.All(Enumerable.Range(0, 6), c => Assert.Equal(c < 3 ? 0 : -1, Devices.GetIndexDeviceEquip(c)));
+            Assert.Equal(10 * 3 + 15, Data.GetAtkBonusDevice()); // three level-1 devices of set 1 and its set bonus
+            Assert.Equal(20 * 3 + 30, Data.GetHpBonusDevice());
+
+            // Cell 3 (the second gun cell) takes a spare level-9 gun.
+            Devices.SaveNumberDevices(CatalogDevices.Gun, new BaseInfoDevice(1, 0, 1, 9));
+            Field<List<ElementDevice>>(equip, "listCellEquipDevice")[3].btnSelect.onClick.Invoke();
+            TestScene.Frames(0.5f);
+            var upgrade = Lobby.uiDevices.canvasUpgardeDevices;
+            var spare = upgrade.GetComponentsInChildren<ElementDevice>().Where(e => e.GetLevel() == 9).ToArray();
+            Assert.Single(spare);
+            spare[0].btnSelect.onClick.Invoke();
+            Assert.Equal(45 + 15 + 8 * 2, Data.GetAtkBonusDevice());
+
+            // Upgrade 9 -> 10: 500 + 8 * 100 coins and 2 + 8 gear; refused first with too few coins.
+            Assert.Equal("1300", Field<Text>(upgrade, "txtCoinUpgrade").text);
+            User.AddCoin(1299 - User.GetCoin(), "test");
+            User.AddMaterialGear(20 - User.GetMaterialGear());
+            Click(upgrade, "btnUpgrade");
+            Assert.True(NotEnoughShown(TypeNotEnough.Coin));
+            Assert.Equal(1299, User.GetCoin());
+            CloseNotEnough();
+            User.AddCoin(1, "test");
+            Click(upgrade, "btnUpgrade");
+            Assert.Equal(0, User.GetCoin());
+            Assert.Equal(10, User.GetMaterialGear());
+            Assert.Equal(1, Data.GetNumberTypeDeviceGun(1, 1, 10, 0));
+            Assert.Equal(0, Data.GetNumberTypeDeviceGun(1, 1, 9, 0));
+            Assert.Equal(10, Devices.listDeviceGunsOwned[Devices.GetIndexDeviceEquip(3)].level);
+            User.AddCoin(5000, "test");
+            Click(upgrade, "btnUpgrade"); // level 10 is the top: nothing taken
+            Assert.Equal(5000, User.GetCoin());
+
+            // Four spare level-10 guns combine into one new level-1 gun.
+            for (int i = 0; i < 4; i++) Devices.SaveNumberDevices(CatalogDevices.Gun, new BaseInfoDevice(2, 1, 1, 10));
+            Click(upgrade, "btnCombine");
+            var combine = Lobby.uiDevices.canvasCombineDevice;
+            foreach (var e in combine.GetComponentsInChildren<ElementCombineGun>()) e.btnSelect.onClick.Invoke();
+            Click(combine, "btnCombine");
+            Assert.Equal(0, Data.GetNumberTypeDeviceGun(2, 1, 10, 1));
+            Assert.Single(Devices.listDeviceGunsOwned, d => d.level == 1 && d.id != 0);
+            Lobby.uiDevices.ShowResultCombine(false);
+            combine.OnClickBtnBack();
+            TestScene.Frames(0.5f);
+
+            // Sell the gun in cell 0 (level 1, star 1, green): 100 coins; after a reload it is gone.
+            equip = Lobby.uiDevices.canvasMainDevices;
+            Field<List<ElementDevice>>(equip, "listCellEquipDevice")[0].btnSelect.onClick.Invoke();
+            TestScene.Frames(0.5f);
+            Click(upgrade, "btnSell");
+            Click(Lobby.uiDevices.canvasSellDevice, "btnSell");
+            Assert.Equal(5100, User.GetCoin());
+            Assert.Equal(0, Data.GetNumberTypeDeviceGun(0, 1, 1, 0));
+            Assert.Equal(-1, Devices.GetIndexDeviceEquip(0));
+            PlayerPrefs.Save();
+            Devices.Init();
+            Assert.DoesNotContain(Devices.listDeviceGunsOwned, d => d.id == 0);
+            Assert.Empty(errors);
+        }
+    }
+}
