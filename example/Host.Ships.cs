@@ -14,6 +14,11 @@ public static partial class Boot
     {
         gm.dataSetDevice = Asset<DataSetDevice>("DataSetDevice");
         gm.dataSetDevice.listSprBoxLvlRara = Blanks<Sprite>("UI/Device/BoxRare", Enum.GetValues(typeof(TypeRare)).Length);
+        // The ships' art: one per ship, and one per rarity.
+        gm.dataUI.spriteShipEnable = Blanks<Sprite>("UI/Ship/Enable", 9).ToArray();
+        gm.dataUI.spriteShipDisable = Blanks<Sprite>("UI/Ship/Disable", 9).ToArray();
+        gm.dataUI.spriteSkinShip = Blanks<Sprite>("UI/Ship/Skin", 9).ToArray();
+        gm.dataUI.sprRareEnableShip = Blanks<Sprite>("UI/Ship/Rare", Enum.GetValues(typeof(TypeRare)).Length).ToArray();
     }
 
     static partial void ShipsLobby(UIMainMenuController lobby)
@@ -28,10 +33,55 @@ public static partial class Boot
         data.dataUISatelliteLobbyConfig = ShipsArt(ScriptableObject.CreateInstance<DataUISatelliteLobbyConfig>(), "UI/Satellite", 5);
         data.listIconSpecialEvoleShip = Blanks<Sprite>("UI/Aircraft/Rare", Enum.GetValues(typeof(TypeRare)).Length).ToArray();
         lobby.aircraftController = ShipsUi(Child<AircraftController>(lobby, "AircraftController"));
+        // The support units flying beside the lobby ship, one per type, hidden until shown.
+        lobby.transPosSEUpgrade = Child<Transform>(lobby, "PosSEUpgrade");
+        lobby.listSEOnUpgrade = new List<ElementSEMainMenu>(Many(lobby, "SE", 5, t =>
+        {
+            t.gameObject.SetActive(false);
+            var e = t.gameObject.AddComponent<ElementSEMainMenu>();
+            e.seLobby = t.gameObject.AddComponent<SELobby>();
+            e.seLobby.baseBulletController = ShipsGun(t);
+            return e;
+        }));
+        lobby.listAE = new List<ElementAEMainMenu>(Many(lobby, "AE", 6, t =>
+        {
+            t.gameObject.SetActive(false);
+            var e = t.gameObject.AddComponent<ElementAEMainMenu>();
+            e.aeLobby = t.gameObject.AddComponent<AELobby>();
+            e.aeLobby.baseBulletController = ShipsGun(t);
+            return e;
+        }));
+        var satellites = Many(lobby, "Satellite", 5, t =>
+        {
+            t.gameObject.SetActive(false);
+            return ShipsUi(t.gameObject.AddComponent<ElementSatelliteMenu>());
+        });
+        for (int i = 0; i < satellites.Length; i++) satellites[i].type = (SkyForce.TypeSatellite)i;
+        lobby.listElementSatellite = new List<ElementSatelliteMenu>(satellites);
     }
 
     static partial void ShipsResources()
     {
+        Prefab<AircraftSelectPanel>("UI/UIShip/CanvasSelectAircraft", c =>
+        {
+            ShipsUi(c);
+            // Each ship's passive skills (AOE, ATK, HP), shown while that ship is selected.
+            Set(c, "listSkillPassiveShip", new List<List<ElementSkillPassive>>(Many(c, "SkillsShip", 9, t =>
+            {
+                var skills = Many(t, "Skill", 3, k => ShipsUi(k.gameObject.AddComponent<ElementSkillPassive>()));
+                for (int i = 0; i < skills.Length; i++) skills[i].type = (SkyForce.TypeSkillPassive)i;
+                return new List<ElementSkillPassive>(skills);
+            })));
+            Set(c, "prefabsFxUpgrade", PrefabObject("FxUpgrade"));
+        });
+        Prefab<UpgradePassiveSkillPanel>("UI/UIUpgradeSkill/CanvasUpgrdePassiveSkill", c =>
+        {
+            ShipsUi(c);
+            var des = ShipsGet<List<ElementDescriptionPassiveSkill>>(c, "listElementDesPassiveSkill");
+            for (int i = 0; i < des.Count; i++) des[i].type = (SkyForce.TypeSkillPassive)i;
+        });
+        Prefab<PopupInfoEvoleShip>("UI/UIShip/PopupInfoEvolveShip", c => ShipsUi(c));
+        Prefab<SkinShipController>("UI/UISkinShip/CanvasSkinShip", c => ShipsUi(c));
         var device = ShipsDevice<ElementDevice>("ElementDevice");
         Prefab<CanvasEquipDevices>("UI/UIDevices/CanvasDevices", c =>
         {
@@ -51,6 +101,14 @@ public static partial class Boot
         });
     }
 
+    // A lobby support unit's gun: the bullet controller with its shot, as the lobby ship has.
+    static BulletController ShipsGun(Component unit)
+    {
+        var bullets = unit.gameObject.AddComponent<BulletController>();
+        bullets.bullet = unit.gameObject.AddComponent<UbhNwayShot>();
+        return bullets;
+    }
+
     // How many entries the scene gives a list or array field, by field name (lists not named here stay empty).
     static readonly Dictionary<string, int> ShipsCounts = new Dictionary<string, int>
     {
@@ -58,6 +116,8 @@ public static partial class Boot
         ["listIconDevices"] = 3, ["listIconDisplayInfo"] = 3, ["listCatalogDisplayDevices"] = 3,
         ["listDisplayDeviceGuns"] = 4, ["listDisplayDeviceWing"] = 4, ["listDisplayDeviceArmor"] = 4, ["listImgPipe"] = 4,
         ["listBtnDeviceGunCombine"] = 4, ["listBtnDeviceWingCombine"] = 4, ["listBtnDeviceArmorCombine"] = 4,
+        ["listBtnSelect"] = 9, ["btnPassiveSkill"] = 3, ["listElementDesPassiveSkill"] = 3, ["imgIconShip"] = 1, ["listTxtLvlShip"] = 2,
+        ["listObjLight"] = 5, ["listObjLightShip1"] = 5, ["gShip"] = 9,
         ["listSprPipe"] = 2, ["sprGgIcon"] = 2, ["sprlightIcon"] = 2,
     };
 

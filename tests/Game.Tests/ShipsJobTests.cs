@@ -3,6 +3,7 @@ using System.Linq;
 using SkyForce;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 using Xunit;
 
 namespace Game.Tests
@@ -15,7 +16,7 @@ namespace Game.Tests
 
         public ShipsJobTests()
         {
-            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m); };
+            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m + "\n" + s); };
             Application.logMessageReceived += onLog;
         }
 
@@ -27,8 +28,16 @@ namespace Game.Tests
 
         Profile User => GameManager.Instance.profileUser;
         ProfileDevice Devices => User.profileDevice;
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
+        static T Field<T>(object o, string name)
+        {
+            for (var t = o.GetType(); ; t = t.BaseType)
+            {
+                var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(o);
+            }
+        }
         static void Click(object panel, string button) { Field<Button>(panel, button).onClick.Invoke(); TestScene.Frames(0.2f); }
+        static T FindObject<T>() where T : Object => Object.FindObjectOfType<T>();
         bool NotEnoughShown(TypeNotEnough type) => Field<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow && Lobby.typeNotEnoughResource == type;
         void CloseNotEnough() { Lobby.ShowNotEnoughResourcesPanel(false, Lobby.typeNotEnoughResource); TestScene.Frames(0.5f); }
 
@@ -101,6 +110,60 @@ namespace Game.Tests
             PlayerPrefs.Save();
             Devices.Init();
             Assert.DoesNotContain(Devices.listDeviceGunsOwned, d => d.id == 0);
+            Assert.Empty(errors);
+        }
+
+        // J4: a ship's upgrade takes the shown coins and gear (refused once with too few coins), a passive skill and an
+        // evolve take diamonds (and fragments), a ship unlocks by the level reached, a skin is not granted unpaid.
+        [Fact]
+        public void ShipsUpgradeSkillEvolveUnlockAndSkin()
+        {
+            Lobby.ShowAircraftSelectPanel();
+            TestScene.Frames(0.5f);
+            var panel = Lobby.aircraftSelectPanel;
+            int price = Helper.GetPriceUpgrade(1, 0), gear = Helper.GetMaterialUpgrade(1);
+            Assert.Equal(price.ToString(), Field<Text>(panel, "txtCoinUpgrade").text);
+            User.AddCoin(price - 1 - User.GetCoin(), "test");
+            Click(panel, "btnUpgrade");
+            Assert.True(NotEnoughShown(TypeNotEnough.Coin));
+            Assert.Equal(1, Data.GetCurrentLevelShipUpgrade(0));
+            CloseNotEnough();
+            User.AddCoin(1001, "test");
+            Click(panel, "btnUpgrade");
+            Assert.Equal(2, Data.GetCurrentLevelShipUpgrade(0));
+            Assert.Equal(1000, User.GetCoin());
+            Assert.Equal("2/30", Field<Text>(panel, "txtCurrentLevel").text);
+
+            // The ATK passive skill (ship level 2 allows its level 1) for the diamonds the panel shows.
+            User.AddDiamond(500 - User.GetDiamond(), "test");
+            Field<Button[]>(panel, "btnPassiveSkill")[1].onClick.Invoke();
+            TestScene.Frames(0.5f);
+            var skill = Lobby.upgradePassiveSkillPanel;
+            int skillPrice = int.Parse(Field<Text>(skill, "txtDiamond").text);
+            Click(skill, "btnUpgrade");
+            Assert.Equal(1, Data.GetCurrentLevelSkillPassiveShip(0, 1));
+            Assert.Equal(500 - skillPrice, User.GetDiamond());
+            Lobby.ShowUpgradePassiveSkillPanel(false);
+
+            // Evolve green -> blue: 20 fragments and 100 diamonds; the level cap rises by 10.
+            User.AddFragment(TypeAircraft.LinnetAircraft, 25);
+            Click(panel, "btnBuyFragment");
+            Click(Lobby.popupInfoEvoleShip, "btnEvole");
+            Assert.Equal(1, User.GetCurrentRareShip(0));
+            Assert.Equal(5, User.GetFragment(TypeAircraft.LinnetAircraft));
+            Assert.Equal(500 - skillPrice - 100, User.GetDiamond());
+            Assert.Equal(40, Helper.GetMaxLevelShip(0));
+
+            // The skin is a real-money pack: the billing stand-in refuses it.
+            Click(panel, "btnSkin");
+            Click(FindObject<SkinShipController>(), "btnBuy");
+            Assert.Equal(0, Data.GetSkinShip(0));
+
+            // Reaching level 4 unlocks the Lark (unlocked past level 3), not the Swallow (past level 6).
+            Data.SaveLevelReached(4);
+            User.CheckUnlockAircraft();
+            Assert.Equal(1, Data.GetCurrentLevelShipUpgrade(1));
+            Assert.Equal(0, Data.GetCurrentLevelShipUpgrade(2));
             Assert.Empty(errors);
         }
     }
