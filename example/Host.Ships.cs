@@ -80,6 +80,29 @@ public static partial class Boot
             var des = ShipsGet<List<ElementDescriptionPassiveSkill>>(c, "listElementDesPassiveSkill");
             for (int i = 0; i < des.Count; i++) des[i].type = (SkyForce.TypeSkillPassive)i;
         });
+        Prefab<SESelectPanel>("UI/UISE/CanvasSelectSE", c => ShipsUnits<ElementSE>(c, 5));
+        Prefab<AESelectPanel>("UI/UIAE/CanvasSelectAE", c => ShipsUnits<ElementAE>(c, 6));
+        Prefab<SatelliteSelectPanel>("UI/UISatellite/CanvasSelectSatellite", c =>
+        {
+            ShipsUnits<ElementSatellite>(c, 5);
+            // Each satellite's skill, shown while that satellite is selected.
+            Set(c, "listSkillPassiveSatellite", new List<List<ElementSkillSatellite>>(Many(c, "SkillSatellite", 5, t =>
+                new List<ElementSkillSatellite> { ShipsUi(t.gameObject.AddComponent<ElementSkillSatellite>()) })));
+            var skills = ShipsGet<List<List<ElementSkillSatellite>>>(c, "listSkillPassiveSatellite");
+            for (int i = 0; i < skills.Count; i++) skills[i][0].type = (SkyForce.TypeSkillSatellite)i;
+        });
+        Prefab<UnlockShipPanel>("UI/UIShip/CanvasUnlockShip", c => ShipsUi(c));
+        Prefab<UnlockSEPanel>("UI/UISE/CanvasUnlockSE", c => ShipsUi(c));
+        Prefab<UnlockAEPanel>("UI/UIAE/CanvasUnlockAE", c => ShipsUi(c));
+        Prefab<UnlockSatellitePanel>("UI/UISatellite/CanvasUnlockSatellite", c => ShipsUi(c));
+        Prefab<UpgradeSkillSatellitePanel>("UI/UIUpgradeSkill/CanvasUpgrdeSkillSatellite", c =>
+        {
+            // One skill description per satellite, in TypeSatellite order.
+            var des = new List<ElementDesSkillSatellite> { Child<LaserBeam>(c, "LaserBeam"), Child<DoranDefence>(c, "DoranDefence"), Child<SunShines>(c, "SunShines"), Child<FireRing>(c, "FireRing"), Child<VT1Skill>(c, "VT1Skill") };
+            for (int i = 0; i < des.Count; i++) { ShipsUi(des[i], 1); des[i].type = (SkyForce.TypeSkillSatellite)i; }
+            Set(c, "listElementSkillSatellite", des);
+            ShipsUi(c);
+        });
         Prefab<PopupInfoEvoleShip>("UI/UIShip/PopupInfoEvolveShip", c => ShipsUi(c));
         Prefab<SkinShipController>("UI/UISkinShip/CanvasSkinShip", c => ShipsUi(c));
         var device = ShipsDevice<ElementDevice>("ElementDevice");
@@ -101,6 +124,14 @@ public static partial class Boot
         });
     }
 
+    // A support-unit screen: one element and one select button per unit type (n), then its other pieces.
+    static void ShipsUnits<T>(BaseUpgrade panel, int n) where T : ElementShip
+    {
+        Set(panel, "listShips", new List<ElementShip>(Many(panel, "Unit", n, t => (ElementShip)ShipsUi(t.gameObject.AddComponent<T>(), 1))));
+        Set(panel, "listBtnSelect", new List<Button>(Many(panel, "BtnSelect", n, t => t.gameObject.AddComponent<Button>())));
+        ShipsUi(panel);
+    }
+
     // A lobby support unit's gun: the bullet controller with its shot, as the lobby ship has.
     static BulletController ShipsGun(Component unit)
     {
@@ -117,7 +148,7 @@ public static partial class Boot
         ["listDisplayDeviceGuns"] = 4, ["listDisplayDeviceWing"] = 4, ["listDisplayDeviceArmor"] = 4, ["listImgPipe"] = 4,
         ["listBtnDeviceGunCombine"] = 4, ["listBtnDeviceWingCombine"] = 4, ["listBtnDeviceArmorCombine"] = 4,
         ["listBtnSelect"] = 9, ["btnPassiveSkill"] = 3, ["listElementDesPassiveSkill"] = 3, ["imgIconShip"] = 1, ["listTxtLvlShip"] = 2,
-        ["listObjLight"] = 5, ["listObjLightShip1"] = 5, ["gShip"] = 9,
+        ["btnSkillSatellite"] = 5, ["listObjLight"] = 5, ["listObjLightShip1"] = 5, ["gShip"] = 9,
         ["listSprPipe"] = 2, ["sprGgIcon"] = 2, ["sprlightIcon"] = 2,
     };
 

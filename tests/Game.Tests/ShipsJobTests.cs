@@ -37,6 +37,7 @@ namespace Game.Tests
             }
         }
         static void Click(object panel, string button) { Field<Button>(panel, button).onClick.Invoke(); TestScene.Frames(0.2f); }
+        static void Call(object o, string method) { o.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(o, null); TestScene.Frames(0.5f); }
         static T FindObject<T>() where T : Object => Object.FindObjectOfType<T>();
         bool NotEnoughShown(TypeNotEnough type) => Field<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow && Lobby.typeNotEnoughResource == type;
         void CloseNotEnough() { Lobby.ShowNotEnoughResourcesPanel(false, Lobby.typeNotEnoughResource); TestScene.Frames(0.5f); }
@@ -110,7 +111,7 @@ namespace Game.Tests
             PlayerPrefs.Save();
             Devices.Init();
             Assert.DoesNotContain(Devices.listDeviceGunsOwned, d => d.id == 0);
-            Assert.Empty(errors);
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
 
         // J4: a ship's upgrade takes the shown coins and gear (refused once with too few coins), a passive skill and an
@@ -164,7 +165,76 @@ namespace Game.Tests
             User.CheckUnlockAircraft();
             Assert.Equal(1, Data.GetCurrentLevelShipUpgrade(1));
             Assert.Equal(0, Data.GetCurrentLevelShipUpgrade(2));
-            Assert.Empty(errors);
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
+
+        // J5: from the lobby's buttons, an SE unlocks for diamonds (refused once when short), an AE and a satellite for
+        // coins; each is equipped and upgraded for coins and its material; a satellite skill takes diamonds.
+        [Fact]
+        public void SupportUnitsUnlockEquipAndUpgrade()
+        {
+            var top = Lobby.topUIMenuPanel;
+            User.AddCoin(10000 - User.GetCoin(), "test");
+            User.AddDiamond(150 - User.GetDiamond(), "test");
+            User.AddNut(10);
+            User.AddGas(10);
+
+            Call(top, "OnClickBtnSE");
+            var se = Lobby.sESelectPanel;
+            Field<List<Button>>(se, "listBtnSelect")[1].onClick.Invoke();
+            Click(se, "btnUnlock");
+            Click(Lobby.unlockSEPanel, "btnUnlock"); // the Mosquito costs 200 diamonds
+            Assert.True(NotEnoughShown(TypeNotEnough.Diamond));
+            Assert.Equal(0, Data.GetCurrentLevelSE(1));
+            CloseNotEnough();
+            User.AddDiamond(100, "test");
+            Click(Lobby.unlockSEPanel, "btnUnlock");
+            Assert.Equal(1, Data.GetCurrentLevelSE(1));
+            Assert.Equal(50, User.GetDiamond());
+            Click(se, "btnEquip");
+            Assert.Equal(1, User.GetCurrentSESelect());
+            int coins = User.GetCoin(), price = int.Parse(Field<Text>(se, "txtCoinUpgrade").text);
+            Click(se, "btnUpgrade");
+            Assert.Equal(2, Data.GetCurrentLevelSE(1));
+            Assert.Equal(coins - price, User.GetCoin());
+            Assert.True(User.GetNut() < 10);
+            Click(se, "btnBack");
+
+            Call(top, "OnClickBtnSatellite");
+            var sat = Lobby.satelliteSelectPanel;
+            Field<List<Button>>(sat, "listBtnSelect")[1].onClick.Invoke();
+            Click(sat, "btnUnlock");
+            coins = User.GetCoin();
+            Click(Lobby.unlockSatellitePanel, "btnUnlock"); // the Doran Shield costs 2000 coins
+            Assert.Equal(1, Data.GetCurrentLevelSatellite(1));
+            Assert.Equal(coins - 2000, User.GetCoin());
+            Click(sat, "btnEquip");
+            Assert.Equal(1, User.GetCurrentSatelliteSelect());
+            int gas = User.GetGas();
+            Click(sat, "btnUpgrade");
+            Assert.Equal(2, Data.GetCurrentLevelSatellite(1));
+            Assert.True(User.GetGas() < gas);
+            Field<Button[]>(sat, "btnSkillSatellite")[1].onClick.Invoke();
+            TestScene.Frames(0.2f);
+            int skillPrice = int.Parse(Field<Text>(Lobby.upgradeSkillSatellitePanel, "txtDiamond").text);
+            Click(Lobby.upgradeSkillSatellitePanel, "btnUpgrade");
+            Assert.Equal(2, Data.GetCurrentLevelSkillSatellite(1)); // a satellite skill starts at level 1
+            Assert.Equal(50 - skillPrice, User.GetDiamond());
+            Click(sat, "btnBack");
+
+            Call(top, "OnClickSelectAELeft");
+            var ae = Lobby.aESelectPanel;
+            Field<List<Button>>(ae, "listBtnSelect")[1].onClick.Invoke();
+            Click(ae, "btnUnlock");
+            coins = User.GetCoin();
+            Click(Lobby.unlockAEPanel, "btnUnlock"); // the Grenade Launcher costs 2000 coins
+            Assert.Equal(1, Data.GetCurrentLevelAE(1));
+            Assert.Equal(coins - 2000, User.GetCoin());
+            Click(ae, "btnEquip");
+            Assert.Equal(1, User.GetCurrentAELeftSelect());
+            Click(ae, "btnUpgrade");
+            Assert.Equal(2, Data.GetCurrentLevelAE(1));
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
     }
 }
