@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static partial class Boot
 {
@@ -14,11 +13,6 @@ public static partial class Boot
     {
         gm.dataSetDevice = Asset<DataSetDevice>("DataSetDevice");
         gm.dataSetDevice.listSprBoxLvlRara = Blanks<Sprite>("UI/Device/BoxRare", Enum.GetValues(typeof(TypeRare)).Length);
-        // The ships' art: one per ship, and one per rarity.
-        gm.dataUI.spriteShipEnable = Blanks<Sprite>("UI/Ship/Enable", 9).ToArray();
-        gm.dataUI.spriteShipDisable = Blanks<Sprite>("UI/Ship/Disable", 9).ToArray();
-        gm.dataUI.spriteSkinShip = Blanks<Sprite>("UI/Ship/Skin", 9).ToArray();
-        gm.dataUI.sprRareEnableShip = Blanks<Sprite>("UI/Ship/Rare", Enum.GetValues(typeof(TypeRare)).Length).ToArray();
     }
 
     static partial void ShipsLobby(UIMainMenuController lobby)
