@@ -70,6 +70,7 @@ namespace Game.Tests
 
             // Upgrade 9 -> 10: 500 + 8 * 100 coins and 2 + 8 gear; refused first with too few coins.
             Assert.Equal("1300", Field<Text>(upgrade, "txtCoinUpgrade").text);
+            Assert.Equal("10", Field<Text>(upgrade, "txtGearUpgrade").text);
             User.AddCoin(1299 - User.GetCoin(), "test");
             User.AddMaterialGear(20 - User.GetMaterialGear());
             Click(upgrade, "btnUpgrade");
@@ -111,6 +112,7 @@ namespace Game.Tests
             PlayerPrefs.Save();
             Devices.Init();
             Assert.DoesNotContain(Devices.listDeviceGunsOwned, d => d.id == 0);
+            Assert.Equal(10, Devices.listDeviceGunsOwned[Devices.GetIndexDeviceEquip(3)].level); // the equipped, upgraded gun
             Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
 
