@@ -11,6 +11,7 @@ public static partial class Boot
 {
     static partial void ShipsBoot(GameManager gm)
     {
+        gm.dataSkillPH90 = Asset<DataSkillPH90Config>("DataSkillPH90Config");
         gm.dataSetDevice = Asset<DataSetDevice>("DataSetDevice");
         gm.dataSetDevice.listSprBoxLvlRara = Blanks<Sprite>("UI/Device/BoxRare", Enum.GetValues(typeof(TypeRare)).Length);
     }
@@ -108,6 +109,9 @@ public static partial class Boot
         });
         Prefab<CanvasUpgradeDevices>("UI/UIDevices/CanvasUpgradeDevices", c => { Set(c, "prefabDevice", device); ShipsUi(c); });
         Prefab<CanvasSellDevice>("UI/UIDevices/CanvasSellDevice", c => ShipsUi(c));
+        Prefab<CanvasDetailSet>("UI/UIDevices/CanvasDetailDevices", c => ShipsUi(c));
+        Prefab<CanvasDetailDeviceCombo>("UI/UIDevices/CanvasDetailDeviceCombine", c => ShipsUi(c));
+        Prefab<InfoBoxDeviceMain>("UI/UIDevices/PopupInfoBoxDevice", c => ShipsUi(c));
         Prefab<CanvasResultCombine>("UI/UIDevices/CanvasResultCombine", c => ShipsUi(c));
         Prefab<CanvasCombineDevices>("UI/UIDevices/CanvasCombine", c =>
         {
@@ -138,7 +142,7 @@ public static partial class Boot
     static readonly Dictionary<string, int> ShipsCounts = new Dictionary<string, int>
     {
         ["listObjStar"] = 5, ["listCellEquipDevice"] = 6, ["listObjNotiCell"] = 6, ["listSetDevices"] = 9, ["listShips"] = 9,
-        ["listIconDevices"] = 3, ["listIconDisplayInfo"] = 3, ["listCatalogDisplayDevices"] = 3,
+        ["listIconDevices"] = 3, ["listIconDisplayInfo"] = 3, ["listElementDetailSet"] = 3, ["listElementDetailCombo"] = 3, ["listCatalogDisplayDevices"] = 3,
         ["listDisplayDeviceGuns"] = 4, ["listDisplayDeviceWing"] = 4, ["listDisplayDeviceArmor"] = 4, ["listImgPipe"] = 4,
         ["listBtnDeviceGunCombine"] = 4, ["listBtnDeviceWingCombine"] = 4, ["listBtnDeviceArmorCombine"] = 4,
         ["listBtnSelect"] = 9, ["btnPassiveSkill"] = 3, ["listElementDesPassiveSkill"] = 3, ["imgIconShip"] = 1, ["listTxtLvlShip"] = 2,
