@@ -139,7 +139,7 @@ namespace Game.Tests
             Assert.Equal(hp * 0.8f, Game.listEnemy[0].hpMax, 3); // after one loss
             NoErrors();
         }
-    
+
         MapLoader OpenMap()
         {
             Lobby.OpenPanelChooseMap();
@@ -188,7 +188,7 @@ namespace Game.Tests
             Assert.True(Data.IsReviceEpicEndless(0));
             NoErrors();
         }
-    
+
         // J24: boss mode is locked until level 8 is reached; then the boss map opens the first boss, its Play takes the
         // energy, the boss level is won, the victory pays its rewards, counts the play and offers the next boss.
         [Fact]
@@ -217,6 +217,39 @@ namespace Game.Tests
             Assert.Equal(coin + Game.data.coin, Data.GetCoin()); // the level's coins and the boss's 200
             Assert.True(Game.data.coin >= 200);
             Assert.True(Field<Button>(win, "btnNext").gameObject.activeSelf); // the boss of level 10 is open
+            NoErrors();
+        }
+
+        // J3: from the aircraft screen, a ship not owned is tried and a skin test-driven: each flies its level and shoots,
+        // the lobby comes back when the level ends, and neither the ship nor the skin is owned afterwards.
+        [Fact]
+        public void J3_TriedShipAndTestDrivenSkinFlyButStayUnowned()
+        {
+            Lobby.ShowAircraftSelectPanel();
+            TestScene.Frames(0.5f);
+            var panel = Lobby.aircraftSelectPanel;
+            Field<List<Button>>(panel, "listBtnSelect")[1].onClick.Invoke(); // the Lark, not owned
+            Assert.True(Field<Button>(panel, "btnTryShip").gameObject.activeSelf);
+            Click(panel, "btnTryShip");
+            PlayUntilInGame();
+            Assert.Equal(GameMode.TryShip, GameManager.Instance.profileUser.GetCurrentGameModeSelect());
+            Assert.Equal(1, Game.shipController.id);
+            TestScene.Frames(5, () => Game.data.numEnemyDie > 0);
+            Assert.True(Game.data.numEnemyDie > 0); // the tried ship shoots the first wave down
+            TestScene.Frames(60, () => Game == null);
+            TestScene.Frames(10, () => Lobby != null && Lobby.aircraftSelectPanel != null);
+            Assert.Equal(0, Data.GetCurrentLevelShipUpgrade(1));
+            Assert.Equal(1, Data.GetLevelReached());
+
+            TestScene.Frames(0.5f);
+            Click(Lobby.aircraftSelectPanel, "btnSkin");
+            TestScene.Frames(0.5f);
+            Click(UnityEngine.Object.FindObjectOfType<SkinShipController>(), "btnTestDrive");
+            PlayUntilInGame();
+            Assert.Equal(1, Game.shipController.idSkin);
+            TestScene.Frames(60, () => Game == null);
+            TestScene.Frames(10, () => Lobby != null);
+            Assert.Equal(0, Data.GetSkinShip(1));
             NoErrors();
         }
     }
