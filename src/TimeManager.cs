@@ -6,11 +6,11 @@ using System;
 public static class TimeManager
 {
     /// <summary>
-    /// Seconds from one time to the other; negative when "to" is earlier.
+    /// Seconds between the two times, whichever is earlier.
     /// </summary>
     public static float CaculateTime(DateTime from, DateTime to)
     {
-        return (float)(to - from).TotalSeconds;
+        return (float)Math.Abs((to - from).TotalSeconds);
     }
 
     /// <summary>

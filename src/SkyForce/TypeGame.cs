@@ -98,10 +98,10 @@ namespace SkyForce
     /// </summary>
     public enum TypeTutorial
     {
-        TutEquipAE,
-        TutUpgradeAircraft,
         TutorialCompleteLevl1,
+        TutUpgradeAircraft,
         TutCompleteLevl2,
+        TutEquipAE,
     }
 
     public enum TypeMap
