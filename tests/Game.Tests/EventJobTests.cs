@@ -99,5 +99,42 @@ namespace Game.Tests
             Assert.Equal(GameMode.EventHalloween, GameManager.Instance.profileUser.GetCurrentGameModeSelect());
             Assert.Empty(errors);
         }
+
+        // J29: on a new save the tutorial's steps come in order, each once its flag before it is saved: the first level's
+        // step on the map, the upgrade step once level 1 is won, and winning level 2 leads to the equip-AE step. The calls
+        // are those the map, the victory panel, the aircraft and AE panels and the level's end (GameOverAction) make.
+        [Fact]
+        public void TutorialStepsShowAndSaveTheirFlagsInOrder()
+        {
+            var tut = GameManager.Instance.tutorialController;
+            var view = tut.tutorialView;
+            var cam = Lobby.mainCam;
+            var button = new GameObject("Button");
+            Func<bool> upgrade = () => tut.CheckShowTutUpgradeAircraft(cam, Vector3.zero, button, Vector3.zero, Vector3.one);
+            Func<bool> equipAE = () => tut.CheckShowTutEquipAE(cam, Vector3.zero, button, Vector3.zero, Vector3.one);
+
+            Assert.False(view.isShow);
+            tut.CheckShowTutorialStartGame(cam, Vector3.up, button, Vector3.zero, Vector3.one); // the map at level 1
+            Assert.True(view.isShow && GameManager.Instance.isNoBack);
+            Assert.False(upgrade());                                       // not before level 1 is won
+            tut.ShowTutorial(false);                                      // Play on the pre-start panel
+
+            tut.SetDoneTutorial(TypeTutorial.TutorialCompleteLevl1);     // level 1 won
+            Data.SaveLevelReached(2);
+            Assert.True(Data.GetDoneTutorial(0) && !Data.GetDoneTutorial(1));
+            Assert.True(upgrade() && view.isShow);                         // the victory panel points at the upgrade
+            Assert.False(equipAE());
+            tut.SetDoneTutorial(TypeTutorial.TutUpgradeAircraft);        // the aircraft was upgraded
+            Assert.False(upgrade());
+
+            tut.SetDoneTutorial(TypeTutorial.TutCompleteLevl2);          // level 2 won
+            Data.SaveLevelReached(3);
+            Assert.True(Data.GetDoneTutorial(2) && !tut.CheckDoneAllTutorials());
+            tut.ShowTutorial(false);
+            Assert.True(equipAE() && view.isShow);                         // the equip-AE step follows
+            tut.SetDoneTutorial(TypeTutorial.TutEquipAE);                // back from the AE panel
+            Assert.True(Data.GetDoneTutorial(3) && tut.CheckDoneAllTutorials() && !equipAE());
+            Assert.Empty(errors);
+        }
     }
 }
