@@ -15,17 +15,20 @@ namespace Game.Tests
     {
         readonly List<string> errors = new List<string>();
         readonly Application.LogCallback onLog;
+        readonly string titleVersion;
 
         public EventJobTests()
         {
             onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m); };
             Application.logMessageReceived += onLog;
+            titleVersion = PlayFabStandInServer.TitleData["ServerConfigVersion"]; // the start's
         }
 
         public override void Dispose()
         {
             Application.logMessageReceived -= onLog;
             PlayFabStandInServer.TitleData.Remove("ServerConfig");
+            PlayFabStandInServer.TitleData["ServerConfigVersion"] = titleVersion;
             // The config manager outlives the test (a static); the next boot reads its config afresh.
             typeof(ServerConfigManager).GetField("_manager", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             base.Dispose();
