@@ -40,6 +40,22 @@ namespace Game.Tests
             numMaxPlay = 5, numMaxBuyTurnPlay = 3, numAddDiamod = 5, timeToChangeDiamod = 0, timeLifeExchange = 168, numTurnChangeDiamod = 3,
         };
 
+        // The event windows of a new server config (PlayFab title data), as the lobby loads them.
+        static EventGameManager LoadServerEvents(params EventActiving[] windows)
+        {
+            var config = ServerConfig.defaultConfig();
+            config.version = ServerConfigManager.version + 1;
+            config.eventConfigServer.eventsActive = windows.ToList();
+            PlayFabStandInServer.TitleData["ServerConfigVersion"] = config.version.ToString();
+            PlayFabStandInServer.TitleData["ServerConfig"] = JsonConvert.SerializeObject(config);
+            bool loaded = false;
+            ServerConfigManager.Instance.loadRemoteConfig(ok => loaded = ok);
+            TestScene.Frames(1, () => loaded);
+            EventGameManager.Instance.LoadEvent(true);
+            TestScene.Frames(1.5f);
+            return EventGameManager.Instance;
+        }
+
         // J25: the server config (PlayFab title data) opens Halloween three days ago and PumpkinThrow in two days; pumpkins
         // are bought with diamonds (3 a day: a 4th buy is refused), exchanged for coins, and a play spends a pass.
         [Fact]
@@ -47,21 +63,8 @@ namespace Game.Tests
         {
             Assert.True(EventGameManager.Instance.isLoadFirst); // the start's lobby loaded the events once
             var now = DateTime.Now;
-            var config = ServerConfig.defaultConfig();
-            config.version = ServerConfigManager.version + 1;
-            config.eventConfigServer.eventsActive = new List<EventActiving>
-            {
-                Window(TypeEventGame.Halloween, now.AddDays(-3), now.AddDays(4)),
-                Window(TypeEventGame.PumpkinThrow, now.AddDays(2).AddHours(1), now.AddDays(9)),
-            };
-            PlayFabStandInServer.TitleData["ServerConfigVersion"] = config.version.ToString();
-            PlayFabStandInServer.TitleData["ServerConfig"] = JsonConvert.SerializeObject(config);
-            bool loaded = false;
-            ServerConfigManager.Instance.loadRemoteConfig(ok => loaded = ok);
-            TestScene.Frames(1, () => loaded);
-            var events = EventGameManager.Instance;
-            events.LoadEvent(true);
-            TestScene.Frames(1.5f);
+            var events = LoadServerEvents(Window(TypeEventGame.Halloween, now.AddDays(-3), now.AddDays(4)),
+                Window(TypeEventGame.PumpkinThrow, now.AddDays(2).AddHours(1), now.AddDays(9)));
 
             Assert.Equal(StateEvenGame.Activing, events.eventsActive[TypeEventGame.Halloween].state);
             Assert.Equal(StateEvenGame.InComming, events.eventsActive[TypeEventGame.PumpkinThrow].state);
@@ -138,6 +141,21 @@ namespace Game.Tests
             tut.SetDoneTutorial(TypeTutorial.TutEquipAE);                // back from the AE panel
             Assert.True(Data.GetDoneTutorial(3) && tut.CheckDoneAllTutorials() && !equipAE());
             Assert.Empty(errors);
+        }
+
+        // A day's buys used up days ago (resets missed while away): the next load refills them and sets the next reset to
+        // tonight's close, not to a day that has passed.
+        [Fact]
+        public void MissedDailyResetsRefillTheBuysUntilTonight()
+        {
+            var now = DateTime.Now;
+            ObscuredPrefs.SetInt("Halloween_TurnBoughtItem", 0);
+            ObscuredPrefs.SetString("Halloween_Timebought", now.AddDays(-3).ToString());
+            ObscuredPrefs.SetString("Halloween_TimeReset", now.Date.AddDays(-2).AddSeconds(-1).ToString());
+            var events = LoadServerEvents(Window(TypeEventGame.Halloween, now.AddDays(-3), now.AddDays(4)));
+            Assert.Equal(3, events.eventsActive[TypeEventGame.Halloween].numChangedDiamod);
+            Assert.Equal(3, ObscuredPrefs.GetInt("Halloween_TurnBoughtItem"));
+            Assert.Equal(now.Date.AddDays(1).AddSeconds(-1), DateTime.Parse(ObscuredPrefs.GetString("Halloween_TimeReset")));
         }
     }
 }
