@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using PlayFab;
 using SkyForce;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -106,40 +107,50 @@ namespace Game.Tests
             Assert.Empty(errors);
         }
 
-        // J29: on a new save the tutorial's steps come in order, each once its flag before it is saved: the first level's
-        // step on the map, the upgrade step once level 1 is won, and winning level 2 leads to the equip-AE step. The calls
-        // are those the map, the victory panel, the aircraft and AE panels and the level's end (GameOverAction) make.
+        static T Get<T>(object o, string field)
+        {
+            for (var t = o.GetType(); ; t = t.BaseType)
+                if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) return (T)f.GetValue(o);
+        }
+
+        // Play on the pre-start panel, then the level is flown until its victory panel shows.
+        VictoryPanel Win(PreStartGamePanel prestart)
+        {
+            Get<Button>(prestart, "btnPlay").onClick.Invoke();
+            Assert.False(GameManager.Instance.tutorialController.tutorialView.isShow); // Play puts a shown step away
+            TestScene.Frames(90, () => UnityEngine.Object.FindObjectOfType<VictoryPanel>()?.isShow == true);
+            return UnityEngine.Object.FindObjectOfType<VictoryPanel>();
+        }
+
+        // J29: on a new save the map points at level 1; winning level 1 saves its flag and its victory panel shows the
+        // upgrade step; winning level 2 saves the next flag and leads to the equip-AE step.
         [Fact]
         public void TutorialStepsShowAndSaveTheirFlagsInOrder()
         {
-            var tut = GameManager.Instance.tutorialController;
-            var view = tut.tutorialView;
-            var cam = Lobby.mainCam;
-            var button = new GameObject("Button");
-            Func<bool> upgrade = () => tut.CheckShowTutUpgradeAircraft(cam, Vector3.zero, button, Vector3.zero, Vector3.one);
-            Func<bool> equipAE = () => tut.CheckShowTutEquipAE(cam, Vector3.zero, button, Vector3.zero, Vector3.one);
-
+            var view = GameManager.Instance.tutorialController.tutorialView;
             Assert.False(view.isShow);
-            tut.CheckShowTutorialStartGame(cam, Vector3.up, button, Vector3.zero, Vector3.one); // the map at level 1
+            // The map shows the step each time it is shown (OnEnableCanvas); its first copy comes up already shown.
+            Lobby.OpenPanelChooseMap();
+            TestScene.Frames(1, () => Lobby.mapLoader != null);
+            Lobby.ClosePanelChooseMap();
+            Lobby.OpenPanelChooseMap();
+            TestScene.Frames(1, () => view.isShow);
             Assert.True(view.isShow && GameManager.Instance.isNoBack);
-            Assert.False(upgrade());                                       // not before level 1 is won
-            tut.ShowTutorial(false);                                      // Play on the pre-start panel
+            Get<List<ElementLevel>>(Lobby.mapLoader, "listElementLevel")[0].btnSelectLevel.onClick.Invoke();
+            TestScene.Frames(1, () => Lobby.prestartGamePanel != null);
 
-            tut.SetDoneTutorial(TypeTutorial.TutorialCompleteLevl1);     // level 1 won
-            Data.SaveLevelReached(2);
-            Assert.True(Data.GetDoneTutorial(0) && !Data.GetDoneTutorial(1));
-            Assert.True(upgrade() && view.isShow);                         // the victory panel points at the upgrade
-            Assert.False(equipAE());
-            tut.SetDoneTutorial(TypeTutorial.TutUpgradeAircraft);        // the aircraft was upgraded
-            Assert.False(upgrade());
+            var victory = Win(Lobby.prestartGamePanel);
+            Assert.True(Data.GetDoneTutorial(0) && !Data.GetDoneTutorial(1) && !Data.GetDoneTutorial(2));
+            TestScene.Frames(5, () => view.isShow);
+            Assert.True(view.isShow); // the upgrade step, at level 2
 
-            tut.SetDoneTutorial(TypeTutorial.TutCompleteLevl2);          // level 2 won
-            Data.SaveLevelReached(3);
-            Assert.True(Data.GetDoneTutorial(2) && !tut.CheckDoneAllTutorials());
-            tut.ShowTutorial(false);
-            Assert.True(equipAE() && view.isShow);                         // the equip-AE step follows
-            tut.SetDoneTutorial(TypeTutorial.TutEquipAE);                // back from the AE panel
-            Assert.True(Data.GetDoneTutorial(3) && tut.CheckDoneAllTutorials() && !equipAE());
+            Get<Button>(victory, "btnNext").onClick.Invoke(); // the lobby opens level 2's pre-start panel
+            TestScene.Frames(10, () => Lobby?.prestartGamePanel?.isShow == true);
+            Win(Lobby.prestartGamePanel);
+            Assert.Equal(3, Data.GetLevelReached());
+            Assert.True(Data.GetDoneTutorial(2) && !Data.GetDoneTutorial(3));
+            TestScene.Frames(5, () => view.isShow);
+            Assert.True(view.isShow); // the equip-AE step, at level 3 (the upgrade step is for level 2 only)
             Assert.Empty(errors);
         }
 
