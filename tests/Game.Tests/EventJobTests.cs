@@ -20,7 +20,7 @@ namespace Game.Tests
 
         public EventJobTests()
         {
-            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m); };
+            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m + s); };
             Application.logMessageReceived += onLog;
             titleVersion = PlayFabStandInServer.TitleData["ServerConfigVersion"]; // the start's
         }
@@ -58,7 +58,7 @@ namespace Game.Tests
         }
 
         // J25: the server config (PlayFab title data) opens Halloween three days ago and PumpkinThrow in two days; pumpkins
-        // are bought with diamonds (3 a day: a 4th buy is refused), exchanged for coins, and a play spends a pass.
+        // are bought with diamonds (3 a day: a 4th buy is refused) and exchanged for coins; a play spends a pass.
         [Fact]
         public void HalloweenWindowFromServerConfigBuyLimitAndExchange()
         {
@@ -88,8 +88,11 @@ namespace Game.Tests
             Assert.Equal(pumpkins + 3 * rate.rateobjsResult, Data.GetPunkin());
             Assert.Equal(0, ObscuredPrefs.GetInt("Halloween_TurnBoughtItem"));
             Assert.False(popup.exchangeButton.interactable);
+            popup.exitButton.onClick.Invoke();
+            TestScene.Frames(0.5f, () => !popup.isShow);
+            Assert.False(popup.isShow);
 
-            // Exchange: coins for pumpkins, by the event config's own row; a row asking more pumpkins than held takes nothing.
+            // Exchange: coins for pumpkins, by the event config's own row.
             int coinRow = cfg.exChanges.FindIndex(x => x.itemsExchange.typeItemsExchange == TypeItemResultExchange.coin);
             var coinCfg = cfg.exChanges[coinRow];
             int coins = Data.GetCoin();
@@ -104,6 +107,11 @@ namespace Game.Tests
             canvas.buttonPlay.onClick.Invoke();
             Assert.Equal(4, ObscuredPrefs.GetInt("Halloween_PlayPass"));
             Assert.Equal(GameMode.EventHalloween, GameManager.Instance.profileUser.GetCurrentGameModeSelect());
+            // The event level is won; back in the lobby the event panel opens again.
+            TestScene.Frames(120, () => UnityEngine.Object.FindObjectOfType<GameController>()?.isVictory == true);
+            TestScene.Frames(10, () => Lobby != null && CanvasEventGame.Instance.isShow);
+            Assert.Equal(TypeEventGame.Halloween, CanvasEventGame.Instance.typeEventShowing);
+            Assert.EndsWith(" 4/5", CanvasEventGame.Instance.numTurnPlayText.text);
             Assert.Empty(errors);
         }
 
