@@ -109,6 +109,7 @@ namespace Game.Tests
             Assert.Equal(GameMode.EventHalloween, GameManager.Instance.profileUser.GetCurrentGameModeSelect());
             // The event level is won; back in the lobby the event panel opens again.
             TestScene.Frames(120, () => UnityEngine.Object.FindObjectOfType<GameController>()?.isVictory == true);
+            Assert.True(UnityEngine.Object.FindObjectOfType<GameController>()?.isVictory, string.Join("\n", errors));
             TestScene.Frames(10, () => Lobby != null && CanvasEventGame.Instance.isShow);
             Assert.Equal(TypeEventGame.Halloween, CanvasEventGame.Instance.typeEventShowing);
             Assert.EndsWith(" 4/5", CanvasEventGame.Instance.numTurnPlayText.text);
