@@ -22,6 +22,7 @@ public static partial class Boot
             Child<Text>(row.buttonExchange, "Text");
             c.elementExchangePrefab = row.gameObject;
             Widgets(c);
+            c.numItemText.text = "0"; // the pumpkin counter's label until a count is shown
         });
         Prefab<UIPopupBuyItemEvent>("UI/UIEventGame/PopupBuyItemEvent", c => Widgets(c));
         Prefab<UIPopupBuyTurn>("UI/UIEventGame/PopupBuyTurn", c => Widgets(c));
