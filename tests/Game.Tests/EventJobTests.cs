@@ -92,7 +92,7 @@ namespace Game.Tests
             TestScene.Frames(0.5f, () => !popup.isShow);
             Assert.False(popup.isShow);
 
-            // Exchange: coins for pumpkins, by the event config's own row.
+            // Exchange: coins for pumpkins, by the event config's own row; a row asking more pumpkins than held takes nothing.
             int coinRow = cfg.exChanges.FindIndex(x => x.itemsExchange.typeItemsExchange == TypeItemResultExchange.coin);
             var coinCfg = cfg.exChanges[coinRow];
             int coins = Data.GetCoin();
@@ -102,6 +102,12 @@ namespace Game.Tests
             Assert.Equal(coins + coinCfg.itemsExchange.numReturn, Data.GetCoin());
             Assert.Equal(1, ObscuredPrefs.GetInt("Halloween_coin"));
             Assert.Equal(Data.GetPunkin().ToString(), canvas.numItemText.text);
+            int dear = cfg.exChanges.FindIndex(x => x.requires[0].numRequire > Data.GetPunkin()); // asks more than held
+            pumpkins = Data.GetPunkin();
+            canvas.lisObjectExchange[dear].GetComponent<ElementExchange>().buttonExchange.onClick.Invoke();
+            Assert.Equal(pumpkins, Data.GetPunkin());
+            Assert.Equal(0, ObscuredPrefs.GetInt("Halloween_" + cfg.exChanges[dear].itemsExchange.typeItemsExchange));
+            Assert.True(SingletonUIPopup<DialogBehaviour>.Instance.isShow);
 
             // Play spends one of the day's passes and saves it before the level loads.
             canvas.buttonPlay.onClick.Invoke();
