@@ -29,7 +29,6 @@ public static partial class Boot
         ui.spriteSFx = Blanks<Sprite>("UI/Pause/SFx", 2).ToArray();
         foreach (IdPackIap p in Enum.GetValues(typeof(IdPackIap))) // the sale buttons' look of each pack
             ui.dataPack[p] = new InfoPack { bg = Resources.Load<Sprite>("UI/Pack/Bg" + p), icon = Resources.Load<Sprite>("UI/Pack/Icon" + p), name = p.ToString() };
-        { var view = gm.tutorialController.tutorialView = Widgets(Child<TutorialView>(gm, "TutorialView")); view.GetComponent<Canvas>().enabled = false; Set(view, "ani", view.gameObject.AddComponent<Animation>()); } // TEMPLEVEL until the event part merges
         float halfWidth = 5f * 1080 / 1920;
         gm.tranSideLeft = Edge(gm, "SideLeft", -halfWidth, 0);
         gm.tranSideRight = Edge(gm, "SideRight", halfWidth, 0);
