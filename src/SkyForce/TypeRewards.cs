@@ -4,8 +4,8 @@ namespace SkyForce
     {
         Coin,
         Diamond,
-        Gold,
-        Pvp_Coin,
+        Gold = Coin, // the PvP code's name for a coin stake (PVPControler stakes Coin, PvpIngameController checks Gold)
+        Pvp_Coin = 3,
         War_Medals,
     }
 

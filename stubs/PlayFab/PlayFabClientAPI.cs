@@ -1,9 +1,10 @@
-// Stand-in for the PlayFab client API (game server): accounts, user data, display names, statistics and leaderboards kept in memory for this run; answers are delivered on the frame loop.
+// Stand-in for the PlayFab client API (game server): accounts, user data, display names, statistics and leaderboards kept in memory for this run, the cloud scripts the jobs wait on; answers are delivered on the frame loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Newtonsoft.Json.Linq;
 using PlayFab.ClientModels;
 using PlayFab.SharedModels;
 
@@ -163,11 +164,37 @@ namespace PlayFab
             Fail(PlayFabErrorCode.ContentNotFound, "Content not found: " + request.Key, errorCallback);
         }
 
-        // The title's server scripts are not rebuilt: every call answers with no function result.
+        // The title's server scripts that a job waits on, answered from what was sent this run: the statistic updates
+        // (each parameter is a statistic of the caller), the PvP season from the clock (seasons of one hour of UTC
+        // time: n the season, r its seconds left) and another player's uploaded DataSync. Any other script answers
+        // with no function result.
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
         {
             if (!Authed(errorCallback)) return;
-            Reply(new ExecuteCloudScriptResult(), resultCallback, customData);
+            JObject param = request.FunctionParameter == null ? new JObject() : JObject.FromObject(request.FunctionParameter);
+            object functionResult = null;
+            string name = request.FunctionName ?? "";
+            if (name == "UpdatePlayerInfo" || (name.StartsWith("Update") && name.EndsWith("_LeaderBoard")))
+            {
+                foreach (KeyValuePair<string, JToken> p in param)
+                    if (p.Value.Type == JTokenType.Integer)
+                    {
+                        current.Stats[p.Key] = p.Value.Value<int>();
+                        current.StatOrder[p.Key] = ++statCounter;
+                    }
+            }
+            else if (name == "GetSessionInfo")
+            {
+                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                functionResult = new JObject { ["n"] = now / 3600, ["r"] = 3600 - now % 3600 };
+            }
+            else if (name == "GetPlayerInfo")
+            {
+                string pid = (string)param["PID"];
+                if (pid != null && accounts.TryGetValue(pid, out Account acc) && acc.Data.TryGetValue("DataSync", out UserDataRecord sync))
+                    functionResult = JObject.Parse(sync.Value);
+            }
+            Reply(new ExecuteCloudScriptResult { FunctionResult = functionResult }, resultCallback, customData);
         }
         #endregion
 

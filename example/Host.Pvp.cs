@@ -1,0 +1,122 @@
+// The host's servers and PvP part: the guild/war and gift-code servers on this machine, the PvP and ranking panels in
+// the Resources folder, the lobby's ranking tab and the gift-code panels.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using EnhancedUI.EnhancedScroller;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Boot
+{
+    // The game's servers: the guild/war server at the server config's brivanixLink; the gift-code server as the
+    // process's HTTP proxy (the game posts to its own server's address), with the codes of data/GiftCodes.json.
+    static partial void PvpBoot(GameManager gm)
+    {
+        ServerConfigManager.Instance.Config.brivanixLink = BrivaNixServer.Start();
+        string giftCodes = GiftCodeServer.Start();
+        foreach (var kv in JsonConvert.DeserializeObject<Dictionary<string, GiftCodeServer.Code>>(File.ReadAllText(Path.Combine(DataDir, "GiftCodes.json"))))
+            GiftCodeServer.Codes[kv.Key] = kv.Value;
+        HttpClient.DefaultProxy = new WebProxy(giftCodes, true);
+    }
+
+    static partial void PvpResources()
+    {
+        Prefab<PVPControler>("Pvp/PVPController", c => { });
+        Prefab<PVP_Lobby>("Pvp/PVP_Lobby", c =>
+        {
+            Widgets(c);
+            Set(c, "tog1vs1", Child<Toggle>(c, "Tog1vs1"));
+            Set(c, "tog1vs3", Child<Toggle>(c, "Tog1vs3"));
+            Set(c, "gift", Gift(Child<PVP_Gift>(c, "Gift")));
+            Set(c, "flagAvatar", Flag(c, "Flag"));
+        });
+        Prefab<PVP_RankingReward>("Pvp/PVP_RankingReward", c =>
+        {
+            Widgets(c);
+            c.spriteBGRank = Blanks<Sprite>("Pvp/Ranking/Bg", 3).ToArray();
+            Set(c, "rankingToggle", Child<Toggle>(c, "RankingToggle"));
+            Set(c, "rewardToggle", Child<Toggle>(c, "RewardToggle"));
+            Set(c, "fx", new GameObject[0]);
+            var ranking = Widgets(Child<PVP_Ranking>(c, "Ranking"));
+            Set(ranking, "scroller", Child<EnhancedScroller>(ranking, "Scroller"));
+            Set(ranking, "cellViewPrefab", PvpRow(PrefabObject("PVPRankingItem").AddComponent<PVPRankingItem>()));
+            Set(ranking, "myRank", PvpRow(Child<PVPRankingItem>(ranking, "MyRank")));
+            Set(ranking, "totalRankToggle", Child<Toggle>(ranking, "TotalRankToggle"));
+            Set(ranking, "myRankToggle", Child<Toggle>(ranking, "MyRankToggle"));
+            Set(c, "ranking", ranking);
+            var reward = Child<PVP_Reward>(c, "Reward");
+            reward.RewardItems = Many(reward, "Rank", ServerConfig.defaultConfig().pvpConfig.rewardList.Count, t => // one per rank
+            {
+                var item = Widgets(t.gameObject.AddComponent<PVPRewardItem>());
+                item.gift = Gift(Child<PVP_Gift>(item, "Gift"));
+                return item;
+            });
+            Set(c, "reward", reward);
+        });
+        Prefab<War_Ranking>("War/Ranking/War_Ranking", c =>
+        {
+            Widgets(c);
+            c.sprPoint = Blanks<Sprite>("War/Ranking/Point", 5).ToArray(); // one per board (TypeRank)
+            c.sprTopRank = Blanks<Sprite>("War/Ranking/Top", 3).ToArray();
+            c.sprTopLightRank = Blanks<Sprite>("War/Ranking/TopLight", 3).ToArray();
+            c.sprBgRank = Blanks<Sprite>("War/Ranking/Bg", 4).ToArray(); // the first three, the others
+            c.myRank = WarRow(Child<War_Ranking_Item>(c, "MyRank"));
+            Set(c, "scroller", Child<EnhancedScroller>(c, "Scroller"));
+            Set(c, "cellViewPrefab", WarRow(PrefabObject("War_Ranking_Item").AddComponent<War_Ranking_Item>()));
+        });
+        Prefab<GiftCodePanel>("UI/UIGiftCode/CanvasGiftCode", c =>
+        {
+            Widgets(c);
+            Set(c, "gifcodeInput", Child<InputField>(c, "Input"));
+        });
+        Prefab<GiftPanel>("UI/UIGiftCode/CanvasGift", c =>
+        {
+            Widgets(c);
+            Set(c, "prefabGift", Widgets(PrefabObject("UIGift").AddComponent<UIGift>()));
+        });
+    }
+
+    static partial void PvpLobby(UIMainMenuController lobby)
+    {
+        Widgets(Child<UIRanking>(lobby, "Ranking"));
+        // The rewards a gift code or a push gift may name, each with its (blank) icon.
+        var gifts = lobby.dataLobby.giftDatabase = ScriptableObject.CreateInstance<GiftDatabase>();
+        gifts.giftList = new Dictionary<GiftCodeType, DataGift>();
+        foreach (GiftCodeType t in System.Enum.GetValues(typeof(GiftCodeType)))
+            if (t != GiftCodeType.NONE)
+            {
+                var g = new DataGift();
+                Set(g, "giftSprite", Resources.Load<Sprite>("UI/Gift/" + t));
+                gifts.giftList[t] = g;
+            }
+    }
+
+    static FlagLoader Flag(Component parent, string name) => Child<Image>(parent, name).gameObject.AddComponent<FlagLoader>();
+
+    static PVP_Gift Gift(PVP_Gift g)
+    {
+        Widgets(g);
+        g.checks = Many(g, "Check", 1, t => t.gameObject);
+        return g;
+    }
+
+    static PVPRankingItem PvpRow(PVPRankingItem row)
+    {
+        Art(Widgets(row), "Pvp/Ranking/Row");
+        row.flagLoader = Flag(row, "Flag");
+        row.gameObject.AddComponent<Button>();
+        return row;
+    }
+
+    static War_Ranking_Item WarRow(War_Ranking_Item row)
+    {
+        Widgets(row);
+        row.flagLoader = Flag(row, "Flag");
+        row.gameObject.AddComponent<Button>();
+        return row;
+    }
+}
