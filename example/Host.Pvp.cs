@@ -34,6 +34,13 @@ public static partial class Boot
             Set(c, "gift", Gift(Child<PVP_Gift>(c, "Gift")));
             Set(c, "flagAvatar", Flag(c, "Flag"));
         });
+        Prefab<PVP_Matching1vs1>("Pvp/PVP_Matching1vs1", c =>
+        {
+            Widgets(c);
+            Set(c, "playerCard", Card(Child<PVPCard>(c, "PlayerCard"), false));
+            Set(c, "opponentCard", Card(Child<PVPCard>(c, "OpponentCard"), true));
+        });
+        Prefab<Popup>("Popup/Popup", c => Widgets(c));
         Prefab<PVP_RankingReward>("Pvp/PVP_RankingReward", c =>
         {
             Widgets(c);
@@ -96,6 +103,38 @@ public static partial class Boot
     }
 
     static FlagLoader Flag(Component parent, string name) => Child<Image>(parent, name).gameObject.AddComponent<FlagLoader>();
+
+    // A player's card in the matching room; the opponent's starts behind its anonymous side.
+    static PVPCard Card(PVPCard card, bool opponent)
+    {
+        Widgets(card);
+        var side = Child<Transform>(card, "Player");
+        var ship = Widgets(Child<ElementShipProfile>(side, "Ship"));
+        Set(ship, "light", Child<ParticleSystem>(ship, "Light"));
+        card.playerInfo = new PVPCard_PlayerInfo
+        {
+            container = side.gameObject,
+            name = Child<Text>(side, "Name"),
+            avatar = Child<Image>(side, "Avatar"),
+            rank = Child<Text>(side, "Rank"),
+            winRate = Child<Text>(side, "WinRate"),
+            rankImg = Child<Image>(side, "RankImg"),
+            shipName = Child<Text>(side, "ShipName"),
+            flagLoader = Flag(side, "Flag")
+        };
+        Set(card.playerInfo, "shipProfile", ship);
+        card.anonymous = new PVPCard_Anonymous();
+        if (opponent)
+        {
+            var back = Child<Transform>(card, "Anonymous");
+            card.anonymous.container = back.gameObject;
+            card.anonymous.bg = Child<Image>(back, "Bg");
+            card.anonymous.anonymous = Child<Image>(back, "Anonymous");
+            card.anonymous.AnonymousSprite = Resources.Load<Sprite>("Pvp/Card/Anonymous");
+            card.anonymous.QuestionMarkSprite = Resources.Load<Sprite>("Pvp/Card/QuestionMark");
+        }
+        return card;
+    }
 
     static PVP_Gift Gift(PVP_Gift g)
     {

@@ -81,5 +81,47 @@ namespace Game.Tests
             Assert.True(points.IndexOf("rival-top:90000") < mine && mine < points.IndexOf("rival-low:1"), string.Join(", ", points));
             Assert.Empty(errors);
         }
+
+        static string Text(object panel, string field) =>
+            ((UnityEngine.UI.Text)panel.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel)).text;
+
+        [Fact]
+        public void J18_TheFirstLobbyVisitStartsASeasonWithItsBonusAndA1vs1MatchMeetsACompetitorFromTheGuildWarServer()
+        {
+            var profile = GameManager.Instance.profileUser;
+            Data.SaveLevelReached(10); // PvP opens after level levelUnlock (4)
+            PVPControler.Instance.ShowLobbyFromMainMenu();
+            TestScene.Frames(1);
+            var lobby = PVP_Lobby.Instance;
+            Assert.True(lobby.isShow);
+            long hour = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
+            Assert.InRange(profile.GetPvpSessionNumber(), hour - 1, hour); // this hour's season
+            Assert.Equal(20, profile.GetPvpPoint()); // the first-time bonus
+            Assert.Equal("20", Text(lobby, "pvpPoint"));
+            Assert.True(profile.IsBonusFirstTimePvp());
+
+            // Other players' recorded matches on the guild/war server, one for each level and mode a 1vs1 may draw.
+            using (var http = new System.Net.Http.HttpClient())
+                for (int level = 1; level <= 13; level++)
+                    foreach (var mode in new[] { SkyForce.TypeMode.Easy, SkyForce.TypeMode.Normal })
+                    {
+                        var record = new LevelInfo { version = 14, shipType = SkyForce.TypeAircraft.LarkAircraft, levelShip = 1, level = level, mode = (int)mode, name = "Rival" + level + mode, winRate = 0.5f };
+                        var body = new System.Net.Http.StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(record), System.Text.Encoding.UTF8, "application/json");
+                        http.PostAsync(ServerConfigManager.Instance.Config.brivanixLink + "/pvp/SavePlayInfo", body).Result.EnsureSuccessStatusCode();
+                    }
+            profile.SetFirstTimePlayPvp(false); // has played PvP before (a first match is against a bot)
+            TestScene.Set(lobby, "tog1vs1", lobby.GetComponentsInChildren<UnityEngine.UI.Toggle>()[0]);
+            var play = (UnityEngine.UI.Button)typeof(PVP_Lobby).GetField("playButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lobby);
+            play.onClick.Invoke();
+            var matching = PVP_Matching1vs1.Instance;
+            var opponent = (PVPCard)typeof(PVP_Matching1vs1).GetField("opponentCard", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(matching);
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!opponent.playerInfo.name.text.StartsWith("Rival") && clock.ElapsedMilliseconds < 5000) { FrameLoop.Step(1 / 60f); System.Threading.Thread.Sleep(5); }
+            Assert.StartsWith("Rival", opponent.playerInfo.name.text);
+            TestScene.Frames(5); // the countdown, then both are ready
+            Assert.Equal(1, profile.GetPvpTotalTurn());
+            Assert.Equal(20 - 3, profile.GetPvpPoint()); // the loss points are held until the result
+            Assert.Empty(errors);
+        }
     }
 }
