@@ -29,7 +29,9 @@ public static partial class Boot
         Prefab<PVP_Lobby>("Pvp/PVP_Lobby", c =>
         {
             Widgets(c);
-            Set(c, "tog1vs1", Child<Toggle>(c, "Tog1vs1"));
+            var tog1vs1 = Child<Toggle>(c, "Tog1vs1");
+            tog1vs1.isOn = true; // 1vs1 is chosen at first
+            Set(c, "tog1vs1", tog1vs1);
             Set(c, "tog1vs3", Child<Toggle>(c, "Tog1vs3"));
             Set(c, "gift", Gift(Child<PVP_Gift>(c, "Gift")));
             Set(c, "flagAvatar", Flag(c, "Flag"));

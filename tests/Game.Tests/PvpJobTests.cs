@@ -110,17 +110,76 @@ namespace Game.Tests
                         http.PostAsync(ServerConfigManager.Instance.Config.brivanixLink + "/pvp/SavePlayInfo", body).Result.EnsureSuccessStatusCode();
                     }
             profile.SetFirstTimePlayPvp(false); // has played PvP before (a first match is against a bot)
-            TestScene.Set(lobby, "tog1vs1", lobby.GetComponentsInChildren<UnityEngine.UI.Toggle>()[0]);
             var play = (UnityEngine.UI.Button)typeof(PVP_Lobby).GetField("playButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lobby);
             play.onClick.Invoke();
             var matching = PVP_Matching1vs1.Instance;
             var opponent = (PVPCard)typeof(PVP_Matching1vs1).GetField("opponentCard", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(matching);
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (!opponent.playerInfo.name.text.StartsWith("Rival") && clock.ElapsedMilliseconds < 5000) { FrameLoop.Step(1 / 60f); System.Threading.Thread.Sleep(5); }
-            Assert.StartsWith("Rival", opponent.playerInfo.name.text);
+            Assert.True(opponent.playerInfo.name.text.StartsWith("Rival"), opponent.playerInfo.name.text + string.Join("\n", errors));
             TestScene.Frames(5); // the countdown, then both are ready
             Assert.Equal(1, profile.GetPvpTotalTurn());
             Assert.Equal(20 - 3, profile.GetPvpPoint()); // the loss points are held until the result
+            Assert.Empty(errors);
+        }
+
+        // Steps frames until done() or five seconds of wall time pass (the gift-code request is real HTTP).
+        static void StepUntil(System.Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 5000) { FrameLoop.Step(1 / 60f); System.Threading.Thread.Sleep(5); }
+        }
+
+        [Fact]
+        public void J27_AGiftCodeIsGrantedOnceEmptyUsedUnknownAndExpiredCodesGetTheirDialogsAndAPushGiftIsGranted()
+        {
+            GiftCodeServer.Codes["SPACE-2"] = new GiftCodeServer.Code { gift = "{\"COIN\": 300, \"DIAMOND\": 7}", end = System.DateTime.UtcNow.AddDays(1) };
+            GiftCodeServer.Codes["OLD-1"] = new GiftCodeServer.Code { gift = "{\"COIN\": 300}", end = System.DateTime.UtcNow.AddDays(-1) };
+            var profile = GameManager.Instance.profileUser;
+            int coins = profile.GetCoin(), diamonds = profile.GetDiamond();
+            var lobby = Lobby;
+            // Types the code into the panel and sends it; gives the dialog's message (closing the dialog), or null.
+            string Send(string code)
+            {
+                lobby.OpenPanelGiftCode();
+                lobby.giftCodePanel.GetComponentsInChildren<UnityEngine.UI.InputField>()[0].text = code;
+                lobby.giftCodePanel.OnClickSend();
+                StepUntil(() => DialogBehaviour.Instance.isShow || (lobby.giftPanel != null && lobby.giftPanel.isShow));
+                if (!DialogBehaviour.Instance.isShow) return null;
+                string message = DialogBehaviour.Instance.mess.text;
+                DialogBehaviour.Instance.ClosePanel();
+                TestScene.Frames(0.5f);
+                return message;
+            }
+            string Dialog(TypeContentPopup content) => Localization.Get(GameManager.Instance.txtCollection.dictContentPopup[content]);
+
+            Assert.Equal(Dialog(TypeContentPopup.GiftCode_Empty), Send(""));
+            Assert.Null(Send("SPACE-2"));
+            Assert.Equal(new[] { "X300", "X7" }, lobby.giftPanel.GetComponentsInChildren<UIGift>().Select(g => g.txtQuantity.text).ToArray());
+            Assert.Equal(coins + 300, profile.GetCoin());
+            Assert.Equal(diamonds + 7, profile.GetDiamond());
+            lobby.ClosePanelGift();
+            Assert.Equal(Dialog(TypeContentPopup.GiftCode_existing), Send("SPACE-2"));
+            Assert.Equal(Dialog(TypeContentPopup.GiftCode_NotFound), Send("NO-SUCH-CODE"));
+            Assert.Equal(Dialog(TypeContentPopup.Giftcode_Expired), Send("OLD-1"));
+            Assert.Equal(coins + 300, profile.GetCoin());
+
+            // A push gift arrives through the listener SpaceXServices gave Firebase Messaging.
+            var message = new Firebase.Messaging.FirebaseMessage();
+            var notification = new Firebase.Messaging.FirebaseNotification();
+            typeof(Firebase.Messaging.FirebaseNotification).GetProperty("Body").SetValue(notification, "A gift from the team");
+            typeof(Firebase.Messaging.FirebaseMessage).GetProperty("Notification").SetValue(message, notification);
+            typeof(Firebase.Messaging.FirebaseMessage).GetProperty("From").SetValue(message, "/topics/all");
+            typeof(Firebase.Messaging.FirebaseMessage).GetProperty("Data").SetValue(message, new Dictionary<string, string> { ["data"] = "{\"GEAR\": 4, \"COIN\": 50}" });
+            var args = new Firebase.Messaging.MessageReceivedEventArgs();
+            typeof(Firebase.Messaging.MessageReceivedEventArgs).GetProperty("Message").SetValue(args, message);
+            var received = (System.EventHandler<Firebase.Messaging.MessageReceivedEventArgs>)typeof(Firebase.Messaging.FirebaseMessaging)
+                .GetField("MessageReceived", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+            int gear = profile.GetMaterialGear();
+            received(null, args);
+            Assert.Equal(coins + 350, profile.GetCoin());
+            Assert.Equal(gear + 4, profile.GetMaterialGear());
+            Assert.Equal("A gift from the team", Text(lobby.giftPanel, "txtContent"));
             Assert.Empty(errors);
         }
     }
