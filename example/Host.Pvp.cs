@@ -25,14 +25,14 @@ public static partial class Boot
 
     static partial void PvpResources()
     {
+        Prefab<DialogBehaviour>("CanvasPopupGeneral", c => Widgets(c)); // the general dialog (the gift-code answers' dialogs)
         Prefab<PVPControler>("Pvp/PVPController", c => { });
         Prefab<PVP_Lobby>("Pvp/PVP_Lobby", c =>
         {
-            Widgets(c);
-            var tog1vs1 = Child<Toggle>(c, "Tog1vs1");
+            var tog1vs1 = Child<Toggle>(c, "tog1vs1");
             tog1vs1.isOn = true; // 1vs1 is chosen at first
             Set(c, "tog1vs1", tog1vs1);
-            Set(c, "tog1vs3", Child<Toggle>(c, "Tog1vs3"));
+            Widgets(c);
             Set(c, "gift", Gift(Child<PVP_Gift>(c, "Gift")));
             Set(c, "flagAvatar", Flag(c, "Flag"));
         });
@@ -47,15 +47,11 @@ public static partial class Boot
         {
             Widgets(c);
             c.spriteBGRank = Blanks<Sprite>("Pvp/Ranking/Bg", 3).ToArray();
-            Set(c, "rankingToggle", Child<Toggle>(c, "RankingToggle"));
-            Set(c, "rewardToggle", Child<Toggle>(c, "RewardToggle"));
             Set(c, "fx", new GameObject[0]);
             var ranking = Widgets(Child<PVP_Ranking>(c, "Ranking"));
             Set(ranking, "scroller", Child<EnhancedScroller>(ranking, "Scroller"));
             Set(ranking, "cellViewPrefab", PvpRow(PrefabObject("PVPRankingItem").AddComponent<PVPRankingItem>()));
             Set(ranking, "myRank", PvpRow(Child<PVPRankingItem>(ranking, "MyRank")));
-            Set(ranking, "totalRankToggle", Child<Toggle>(ranking, "TotalRankToggle"));
-            Set(ranking, "myRankToggle", Child<Toggle>(ranking, "MyRankToggle"));
             Set(c, "ranking", ranking);
             var reward = Child<PVP_Reward>(c, "Reward");
             reward.RewardItems = Many(reward, "Rank", ServerConfig.defaultConfig().pvpConfig.rewardList.Count, t => // one per rank
@@ -77,11 +73,7 @@ public static partial class Boot
             Set(c, "scroller", Child<EnhancedScroller>(c, "Scroller"));
             Set(c, "cellViewPrefab", WarRow(PrefabObject("War_Ranking_Item").AddComponent<War_Ranking_Item>()));
         });
-        Prefab<GiftCodePanel>("UI/UIGiftCode/CanvasGiftCode", c =>
-        {
-            Widgets(c);
-            Set(c, "gifcodeInput", Child<InputField>(c, "Input"));
-        });
+        Prefab<GiftCodePanel>("UI/UIGiftCode/CanvasGiftCode", c => Widgets(c));
         Prefab<GiftPanel>("UI/UIGiftCode/CanvasGift", c =>
         {
             Widgets(c);

@@ -173,10 +173,10 @@ namespace Game.Tests
             typeof(Firebase.Messaging.FirebaseMessage).GetProperty("Data").SetValue(message, new Dictionary<string, string> { ["data"] = "{\"GEAR\": 4, \"COIN\": 50}" });
             var args = new Firebase.Messaging.MessageReceivedEventArgs();
             typeof(Firebase.Messaging.MessageReceivedEventArgs).GetProperty("Message").SetValue(args, message);
-            var received = (System.EventHandler<Firebase.Messaging.MessageReceivedEventArgs>)typeof(Firebase.Messaging.FirebaseMessaging)
-                .GetField("MessageReceived", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+            var received = ((System.Delegate)typeof(Firebase.Messaging.FirebaseMessaging).GetField("MessageReceived", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null))
+                .GetInvocationList().Single(d => d.Target == Object.FindObjectOfType<SpaceXServices>()); // this run's (earlier tests' stay subscribed)
             int gear = profile.GetMaterialGear();
-            received(null, args);
+            received.DynamicInvoke(null, args);
             Assert.Equal(coins + 350, profile.GetCoin());
             Assert.Equal(gear + 4, profile.GetMaterialGear());
             Assert.Equal("A gift from the team", Text(lobby.giftPanel, "txtContent"));
