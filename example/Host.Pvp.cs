@@ -43,6 +43,22 @@ public static partial class Boot
             Set(c, "opponentCard", Card(Child<PVPCard>(c, "OpponentCard"), true));
         });
         Prefab<Popup>("Popup/Popup", c => Widgets(c));
+        // The war zone: one zone per zone of the server config, one gift per reward tier.
+        var war = ServerConfig.defaultConfig().warConfig;
+        Resources.Load<PvpSprite>("Pvp/PvpSprite").warZoneBgs = Blanks<Sprite>("War/ZoneBg", war.zones.Length).ToArray();
+        Prefab<ColorManager>("ColorManager", c => { c.green = Color.green; c.red = Color.red; c.grey = Color.gray; });
+        Prefab<War_Lobby>("War/War_Lobby", c =>
+        {
+            Widgets(c);
+            Set(c, "zoneItems", Many(c, "Zone", war.zones.Length, t =>
+            {
+                t.gameObject.AddComponent<Toggle>();
+                return Widgets(t.gameObject.AddComponent<War_ZoneItem>());
+            }));
+            c.listGiftWarZone = new List<ElementGiftWarZone>(Many(c, "Gift", war.rewards.Length, t => Widgets(t.gameObject.AddComponent<ElementGiftWarZone>())));
+            c.listRatioReceiveGift = Enumerable.Range(0, war.rewards.Length + 1).Select(i => (float)i / war.rewards.Length).ToArray(); // the bar's fill per tier reached
+        });
+        Prefab<War_PopupShip>("War/PopupShip", c => Widgets(c));
         Prefab<PVP_RankingReward>("Pvp/PVP_RankingReward", c =>
         {
             Widgets(c);

@@ -82,6 +82,21 @@ namespace Game.Tests
             Assert.Empty(errors);
         }
 
+        // Other players' recorded matches on the guild/war server (pvp or war), one for each level and mode given.
+        static void PostMatches(string kind, SkyForce.TypeAircraft ship, IEnumerable<int> levels, string name)
+        {
+            using (var http = new System.Net.Http.HttpClient())
+                foreach (int level in levels)
+                    foreach (var mode in new[] { SkyForce.TypeMode.Easy, SkyForce.TypeMode.Normal })
+                    {
+                        var record = new LevelInfo { version = 14, shipType = ship, levelShip = 1, level = level, mode = (int)mode, name = name, winRate = 0.5f };
+                        var body = new System.Net.Http.StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(record), System.Text.Encoding.UTF8, "application/json");
+                        http.PostAsync(ServerConfigManager.Instance.Config.brivanixLink + "/" + kind + "/SavePlayInfo", body).Result.EnsureSuccessStatusCode();
+                    }
+        }
+
+        static T Field<T>(object o, string field) => (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
+
         static string Text(object panel, string field) =>
             ((UnityEngine.UI.Text)panel.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel)).text;
 
@@ -100,23 +115,13 @@ namespace Game.Tests
             Assert.Equal("20", Text(lobby, "pvpPoint"));
             Assert.True(profile.IsBonusFirstTimePvp());
 
-            // Other players' recorded matches on the guild/war server, one for each level and mode a 1vs1 may draw.
-            using (var http = new System.Net.Http.HttpClient())
-                for (int level = 1; level <= 13; level++)
-                    foreach (var mode in new[] { SkyForce.TypeMode.Easy, SkyForce.TypeMode.Normal })
-                    {
-                        var record = new LevelInfo { version = 14, shipType = SkyForce.TypeAircraft.LarkAircraft, levelShip = 1, level = level, mode = (int)mode, name = "Rival" + level + mode, winRate = 0.5f };
-                        var body = new System.Net.Http.StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(record), System.Text.Encoding.UTF8, "application/json");
-                        http.PostAsync(ServerConfigManager.Instance.Config.brivanixLink + "/pvp/SavePlayInfo", body).Result.EnsureSuccessStatusCode();
-                    }
+            PostMatches("pvp", SkyForce.TypeAircraft.LarkAircraft, Enumerable.Range(1, 13), "Rival"); // for each level a 1vs1 may draw
             profile.SetFirstTimePlayPvp(false); // has played PvP before (a first match is against a bot)
-            var play = (UnityEngine.UI.Button)typeof(PVP_Lobby).GetField("playButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lobby);
-            play.onClick.Invoke();
+            Field<UnityEngine.UI.Button>(lobby, "playButton").onClick.Invoke();
             var matching = PVP_Matching1vs1.Instance;
-            var opponent = (PVPCard)typeof(PVP_Matching1vs1).GetField("opponentCard", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(matching);
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!opponent.playerInfo.name.text.StartsWith("Rival") && clock.ElapsedMilliseconds < 5000) { FrameLoop.Step(1 / 60f); System.Threading.Thread.Sleep(5); }
-            Assert.True(opponent.playerInfo.name.text.StartsWith("Rival"), opponent.playerInfo.name.text + string.Join("\n", errors));
+            var opponent = Field<PVPCard>(matching, "opponentCard");
+            StepUntil(() => opponent.playerInfo.name.text == "Rival");
+            Assert.Equal("Rival", opponent.playerInfo.name.text);
             TestScene.Frames(5); // the countdown, then both are ready
             Assert.Equal(1, profile.GetPvpTotalTurn());
             Assert.Equal(20 - 3, profile.GetPvpPoint()); // the loss points are held until the result
@@ -162,6 +167,7 @@ namespace Game.Tests
             Assert.Equal(Dialog(TypeContentPopup.GiftCode_existing), Send("SPACE-2"));
             Assert.Equal(Dialog(TypeContentPopup.GiftCode_NotFound), Send("NO-SUCH-CODE"));
             Assert.Equal(Dialog(TypeContentPopup.Giftcode_Expired), Send("OLD-1"));
+            Assert.Equal(diamonds + 7, profile.GetDiamond());
             Assert.Equal(coins + 300, profile.GetCoin());
 
             // A push gift arrives through the listener SpaceXServices gave Firebase Messaging.
@@ -181,6 +187,40 @@ namespace Game.Tests
             Assert.Equal(gear + 4, profile.GetMaterialGear());
             Assert.Equal("A gift from the team", Text(lobby.giftPanel, "txtContent"));
             Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void J19_TheWarLobbyTakesItsSessionFromTheGuildWarServerAndAZoneMatchMeetsACompetitorWithTheZonesShip()
+        {
+            var profile = GameManager.Instance.profileUser;
+            Data.SaveLevelReached(20); // the war opens after level 14
+            // The session's ships are those of the war matches posted: zone 0 gets the player's first ship, zone 1 one not owned.
+            PostMatches("war", SkyForce.TypeAircraft.LinnetAircraft, Enumerable.Range(1, 7), "Warrior"); // zone 0's levels
+            PostMatches("war", SkyForce.TypeAircraft.Tr15, new[] { 8 }, "Other");
+            Lobby.OpenPanelChooseMap();
+            TestScene.Frames(1, () => Lobby.mapLoader != null);
+            Field<UnityEngine.UI.Button>(Lobby.mapLoader, "WarButton").onClick.Invoke();
+            StepUntil(() => War_Lobby.Instance.isShow && Text(War_Lobby.Instance, "endInTxt") != "");
+            var war = War_Lobby.Instance;
+            long hour = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
+            Assert.InRange(profile.GetWarSessionNumber(), hour - 1, hour); // this hour's session
+            var zones = Field<War_ZoneItem[]>(war, "zoneItems");
+            Assert.True(zones[0].IsShipEnable() && zones[0].shipType == (int)SkyForce.TypeAircraft.LinnetAircraft);
+            Assert.False(zones[1].IsShipEnable());
+
+            zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = true; // a zone whose ship the player lacks
+            zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
+            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
+            Assert.True(War_PopupShip.Instance.isShow);
+            Assert.Null(ClientRoom.getCurrentRoom());
+
+            zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
+            zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
+            StepUntil(() => profile.GetWarTurn(0) == 1);
+            Assert.Equal("Warrior", ClientRoom.getCurrentRoom().PlayerManager.GetPlayerInfo(1).name);
+            Assert.Equal(1, profile.GetWarTurn(0));
+            Assert.Equal(SkyForce.GameMode.PVP_War, profile.GetCurrentGameModeSelect());
         }
     }
 }
