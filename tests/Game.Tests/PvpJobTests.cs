@@ -196,7 +196,7 @@ namespace Game.Tests
             Data.SaveLevelReached(20); // the war opens after level 14
             // The session's ships are those of the war matches posted: zone 0 gets the player's first ship, zone 1 one not owned.
             PostMatches("war", SkyForce.TypeAircraft.LinnetAircraft, Enumerable.Range(1, 7), "Warrior"); // zone 0's levels
-            PostMatches("war", SkyForce.TypeAircraft.Tr15, new[] { 8 }, "Other");
+            PostMatches("war", SkyForce.TypeAircraft.SwallowAircraft, new[] { 8 }, "Other");
             Lobby.OpenPanelChooseMap();
             TestScene.Frames(1, () => Lobby.mapLoader != null);
             Field<UnityEngine.UI.Button>(Lobby.mapLoader, "WarButton").onClick.Invoke();
