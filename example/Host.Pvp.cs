@@ -43,6 +43,13 @@ public static partial class Boot
             Set(c, "opponentCard", Card(Child<PVPCard>(c, "OpponentCard"), true));
         });
         Prefab<Popup>("Popup/Popup", c => Widgets(c));
+        Prefab<PVP_CanvasIngame1vs1>("Pvp/PVP_CanvasIngame1vs1", c =>
+        {
+            Widgets(c);
+            Set(c, "fxScore", Child<ParticleSystem>(c, "FxScore"));
+            c.player = HudPlayer(Child<PVPPlayer1vs1>(c, "Player"));
+            c.opponent = HudPlayer(Child<PVPPlayer1vs1>(c, "Opponent"));
+        });
         // The war zone: one zone per zone of the server config, one gift per reward tier.
         var war = ServerConfig.defaultConfig().warConfig;
         Resources.Load<PvpSprite>("Pvp/PvpSprite").warZoneBgs = Blanks<Sprite>("War/ZoneBg", war.zones.Length).ToArray();
@@ -97,6 +104,22 @@ public static partial class Boot
         });
     }
 
+    // The level's PvP part: the match's controller (it does nothing outside a room); the HUD parts that a 1vs1 or war
+    // match moves on the screen are UI rects.
+    static partial void PvpGamePlay()
+    {
+        Make<PvpIngameController>("PvpIngameController", c => { });
+        var mission = Object.FindObjectOfType<UIMissionIngame>();
+        if (mission != null) foreach (var e in new Component[] { mission.elementUIMissionIngame1, mission.elementUIMissionIngame2 }) UiRect(e);
+        var combo = Object.FindObjectOfType<ComboView>();
+        if (combo != null) foreach (var g in combo.GetComponentsInChildren<CanvasGroup>()) UiRect(g);
+    }
+
+    static void UiRect(Component c)
+    {
+        if (c != null && c.GetComponent<RectTransform>() == null) c.gameObject.AddComponent<RectTransform>();
+    }
+
     static partial void PvpLobby(UIMainMenuController lobby)
     {
         Widgets(Child<UIRanking>(lobby, "Ranking"));
@@ -144,6 +167,19 @@ public static partial class Boot
             card.anonymous.QuestionMarkSprite = Resources.Load<Sprite>("Pvp/Card/QuestionMark");
         }
         return card;
+    }
+
+    // A player's bar in the match's HUD.
+    static PVPPlayer1vs1 HudPlayer(PVPPlayer1vs1 p)
+    {
+        Widgets(p);
+        Set(p, "flagLoader", Flag(p, "Flag"));
+        Set(p, "shieldItems", Many(p, "ShieldItem", 10, t => t.gameObject.AddComponent<Image>())); // the shield's pips
+        Set(p, "skullAnim", Child<Animator>(p, "Skull"));
+        var ship = Widgets(Child<ElementShipProfile>(p, "Ship"));
+        Set(ship, "light", Child<ParticleSystem>(ship, "Light"));
+        Set(p, "elementShip", ship);
+        return p;
     }
 
     static PVP_Gift Gift(PVP_Gift g)
