@@ -66,6 +66,32 @@ public static partial class Boot
             c.listRatioReceiveGift = Enumerable.Range(0, war.rewards.Length + 1).Select(i => (float)i / war.rewards.Length).ToArray(); // the bar's fill per tier reached
         });
         Prefab<War_PopupShip>("War/PopupShip", c => Widgets(c));
+        // A match's end: the results, the rank-up gift, the rematch and lucky-card popups.
+        Prefab<OkCancelPopup>("Popup/OkCancelPopup", c => Widgets(c));
+        Prefab<PVP_Result1vs1>("Pvp/PVP_Result1vs1", c =>
+        {
+            c.gameObject.AddComponent<Animator>();
+            Art(Widgets(c), "Pvp/Result");
+            c.playerCard = Card(Child<PVPCard>(c, "PlayerCard"), false);
+            c.opponentCard = Card(Child<PVPCard>(c, "OpponentCard"), true);
+            c.red = Color.red; c.green = Color.green;
+        });
+        Prefab<War_Result>("Pvp/War_Result", c =>
+        {
+            c.animator = c.gameObject.AddComponent<Animator>();
+            Art(Widgets(c), "Pvp/Result");
+            c.playerCard = Card(Child<PVPCard>(c, "PlayerCard"), false);
+            c.opponentCard = Card(Child<PVPCard>(c, "OpponentCard"), true);
+            Set(c, "fail_playerCard", Card(Child<PVPCard>(c, "FailPlayerCard"), false));
+            c.red = Color.red; c.green = Color.green;
+        });
+        Prefab<PVP_RankUp>("Pvp/PVP_RankUp", c =>
+        {
+            Widgets(c);
+            c.gifts = Gift(Child<PVP_Gift>(c, "Gifts"));
+        });
+        Prefab<PVP_RematchPopup>("Pvp/PVP_RematchPopup", c => Widgets(c));
+        Prefab<PVP_LuckyCard>("Pvp/PVP_LuckyCard", c => Widgets(c));
         Prefab<PVP_RankingReward>("Pvp/PVP_RankingReward", c =>
         {
             Widgets(c);
