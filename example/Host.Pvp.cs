@@ -92,6 +92,11 @@ public static partial class Boot
         });
         Prefab<PVP_RematchPopup>("Pvp/PVP_RematchPopup", c => Widgets(c));
         Prefab<PVP_LuckyCard>("Pvp/PVP_LuckyCard", c => Widgets(c));
+        // The medal shops (offers in data/DataShopPvP.json and DataShopWarZone.json, set on the lobby) and their offer tile.
+        var tile = Widgets(PrefabObject("ElementShopMedal").AddComponent<ElementShopCoin>());
+        tile.txtNameProduct = Child<UILocalize>(tile, "Name");
+        Prefab<ShopPVPController>("UI/UIShop/UIShopIngame/CanvasShopPvp", c => { Widgets(c); c.prefabsElementShopCoin = tile.gameObject; });
+        Prefab<ShopWarZoneController>("UI/UIShop/UIShopIngame/CanvasShopWasZone", c => { Widgets(c); c.prefabsElementShopCoin = tile.gameObject; });
         Prefab<PVP_RankingReward>("Pvp/PVP_RankingReward", c =>
         {
             Widgets(c);
@@ -149,6 +154,8 @@ public static partial class Boot
     static partial void PvpLobby(UIMainMenuController lobby)
     {
         Widgets(Child<UIRanking>(lobby, "Ranking"));
+        lobby.dataLobby.dataShopPvP = Asset<DataShopCoinConfig>("DataShopPvP");
+        lobby.dataLobby.dataShopWarZone = Asset<DataShopCoinConfig>("DataShopWarZone");
         // The rewards a gift code or a push gift may name, each with its (blank) icon.
         var gifts = lobby.dataLobby.giftDatabase = ScriptableObject.CreateInstance<GiftDatabase>();
         gifts.giftList = new Dictionary<GiftCodeType, DataGift>();
@@ -211,7 +218,7 @@ public static partial class Boot
     static PVP_Gift Gift(PVP_Gift g)
     {
         Widgets(g);
-        g.checks = Many(g, "Check", 1, t => t.gameObject);
+        g.checks = Many(g, "Check", 1, t => t.gameObject.AddComponent<Image>().gameObject); // the received mark
         return g;
     }
 

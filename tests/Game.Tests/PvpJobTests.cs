@@ -101,9 +101,14 @@ namespace Game.Tests
             ((UnityEngine.UI.Text)panel.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel)).text;
 
         [Fact]
-        public void J18_TheFirstLobbyVisitStartsASeasonWithItsBonusAndA1vs1MatchMeetsACompetitorFromTheGuildWarServer()
+        public void J18_PvpLobbySeasonBonusMedalShopAndA1vs1WonAgainstACompetitorFromTheGuildWarServerThenRankGiftAndRematch()
         {
             var profile = GameManager.Instance.profileUser;
+            PVPControler.Instance.ShowLobbyFromMainMenu(); // level 1: PvP is still locked
+            Assert.True(DialogAttentionController.Instance.isShow);
+            Assert.False(SingletonUIPopup<PVP_Lobby>.Instantiated);
+            DialogAttentionController.Instance.btnClose.onClick.Invoke();
+
             Data.SaveLevelReached(10); // PvP opens after level levelUnlock (4)
             PVPControler.Instance.ShowLobbyFromMainMenu();
             TestScene.Frames(1);
@@ -113,18 +118,48 @@ namespace Game.Tests
             Assert.InRange(profile.GetPvpSessionNumber(), hour - 1, hour); // this hour's season
             Assert.Equal(20, profile.GetPvpPoint()); // the first-time bonus
             Assert.Equal("20", Text(lobby, "pvpPoint"));
-            Assert.True(profile.IsBonusFirstTimePvp());
+
+            // The medal shop: 7 medals buy one 5-medal offer of gear, not a second.
+            profile.AddPvpMedal(7);
+            int gear = profile.GetMaterialGear();
+            Field<UnityEngine.UI.Button>(lobby, "pvpButton").onClick.Invoke();
+            TestScene.Frames(1);
+            var offer = Lobby.shopPVPController.GetComponentsInChildren<ElementShopCoin>()[0];
+            offer.ClickBtnPurchase();
+            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
+            Assert.Equal(2, profile.GetPvPMedal());
+            Assert.Equal(gear + 10, profile.GetMaterialGear());
+            offer.ClickBtnPurchase();
+            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
+            Assert.Equal(2, profile.GetPvPMedal());
+            Assert.True(Field<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow);
+            Lobby.shopPVPController.Back();
 
             PostMatches("pvp", SkyForce.TypeAircraft.LarkAircraft, Enumerable.Range(1, 13), "Rival"); // for each level a 1vs1 may draw
             profile.SetFirstTimePlayPvp(false); // has played PvP before (a first match is against a bot)
             Field<UnityEngine.UI.Button>(lobby, "playButton").onClick.Invoke();
-            var matching = PVP_Matching1vs1.Instance;
-            var opponent = Field<PVPCard>(matching, "opponentCard");
+            var opponent = Field<PVPCard>(PVP_Matching1vs1.Instance, "opponentCard");
             StepUntil(() => opponent.playerInfo.name.text == "Rival");
             Assert.Equal("Rival", opponent.playerInfo.name.text);
-            TestScene.Frames(5); // the countdown, then both are ready
-            Assert.Equal(1, profile.GetPvpTotalTurn());
+            TestScene.Frames(5, () => profile.GetPvpTotalTurn() == 1); // the countdown, then both are ready
             Assert.Equal(20 - 3, profile.GetPvpPoint()); // the loss points are held until the result
+
+            TestScene.Frames(30, () => SingletonUICanvas<PVP_Result1vs1>.Instantiated && PVP_Result1vs1.Instance.isShow);
+            Assert.Equal(1, profile.GetPvpWinTurn());
+            Assert.Equal(20 + 5, profile.GetPvpPoint()); // a win below G3
+            Assert.Equal(2 + 1, profile.GetPvPMedal());
+            Assert.True(PVP_RankUp.Instance.isShow); // 25 points reach the second rank: the first rank's gift
+            int coins = profile.GetCoin(), diamonds = profile.GetDiamond();
+            Field<UnityEngine.UI.Button>(PVP_RankUp.Instance, "claimButton").onClick.Invoke();
+            TestScene.Frames(1);
+            var gift = ServerConfig.PvpConfig.rewardList[0];
+            Assert.Equal(coins + gift.nCoin, profile.GetCoin());
+            Assert.Equal(diamonds + gift.nDiamond, profile.GetDiamond());
+            Assert.Equal(3 + gift.nMedal, profile.GetPvPMedal());
+
+            Field<UnityEngine.UI.Button>(PVP_Result1vs1.Instance, "rematchButton").onClick.Invoke(); // the coin stake (0) is covered
+            TestScene.Frames(5, () => profile.GetPvpTotalTurn() == 2);
+            Assert.Equal(2, profile.GetPvpTotalTurn());
             Assert.Empty(errors);
         }
 
