@@ -149,6 +149,7 @@ namespace Game.Tests
             Assert.Equal(20 + 5, profile.GetPvpPoint()); // a win below G3
             Assert.Equal(2 + 1, profile.GetPvPMedal());
             Assert.True(PVP_RankUp.Instance.isShow); // 25 points reach the second rank: the first rank's gift
+            TestScene.Frames(0.1f);
             int coins = profile.GetCoin(), diamonds = profile.GetDiamond();
             Field<UnityEngine.UI.Button>(PVP_RankUp.Instance, "claimButton").onClick.Invoke();
             TestScene.Frames(1);
@@ -247,7 +248,7 @@ namespace Game.Tests
             zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
             Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
             Assert.True(War_PopupShip.Instance.isShow);
-            Assert.Null(ClientRoom.getCurrentRoom());
+            Assert.True(ClientRoom.getCurrentRoom() == null);
 
             zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
             zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = true;
