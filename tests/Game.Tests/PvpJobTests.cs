@@ -23,6 +23,7 @@ namespace Game.Tests
         public override void Dispose()
         {
             Application.logMessageReceived -= onLog;
+            PhotonNetwork.offlineMode = false; // leaves the match's offline room, which outlives the scene
             base.Dispose();
             Identifier(oldIdentifier);
         }
@@ -159,7 +160,7 @@ namespace Game.Tests
             Assert.Equal(3 + gift.nMedal, profile.GetPvPMedal());
 
             Field<UnityEngine.UI.Button>(PVP_Result1vs1.Instance, "rematchButton").onClick.Invoke(); // the coin stake (0) is covered
-            TestScene.Frames(5, () => profile.GetPvpTotalTurn() == 2);
+            TestScene.Frames(15, () => profile.GetPvpTotalTurn() == 2); // once the competitor agrees
             Assert.Equal(2, profile.GetPvpTotalTurn());
             Assert.Empty(errors);
         }
