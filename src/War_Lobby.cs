@@ -416,6 +416,7 @@ public class War_Lobby : SingletonUICanvasAutoClose<War_Lobby>
     void OnJoinSuccess()
     {
         Debug.Log("Join Success");
+        SingletonUICanvas<WaitingCanvas>.Instance.Hide();
         ClientRoom currentRoom = ClientRoom.getCurrentRoom();
         currentRoom.PvpOnPlayerJoin = OnPlayerJoin;
         currentRoom.PvpOnPlayerExit = OnPlayerExit;

@@ -241,6 +241,20 @@ namespace Game.Tests
             var war = War_Lobby.Instance;
             long hour = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
             Assert.InRange(profile.GetWarSessionNumber(), hour - 1, hour); // this hour's session
+            // The war medal shop: 3 medals buy one 2-medal offer of gear, not a second.
+            profile.AddWarMedal(3);
+            int gear = profile.GetMaterialGear();
+            Field<UnityEngine.UI.Button>(war, "warShopButton").onClick.Invoke();
+            TestScene.Frames(1);
+            var offer = Lobby.shopWarZoneController.GetComponentsInChildren<ElementShopCoin>()[0];
+            offer.ClickBtnPurchase();
+            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
+            offer.ClickBtnPurchase();
+            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
+            Assert.Equal(1, profile.GetWarMedal());
+            Assert.Equal(gear + 10, profile.GetMaterialGear());
+            Lobby.shopWarZoneController.Back();
+
             var zones = Field<War_ZoneItem[]>(war, "zoneItems");
             Assert.True(zones[0].IsShipEnable() && zones[0].shipType == (int)SkyForce.TypeAircraft.LinnetAircraft);
             Assert.False(zones[1].IsShipEnable());
@@ -258,6 +272,12 @@ namespace Game.Tests
             Assert.Equal("Warrior", ClientRoom.getCurrentRoom().PlayerManager.GetPlayerInfo(1).name);
             Assert.Equal(1, profile.GetWarTurn(0));
             Assert.Equal(SkyForce.GameMode.PVP_War, profile.GetCurrentGameModeSelect());
+            int coins = profile.GetCoin();
+            TestScene.Frames(30, () => SingletonUICanvas<War_Result>.Instantiated && War_Result.Instance.isShow);
+            var zone = Helper.WarConfig.zones[0];
+            Assert.Equal(coins + zone.coin, profile.GetCoin()); // a won zone match pays the zone's coins and medals
+            Assert.Equal(1 + zone.medal, profile.GetWarMedal());
+            Assert.Empty(errors);
         }
     }
 }
