@@ -22,19 +22,20 @@ public static class BrivaNixServer
     private static readonly List<LevelInfo> pvpRecords = new List<LevelInfo>();
     private static readonly List<LevelInfo> warRecords = new List<LevelInfo>();
 
-    // Starts the server on a free port (records start empty) and returns its base URL, e.g. http://127.0.0.1:5123
+    // Starts the server on a free port (once) and returns its base URL, e.g. http://127.0.0.1:5123; every call starts a
+    // new run: no records.
     public static string Start()
     {
-        if (listener != null) return baseUrl;
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
         lock (gate)
         {
             pvpRecords.Clear();
             warRecords.Clear();
         }
+        if (listener != null) return baseUrl;
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
         baseUrl = "http://127.0.0.1:" + port;
         listener = new HttpListener();
         listener.Prefixes.Add(baseUrl + "/");
