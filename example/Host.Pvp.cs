@@ -1,5 +1,6 @@
-// The host's servers and PvP part: the guild/war and gift-code servers on this machine, the PvP and ranking panels in
-// the Resources folder, the lobby's ranking tab and the gift-code panels.
+// The host's servers and PvP part: the guild/war and gift-code servers on this machine; in the Resources folder the PvP,
+// war, match-end, medal-shop, ranking and gift-code panels; the lobby's ranking tab, medal-shop offers and gift list; the
+// level's PvP controller.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J18 PvP, J20 leaderboards, J27 gift codes and push gifts, from the lobby.
+    // J18 PvP, J19 war zone, J20 leaderboards, J27 gift codes and push gifts, from the lobby.
     public class PvpJobTests : LobbyTest
     {
         // A store install: its identifier passes the installer check, so the player is no cheater and the game posts the
@@ -53,36 +53,6 @@ namespace Game.Tests
         static string[] Rows<T>(Component board, System.Func<T, string> text) where T : Component =>
             board.GetComponentsInChildren<EnhancedUI.EnhancedScroller.EnhancedScroller>()[0].GetComponentsInChildren<T>().Select(text).ToArray();
 
-        [Fact]
-        public void J20_TheCoinAndPvpBoardsRankThePlayersOwnPostedFiguresAmongOtherPlayers()
-        {
-            OtherPlayer("rival-top", 99000000, 90000);
-            OtherPlayer("rival-low", 1, 1);
-            var profile = GameManager.Instance.profileUser;
-            profile.AddCoin(1234, "test"); // the game posts the player's coins itself
-            profile.AddPvpPoint(37);
-            Data.SaveLevelReached(10); // PvP opens after level levelUnlock (4)
-            PVPControler.Instance.ShowRanking(); // signs in to PvP and posts the player's points
-            TestScene.Frames(0.5f);
-            string me = profile.username;
-
-            var ranking = Object.FindObjectOfType<UIRanking>();
-            ranking.OnClickRankingCoins();
-            TestScene.Frames(1);
-            var coins = Rows<War_Ranking_Item>(ranking.panelRanking, r => r.txtName.text + ":" + r.txtPoint.text).ToList();
-            int mine = coins.IndexOf(me + ":" + profile.GetCoin());
-            Assert.True(coins.IndexOf("rival-top:99000000") < mine && mine < coins.IndexOf("rival-low:1"), string.Join(", ", coins));
-            Assert.Equal("" + profile.GetCoin(), ranking.panelRanking.myRank.txtPoint.text);
-
-            ranking.OnClickRankingPvP();
-            TestScene.Frames(1);
-            var points = Rows<PVPRankingItem>(PVP_RankingReward.Instance, r => r.name.text + ":" + r.pvpPoint.text).ToList();
-            Assert.Equal(37 + 20, profile.GetPvpPoint()); // with the first-time bonus of the season the PvP sign-in started
-            mine = points.IndexOf(me + ":57");
-            Assert.True(points.IndexOf("rival-top:90000") < mine && mine < points.IndexOf("rival-low:1"), string.Join(", ", points));
-            Assert.Empty(errors);
-        }
-
         // Other players' recorded matches on the guild/war server (pvp or war), one for each level and mode given.
         static void PostMatches(string kind, SkyForce.TypeAircraft ship, IEnumerable<int> levels, string name)
         {
@@ -98,8 +68,14 @@ namespace Game.Tests
 
         static T Field<T>(object o, string field) => (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
 
-        static string Text(object panel, string field) =>
-            ((UnityEngine.UI.Text)panel.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel)).text;
+        static string Text(object panel, string field) => Field<UnityEngine.UI.Text>(panel, field).text;
+
+        // Steps frames until done() or five seconds of wall time pass (the servers answer over real HTTP).
+        static void StepUntil(System.Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 5000) { FrameLoop.Step(1 / 60f); System.Threading.Thread.Sleep(5); }
+        }
 
         [Fact]
         public void J18_PvpLobbySeasonBonusMedalShopAndA1vs1WonAgainstACompetitorFromTheGuildWarServerThenRankGiftAndRematch()
@@ -165,11 +141,87 @@ namespace Game.Tests
             Assert.Empty(errors);
         }
 
-        // Steps frames until done() or five seconds of wall time pass (the gift-code request is real HTTP).
-        static void StepUntil(System.Func<bool> done)
+        [Fact]
+        public void J19_TheWarLobbyTakesItsSessionFromTheGuildWarServerAndAZoneMatchMeetsACompetitorWithTheZonesShip()
         {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && clock.ElapsedMilliseconds < 5000) { FrameLoop.Step(1 / 60f); System.Threading.Thread.Sleep(5); }
+            var profile = GameManager.Instance.profileUser;
+            Data.SaveLevelReached(20); // the war opens after level 14
+            // The session's ships are those of the war matches posted: zone 0 gets the player's first ship, zone 1 one not owned.
+            PostMatches("war", SkyForce.TypeAircraft.LinnetAircraft, Enumerable.Range(1, 7), "Warrior"); // zone 0's levels
+            PostMatches("war", SkyForce.TypeAircraft.SwallowAircraft, new[] { 8 }, "Other");
+            Lobby.OpenPanelChooseMap();
+            TestScene.Frames(1, () => Lobby.mapLoader != null);
+            Field<UnityEngine.UI.Button>(Lobby.mapLoader, "WarButton").onClick.Invoke();
+            StepUntil(() => War_Lobby.Instance.isShow && Text(War_Lobby.Instance, "endInTxt") != "");
+            var war = War_Lobby.Instance;
+            long hour = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
+            Assert.InRange(profile.GetWarSessionNumber(), hour - 1, hour); // this hour's session
+            // The war medal shop: 3 medals buy one 2-medal offer of gear, not a second.
+            profile.AddWarMedal(3);
+            int gear = profile.GetMaterialGear();
+            Field<UnityEngine.UI.Button>(war, "warShopButton").onClick.Invoke();
+            TestScene.Frames(1);
+            var offer = Lobby.shopWarZoneController.GetComponentsInChildren<ElementShopCoin>()[0];
+            offer.ClickBtnPurchase();
+            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
+            offer.ClickBtnPurchase();
+            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
+            Assert.Equal(1, profile.GetWarMedal());
+            Assert.Equal(gear + 10, profile.GetMaterialGear());
+            Lobby.shopWarZoneController.Back();
+
+            var zones = Field<War_ZoneItem[]>(war, "zoneItems");
+            Assert.True(zones[0].IsShipEnable() && zones[0].shipType == (int)SkyForce.TypeAircraft.LinnetAircraft);
+            Assert.False(zones[1].IsShipEnable());
+
+            zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = true; // a zone whose ship the player lacks
+            zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
+            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
+            Assert.True(War_PopupShip.Instance.isShow);
+            Assert.True(ClientRoom.getCurrentRoom() == null);
+
+            zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
+            zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
+            StepUntil(() => profile.GetWarTurn(0) == 1);
+            Assert.Equal("Warrior", ClientRoom.getCurrentRoom().PlayerManager.GetPlayerInfo(1).name);
+            Assert.Equal(1, profile.GetWarTurn(0));
+            Assert.Equal(SkyForce.GameMode.PVP_War, profile.GetCurrentGameModeSelect());
+            int coins = profile.GetCoin();
+            TestScene.Frames(30, () => SingletonUICanvas<War_Result>.Instantiated && War_Result.Instance.isShow);
+            var zone = Helper.WarConfig.zones[0];
+            Assert.Equal(coins + zone.coin, profile.GetCoin()); // a won zone match pays the zone's coins and medals
+            Assert.Equal(1 + zone.medal, profile.GetWarMedal());
+            Assert.Empty(errors);
+        }
+        [Fact]
+        public void J20_TheCoinAndPvpBoardsRankThePlayersOwnPostedFiguresAmongOtherPlayers()
+        {
+            OtherPlayer("rival-top", 99000000, 90000);
+            OtherPlayer("rival-low", 1, 1);
+            var profile = GameManager.Instance.profileUser;
+            profile.AddCoin(1234, "test"); // the game posts the player's coins itself
+            profile.AddPvpPoint(37);
+            Data.SaveLevelReached(10); // PvP opens after level levelUnlock (4)
+            PVPControler.Instance.ShowRanking(); // signs in to PvP and posts the player's points
+            TestScene.Frames(0.5f);
+            string me = profile.username;
+
+            var ranking = Object.FindObjectOfType<UIRanking>();
+            ranking.OnClickRankingCoins();
+            TestScene.Frames(1);
+            var coins = Rows<War_Ranking_Item>(ranking.panelRanking, r => r.txtName.text + ":" + r.txtPoint.text).ToList();
+            int mine = coins.IndexOf(me + ":" + profile.GetCoin());
+            Assert.True(coins.IndexOf("rival-top:99000000") < mine && mine < coins.IndexOf("rival-low:1"), string.Join(", ", coins));
+            Assert.Equal("" + profile.GetCoin(), ranking.panelRanking.myRank.txtPoint.text);
+
+            ranking.OnClickRankingPvP();
+            TestScene.Frames(1);
+            var points = Rows<PVPRankingItem>(PVP_RankingReward.Instance, r => r.name.text + ":" + r.pvpPoint.text).ToList();
+            Assert.Equal(37 + 20, profile.GetPvpPoint()); // with the first-time bonus of the season the PvP sign-in started
+            mine = points.IndexOf(me + ":57");
+            Assert.True(points.IndexOf("rival-top:90000") < mine && mine < points.IndexOf("rival-low:1"), string.Join(", ", points));
+            Assert.Empty(errors);
         }
 
         [Fact]
@@ -223,60 +275,6 @@ namespace Game.Tests
             Assert.Equal(coins + 350, profile.GetCoin());
             Assert.Equal(gear + 4, profile.GetMaterialGear());
             Assert.Equal("A gift from the team", Text(lobby.giftPanel, "txtContent"));
-            Assert.Empty(errors);
-        }
-
-        [Fact]
-        public void J19_TheWarLobbyTakesItsSessionFromTheGuildWarServerAndAZoneMatchMeetsACompetitorWithTheZonesShip()
-        {
-            var profile = GameManager.Instance.profileUser;
-            Data.SaveLevelReached(20); // the war opens after level 14
-            // The session's ships are those of the war matches posted: zone 0 gets the player's first ship, zone 1 one not owned.
-            PostMatches("war", SkyForce.TypeAircraft.LinnetAircraft, Enumerable.Range(1, 7), "Warrior"); // zone 0's levels
-            PostMatches("war", SkyForce.TypeAircraft.SwallowAircraft, new[] { 8 }, "Other");
-            Lobby.OpenPanelChooseMap();
-            TestScene.Frames(1, () => Lobby.mapLoader != null);
-            Field<UnityEngine.UI.Button>(Lobby.mapLoader, "WarButton").onClick.Invoke();
-            StepUntil(() => War_Lobby.Instance.isShow && Text(War_Lobby.Instance, "endInTxt") != "");
-            var war = War_Lobby.Instance;
-            long hour = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
-            Assert.InRange(profile.GetWarSessionNumber(), hour - 1, hour); // this hour's session
-            // The war medal shop: 3 medals buy one 2-medal offer of gear, not a second.
-            profile.AddWarMedal(3);
-            int gear = profile.GetMaterialGear();
-            Field<UnityEngine.UI.Button>(war, "warShopButton").onClick.Invoke();
-            TestScene.Frames(1);
-            var offer = Lobby.shopWarZoneController.GetComponentsInChildren<ElementShopCoin>()[0];
-            offer.ClickBtnPurchase();
-            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
-            offer.ClickBtnPurchase();
-            Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
-            Assert.Equal(1, profile.GetWarMedal());
-            Assert.Equal(gear + 10, profile.GetMaterialGear());
-            Lobby.shopWarZoneController.Back();
-
-            var zones = Field<War_ZoneItem[]>(war, "zoneItems");
-            Assert.True(zones[0].IsShipEnable() && zones[0].shipType == (int)SkyForce.TypeAircraft.LinnetAircraft);
-            Assert.False(zones[1].IsShipEnable());
-
-            zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = true; // a zone whose ship the player lacks
-            zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
-            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
-            Assert.True(War_PopupShip.Instance.isShow);
-            Assert.True(ClientRoom.getCurrentRoom() == null);
-
-            zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
-            zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
-            StepUntil(() => profile.GetWarTurn(0) == 1);
-            Assert.Equal("Warrior", ClientRoom.getCurrentRoom().PlayerManager.GetPlayerInfo(1).name);
-            Assert.Equal(1, profile.GetWarTurn(0));
-            Assert.Equal(SkyForce.GameMode.PVP_War, profile.GetCurrentGameModeSelect());
-            int coins = profile.GetCoin();
-            TestScene.Frames(30, () => SingletonUICanvas<War_Result>.Instantiated && War_Result.Instance.isShow);
-            var zone = Helper.WarConfig.zones[0];
-            Assert.Equal(coins + zone.coin, profile.GetCoin()); // a won zone match pays the zone's coins and medals
-            Assert.Equal(1 + zone.medal, profile.GetWarMedal());
             Assert.Empty(errors);
         }
     }
