@@ -26,7 +26,6 @@ public static partial class Boot
 
     static partial void PvpResources()
     {
-        Prefab<DialogBehaviour>("CanvasPopupGeneral", c => Widgets(c)); // the general dialog (the gift-code answers' dialogs)
         Prefab<PVPControler>("Pvp/PVPController", c => { });
         Prefab<PVP_Lobby>("Pvp/PVP_Lobby", c =>
         {
