@@ -42,6 +42,11 @@ public static partial class Boot
             Set(c, "playerCard", Card(Child<PVPCard>(c, "PlayerCard"), false));
             Set(c, "opponentCard", Card(Child<PVPCard>(c, "OpponentCard"), true));
         });
+        Prefab<PVP_Matching1vs3>("Pvp/PVP_Matching1vs3", c =>
+        {
+            Widgets(c);
+            Set(c, "cards", Many(c, "Card", 4, t => Card(t.gameObject.AddComponent<PVPCard>(), t.name != "Card0"))); // the player, then three opponents
+        });
         Prefab<Popup>("Popup/Popup", c => Widgets(c));
         Prefab<PVP_CanvasIngame1vs1>("Pvp/PVP_CanvasIngame1vs1", c =>
         {
@@ -50,6 +55,13 @@ public static partial class Boot
             c.player = HudPlayer(Child<PVPPlayer1vs1>(c, "Player"));
             c.opponent = HudPlayer(Child<PVPPlayer1vs1>(c, "Opponent"));
         });
+        Prefab<PVP_UIPlayer>("Pvp/PVP_UIPlayer", c => c.players = Many(c, "Player", 4, t =>
+        {
+            var p = Widgets(t.gameObject.AddComponent<PVPPlayer>());
+            Set(p, "flagLoader", Flag(p, "Flag"));
+            Set(p, "elementShip", Ship(p));
+            return p;
+        }));
         // The war zone: one zone per zone of the server config, one gift per reward tier.
         var war = ServerConfig.defaultConfig().warConfig;
         Resources.Load<PvpSprite>("Pvp/PvpSprite").warZoneBgs = Blanks<Sprite>("War/ZoneBg", war.zones.Length).ToArray();
@@ -89,6 +101,16 @@ public static partial class Boot
         {
             Widgets(c);
             c.gifts = Gift(Child<PVP_Gift>(c, "Gifts"));
+        });
+        Prefab<PVP_Result1vs3>("Pvp/PVP_Result1vs3", c =>
+        {
+            Widgets(c);
+            Set(c, "resultItem", Many(c, "Item", 4, t =>
+            {
+                var item = Widgets(t.gameObject.AddComponent<PVP1vs3ResultItem>());
+                Set(item, "elementShip", Ship(item));
+                return item;
+            }));
         });
         Prefab<PVP_RematchPopup>("Pvp/PVP_RematchPopup", c => Widgets(c));
         Prefab<PVP_LuckyCard>("Pvp/PVP_LuckyCard", c => Widgets(c));
@@ -175,8 +197,7 @@ public static partial class Boot
     {
         Widgets(card);
         var side = Child<Transform>(card, "Player");
-        var ship = Widgets(Child<ElementShipProfile>(side, "Ship"));
-        Set(ship, "light", Child<ParticleSystem>(ship, "Light"));
+        var ship = Ship(side);
         card.playerInfo = new PVPCard_PlayerInfo
         {
             container = side.gameObject,
@@ -209,10 +230,16 @@ public static partial class Boot
         Set(p, "flagLoader", Flag(p, "Flag"));
         Set(p, "shieldItems", Many(p, "ShieldItem", 10, t => t.gameObject.AddComponent<Image>())); // the shield's pips
         Set(p, "skullAnim", Child<Animator>(p, "Skull"));
-        var ship = Widgets(Child<ElementShipProfile>(p, "Ship"));
-        Set(ship, "light", Child<ParticleSystem>(ship, "Light"));
-        Set(p, "elementShip", ship);
+        Set(p, "elementShip", Ship(p));
         return p;
+    }
+
+    // A ship's picture, rarity and level on a card or a player's bar.
+    static ElementShipProfile Ship(Component parent)
+    {
+        var ship = Widgets(Child<ElementShipProfile>(parent, "Ship"));
+        Set(ship, "light", Child<ParticleSystem>(ship, "Light"));
+        return ship;
     }
 
     static PVP_Gift Gift(PVP_Gift g)

@@ -136,9 +136,31 @@ namespace Game.Tests
             Assert.Equal(3 + gift.nMedal, profile.GetPvPMedal());
 
             Field<UnityEngine.UI.Button>(PVP_Result1vs1.Instance, "rematchButton").onClick.Invoke(); // the coin stake (0) is covered
-            TestScene.Frames(15, () => profile.GetPvpTotalTurn() == 2); // once the competitor agrees
-            Assert.Equal(2, profile.GetPvpTotalTurn());
+            Assert.True(PVP_RematchPopup.Instance.isShow); // asked of the competitor, who may take it or leave
+            Assert.Equal(string.Format(LocalizePvp.lb_rematch_waitingAccept, "Rival"), Text(PVP_RematchPopup.Instance, "waitingTxt"));
             Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void J18_A1vs3MatchAgainstThreeCompetitorsSettlesThePlayersPlace()
+        {
+            var profile = GameManager.Instance.profileUser;
+            Data.SaveLevelReached(10);
+            PostMatches("pvp", SkyForce.TypeAircraft.LarkAircraft, Enumerable.Range(1, 13), "Rival");
+            PVPControler.Instance.ShowLobbyFromMainMenu();
+            TestScene.Frames(1);
+            Field<UnityEngine.UI.Toggle>(PVP_Lobby.Instance, "tog1vs1").isOn = false; // 1vs3 chosen
+            Field<UnityEngine.UI.Button>(PVP_Lobby.Instance, "playButton").onClick.Invoke();
+            Assert.True(PVP_Matching1vs3.Instance.isShow);
+            TestScene.Frames(40, () => SingletonUICanvas<PVP_Result1vs3>.Instantiated && PVP_Result1vs3.Instance.isShow);
+            TestScene.Frames(0.1f);
+            var rows = PVP_Result1vs3.Instance.GetComponentsInChildren<PVP1vs3ResultItem>();
+            Assert.Equal(4, rows.Length);
+            var mine = rows.Single(r => r.name.text == profile.username);
+            Assert.Equal(1, profile.GetPvpTotalTurn());
+            Assert.Equal(20 + int.Parse(mine.pvpPoint.text), profile.GetPvpPoint()); // the first-time bonus and the place's points
+            // The competitors' flags are fetched from the flag site the code names, which nothing here serves.
+            Assert.Empty(errors.Where(e => !e.Contains("countryflags")));
         }
 
         [Fact]
