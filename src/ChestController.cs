@@ -706,8 +706,8 @@ public class ChestController : UICanvas
             {
                 HideAllStatusRareOne();
                 rareCoin.SetActive(true);
-                // numShowVideoRare is not incremented or saved here, so the daily limit rests on
-                // the count read in CheckChestRare.
+                numShowVideoRare++;
+                Singleton<PlayerDataManager>.Instance.SetCountShowVideo(numShowVideoRare);
                 if (numShowVideoRare < maxShowVideoRare)
                 {
                     isWaitShowVideoAds_ChestRare = true;

@@ -39,11 +39,11 @@ public class DailyBonusController : UICanvas
         // The stored count is the number of days already claimed, so it is also the zero-based
         // index of today's cell.
         today = Singleton<PlayerDataManager>.Instance.GetDailyBonusCount();
-       // After the 30th claim a new day starts the cycle again from index 0.
+       // After the 30th claim a new day starts the cycle again from index 0, on the second table.
        if (today == 30 && isNewDay)
        {
            today = 0;
-           PlayerPrefs.GetInt("Check30Day", 1);
+           PlayerPrefs.SetInt("Check30Day", 1);
        }
         // Picks which reward table to use; the second table is used once the Check30Day key is
         // nonzero or Butterfly is already owned.

@@ -68,13 +68,14 @@ public class GiftPanel : UICanvas
         {
             listGift = new List<UIGift>();
         }
+        HideAllGift();
         UIGift uiGift;
         for (var i = 0; i < numData; i++)
         {
             if (UIMainMenuController.Instance.dataLobby.giftDatabase.giftList.ContainsKey(listDataGift[i].giftType))
             {
                 // The slot index is the gift's position in the input, so a skipped gift leaves its
-                // slot untouched rather than compacting the list.
+                // slot hidden rather than compacting the list.
                 if (numGift > i)
                 {
                     uiGift = listGift[i];

@@ -15,6 +15,7 @@ public class QuestController : SerializedMonoBehaviour
 
     [SerializeField] private Transform content;
     public DailyQuestController dailyQuestController;
+    public ProgressQuestController progressQuestController;
 
     [SerializeField] private GameObject gNotiDailyQuest;
 
@@ -39,6 +40,7 @@ public class QuestController : SerializedMonoBehaviour
             return;
         isInitQuest = true;
         dailyQuestController.Init();
+        progressQuestController.Init();
 
         string _timeResetDailyQuest = Singleton<PlayerDataManager>.Instance.GetTimeResetDailyQuest();
 
@@ -109,6 +111,7 @@ public class QuestController : SerializedMonoBehaviour
     public void OpenPanelDailyQuest()
     {
         dailyQuestController.Show(true);
+        progressQuestController.Show(true);
     }    
 
     public void UpdateUIQuest()

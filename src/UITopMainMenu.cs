@@ -282,8 +282,9 @@ public class UITopMainMenu : MonoBehaviour
             return 0;
         }
         // At the cap, the saved time is reset to now, so time spent full does not turn into energy
-        // later.
+        // later, and the next point takes a whole interval.
         Singleton<PlayerDataManager>.Instance.SaveTimeEnergy(DateTime.Now.ToString());
+        tmpTimeCountDownEnergy = UITopMainMenu.timeCountDownEnergy;
         return 0;
     }
     #endregion
