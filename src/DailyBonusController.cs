@@ -39,7 +39,7 @@ public class DailyBonusController : UICanvas
         // The stored count is the number of days already claimed, so it is also the zero-based
         // index of today's cell.
         today = Singleton<PlayerDataManager>.Instance.GetDailyBonusCount();
-       // After the 30th claim a new day starts the cycle again from index 0, on the second table.
+       // After the 30th claim a new day starts the cycle again from index 0.
        if (today == 30 && isNewDay)
        {
            today = 0;

@@ -282,7 +282,7 @@ public class UITopMainMenu : MonoBehaviour
             return 0;
         }
         // At the cap, the saved time is reset to now, so time spent full does not turn into energy
-        // later, and the next point takes a whole interval.
+        // later.
         Singleton<PlayerDataManager>.Instance.SaveTimeEnergy(DateTime.Now.ToString());
         tmpTimeCountDownEnergy = UITopMainMenu.timeCountDownEnergy;
         return 0;
