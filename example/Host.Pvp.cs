@@ -15,7 +15,7 @@ public static partial class Boot
 {
     // The game's servers: the guild/war server at the server config's brivanixLink; the gift-code server as the
     // process's HTTP proxy (the game posts to its own server's address), with the codes of data/GiftCodes.json.
-    static partial void PvpBoot(GameManager gm)
+    static partial void PvpServers()
     {
         ServerConfigManager.Instance.Config.brivanixLink = BrivaNixServer.Start();
         string giftCodes = GiftCodeServer.Start();

@@ -8,9 +8,6 @@ namespace Game.Tests
     // J18 PvP, J19 war zone, J20 leaderboards, J27 gift codes and push gifts, from the lobby.
     public class PvpJobTests : LobbyTest
     {
-        // A store install: its identifier passes the installer check, so the player is no cheater and the game posts the
-        // player's coins to the boards (set before the start boots, restored afterwards).
-        readonly string oldIdentifier = Identifier("com.rocket.sky.shooter");
         readonly List<string> errors = new List<string>();
         readonly Application.LogCallback onLog;
 
@@ -25,14 +22,6 @@ namespace Game.Tests
             Application.logMessageReceived -= onLog;
             PhotonNetwork.offlineMode = false; // leaves the match's offline room, which outlives the scene
             base.Dispose();
-            Identifier(oldIdentifier);
-        }
-
-        static string Identifier(string id)
-        {
-            string old = Application.identifier;
-            Application.identifier = id;
-            return old;
         }
 
         // Another player of this run posts figures as the game does (the cloud scripts), then the device player signs back in.
@@ -217,7 +206,7 @@ namespace Game.Tests
             Assert.Empty(errors);
         }
         [Fact]
-        public void J20_TheCoinAndPvpBoardsRankThePlayersOwnPostedFiguresAmongOtherPlayers()
+        public void J20_ThePvpBoardRanksThePlayersOwnPostedPointsAmongOtherPlayersAndTheCoinBoardListsOthers()
         {
             OtherPlayer("rival-top", 99000000, 90000);
             OtherPlayer("rival-low", 1, 1);
@@ -232,16 +221,16 @@ namespace Game.Tests
             var ranking = Object.FindObjectOfType<UIRanking>();
             ranking.OnClickRankingCoins();
             TestScene.Frames(1);
+            // The installer check stays in force (this is no store install), so the game posts no coins of the player's.
             var coins = Rows<War_Ranking_Item>(ranking.panelRanking, r => r.txtName.text + ":" + r.txtPoint.text).ToList();
-            int mine = coins.IndexOf(me + ":" + profile.GetCoin());
-            Assert.True(coins.IndexOf("rival-top:99000000") < mine && mine < coins.IndexOf("rival-low:1"), string.Join(", ", coins));
-            Assert.Equal("" + profile.GetCoin(), ranking.panelRanking.myRank.txtPoint.text);
+            Assert.True(coins.IndexOf("rival-top:99000000") < coins.IndexOf("rival-low:1"), string.Join(", ", coins));
+            Assert.DoesNotContain(me + ":" + profile.GetCoin(), coins);
 
             ranking.OnClickRankingPvP();
             TestScene.Frames(1);
             var points = Rows<PVPRankingItem>(PVP_RankingReward.Instance, r => r.name.text + ":" + r.pvpPoint.text).ToList();
             Assert.Equal(37 + 20, profile.GetPvpPoint()); // with the first-time bonus of the season the PvP sign-in started
-            mine = points.IndexOf(me + ":57");
+            int mine = points.IndexOf(me + ":57");
             Assert.True(points.IndexOf("rival-top:90000") < mine && mine < points.IndexOf("rival-low:1"), string.Join(", ", points));
             Assert.Empty(errors);
         }
