@@ -29,6 +29,7 @@ namespace Game.Tests
         {
             var first = Boot.Run(dir);
             Assert.True(first.mainMenuLoaded && first.lobbyShown);
+            Assert.Empty(first.log); // nothing logged by a new player's boot
             Assert.False(first.savedDataFound);
             Assert.True(first.dailyResetDue && first.dailyResetRan);
 
@@ -48,6 +49,48 @@ namespace Game.Tests
             Assert.False(second.dailyResetDue);
             Assert.Equal(1, PlayerDataManager.Instance.GetDayStarterPack());
             Assert.Equal(first.coin, second.coin);
+        }
+   
+        // Play on the lobby's first level goes through the loading scene into the level, whose GameController starts;
+        // Home from the pause panel goes back through the loading scene to a whole lobby, built anew.
+        [Fact]
+        public void PlayGoesThroughTheLoadingSceneToTheLevelAndHomeBackToANewLobby()
+        {
+            Boot.Run(dir);
+            var lobby = UnityEngine.Object.FindObjectOfType<UIMainMenuController>();
+            var scenes = new System.Collections.Generic.List<string>();
+            Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> onLoaded = (s, m) => scenes.Add(s.name);
+            var errors = new System.Collections.Generic.List<string>();
+            Application.LogCallback onLog = (m, st, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m); };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += onLoaded;
+            Application.logMessageReceived += onLog;
+            try
+            {
+                lobby.OpenPanelChooseMap();
+                TestScene.Frames(1, () => lobby.mapLoader != null);
+                TestScene.Frames(0.1f);
+                TestScene.Get<System.Collections.Generic.List<ElementLevel>>(lobby.mapLoader, "listElementLevel")[0].btnSelectLevel.onClick.Invoke();
+                TestScene.Frames(1, () => lobby.prestartGamePanel != null);
+                TestScene.Get<UnityEngine.UI.Button>(lobby.prestartGamePanel, "btnPlay").onClick.Invoke();
+                TestScene.Frames(20, () => UnityEngine.Object.FindObjectOfType<GameController>()?.isActionIngame == true);
+                var game = UnityEngine.Object.FindObjectOfType<GameController>();
+                Assert.True(game != null && game.isActionIngame, string.Join("\n", errors));
+                Assert.Equal(new[] { "Loading", "GamePlay" }, scenes);
+
+                TestScene.Get<UnityEngine.UI.Button>(game.uiController.topUIPanel, "btnPause").onClick.Invoke();
+                TestScene.Get<UnityEngine.UI.Button>(game.uiController.pauseGamePanel, "btnHome").onClick.Invoke();
+                TestScene.Frames(10, () => scenes.Count == 4);
+                TestScene.Frames(1);
+                Assert.Equal(new[] { "Loading", "GamePlay", "Loading", "MainMenu" }, scenes);
+                var again = UnityEngine.Object.FindObjectOfType<UIMainMenuController>();
+                Assert.True(again != null && again != lobby && !string.IsNullOrEmpty(again.uiTopMainMenu.txtCoin.text));
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= onLoaded;
+                Application.logMessageReceived -= onLog;
+            }
         }
     }
 }
