@@ -208,5 +208,18 @@ namespace Game.Tests
             Assert.Equal(4, Data.GetNumberWatchVideo(1));
             Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
+
+        // The gift panel of gift codes and push gifts shows the items of the gift it is given, none left from an earlier one.
+        [Fact]
+        public void GiftPanelShowsOnlyTheItemsOfTheLatestGift()
+        {
+            Lobby.OpenPanelGiftCode("{\"COIN\": 300, \"DIAMOND\": 7, \"GEAR\": 4}");
+            Lobby.ClosePanelGift();
+            int coins = Profile.GetCoin();
+            Lobby.OpenPanelGiftCode("{\"COIN\": 50}");
+            Assert.Equal(new[] { "X50" }, Lobby.giftPanel.GetComponentsInChildren<UIGift>().Select(g => g.txtQuantity.text));
+            Assert.Equal(coins + 50, Profile.GetCoin());
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
     }
 }
