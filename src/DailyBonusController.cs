@@ -43,7 +43,7 @@ public class DailyBonusController : UICanvas
        if (today == 30 && isNewDay)
        {
            today = 0;
-           PlayerPrefs.GetInt("Check30Day", 1);
+           PlayerPrefs.SetInt("Check30Day", 1);
        }
         // Picks which reward table to use; the second table is used once the Check30Day key is
         // nonzero or Butterfly is already owned.

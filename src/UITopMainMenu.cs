@@ -284,6 +284,7 @@ public class UITopMainMenu : MonoBehaviour
         // At the cap, the saved time is reset to now, so time spent full does not turn into energy
         // later.
         Singleton<PlayerDataManager>.Instance.SaveTimeEnergy(DateTime.Now.ToString());
+        tmpTimeCountDownEnergy = UITopMainMenu.timeCountDownEnergy;
         return 0;
     }
     #endregion
