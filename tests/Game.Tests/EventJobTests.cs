@@ -9,25 +9,21 @@ using SkyForce;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
     public class EventJobTests : LobbyTest
     {
-        readonly List<string> errors = new List<string>();
-        readonly Application.LogCallback onLog;
         readonly string titleVersion;
 
         public EventJobTests()
         {
-            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m + s); };
-            Application.logMessageReceived += onLog;
             titleVersion = PlayFabStandInServer.TitleData["ServerConfigVersion"]; // the start's
         }
 
         public override void Dispose()
         {
-            Application.logMessageReceived -= onLog;
             PlayFabStandInServer.TitleData.Remove("ServerConfig");
             PlayFabStandInServer.TitleData["ServerConfigVersion"] = titleVersion;
             // The config manager outlives the test (a static); the next boot reads its config afresh.
@@ -119,13 +115,7 @@ namespace Game.Tests
             TestScene.Frames(10, () => Lobby != null && CanvasEventGame.Instance.isShow);
             Assert.Equal(TypeEventGame.Halloween, CanvasEventGame.Instance.typeEventShowing);
             Assert.EndsWith(" 4/5", CanvasEventGame.Instance.numTurnPlayText.text);
-            Assert.Empty(errors);
-        }
-
-        static T Get<T>(object o, string field)
-        {
-            for (var t = o.GetType(); ; t = t.BaseType)
-                if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) return (T)f.GetValue(o);
+            NoErrors();
         }
 
         // Play on the pre-start panel, then the level is flown until its victory panel shows.
@@ -166,7 +156,7 @@ namespace Game.Tests
             Assert.True(Data.GetDoneTutorial(2) && !Data.GetDoneTutorial(3));
             TestScene.Frames(5, () => view.isShow);
             Assert.True(view.isShow); // the equip-AE step, at level 3 (the upgrade step is for level 2 only)
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         // A day's buys used up days ago (resets missed while away): the next load refills them and sets the next reset to

@@ -5,43 +5,14 @@ using SkyForce;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
     // J2, J3, J23, J24: levels played from the lobby through the GamePlay scene.
     public class LevelJobTests : LobbyTest
     {
-        readonly List<string> errors = new List<string>();
-
-        public LevelJobTests()
-        {
-            Application.logMessageReceived += OnLog;
-        }
-
-        public override void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-            base.Dispose();
-        }
-
-        void OnLog(string message, string stack, LogType type)
-        {
-            if (type == LogType.Exception || type == LogType.Error) errors.Add(message + "\n" + stack);
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        static void Click(object panel, string button) => Field<Button>(panel, button).onClick.Invoke();
-
-        void NoErrors() => Assert.True(errors.Count == 0, string.Join("\n", errors.Distinct()));
+        static void Click(object panel, string button) => Get<Button>(panel, button).onClick.Invoke();
 
         GameController Game => UnityEngine.Object.FindObjectOfType<GameController>();
 
@@ -52,7 +23,7 @@ namespace Game.Tests
             TestScene.Frames(1, () => Lobby.mapLoader != null);
             Assert.True(Lobby.mapLoader != null, string.Join("\n", errors));
             TestScene.Frames(0.1f); // the level buttons' Start adds their listeners
-            var levels = Field<List<ElementLevel>>(Lobby.mapLoader, "listElementLevel");
+            var levels = Get<List<ElementLevel>>(Lobby.mapLoader, "listElementLevel");
             levels[level - 1].btnSelectLevel.onClick.Invoke();
             TestScene.Frames(1, () => Lobby.prestartGamePanel != null);
             Assert.True(Lobby.prestartGamePanel != null, string.Join("\n", errors));
@@ -74,7 +45,7 @@ namespace Game.Tests
             int cost = GameManager.Instance.dataPlayer.GetEnegryZone(0), energy = Data.GetEnergy();
             GameManager.Instance.profileUser.AddEnergy(cost - 1 - energy, false);
             Click(prestart, "btnPlay");
-            Assert.True(Field<UICanvas>(Lobby, "notResourcesPanel").isShow);
+            Assert.True(Get<UICanvas>(Lobby, "notResourcesPanel").isShow);
             Assert.Equal(cost - 1, Data.GetEnergy());
             GameManager.Instance.profileUser.AddEnergy(cost + 1, false);
             int coin = Data.GetCoin();
@@ -83,7 +54,7 @@ namespace Game.Tests
             Assert.Equal(cost, Data.GetEnergy());
             Assert.True(Game.shipController.gameObject.activeSelf);
             Assert.False(Game.uiController.topUIPanel.btnSkillSatellite.gameObject.activeSelf); // no satellite: the HUD without its skill
-            Assert.True(Field<Button>(Game.uiController.topUIPanel, "btnPause").gameObject.activeSelf);
+            Assert.True(Get<Button>(Game.uiController.topUIPanel, "btnPause").gameObject.activeSelf);
 
             TestScene.Frames(60, () => Game.uiController.victoryPanel.isShow);
             Assert.True(Game.uiController.victoryPanel.isShow);
@@ -178,7 +149,7 @@ namespace Game.Tests
             int coin = Data.GetCoin();
             Click(OpenMap(), "btnModeEndless");
             TestScene.Frames(0.1f);
-            var rewards = Field<List<ElementRewardEndless>>(Lobby.uiEndless.prestartEndlessMode, "listElementRewardEndless");
+            var rewards = Get<List<ElementRewardEndless>>(Lobby.uiEndless.prestartEndlessMode, "listElementRewardEndless");
             Click(rewards[1], "btnClaim"); // 15 minutes not reached: nothing opens
             Assert.Null(Lobby.uiEndless.claimRewardEndless);
             Click(rewards[0], "btnClaim");
@@ -200,7 +171,7 @@ namespace Game.Tests
             Data.SaveLevelReached(12);
             Click(map, "btnModeBoss");
             TestScene.Frames(0.1f);
-            var bosses = Field<List<ElementLevelBoss>>(Lobby.mapLoaderModeBoss, "listElementLevelBoss");
+            var bosses = Get<List<ElementLevelBoss>>(Lobby.mapLoaderModeBoss, "listElementLevelBoss");
             Assert.Equal(0, Data.GetLevelBoss(5));
             Click(bosses[0], "btnSelectLevel");
             TestScene.Frames(0.1f);
@@ -216,7 +187,7 @@ namespace Game.Tests
             Assert.Equal(gas + 2, Data.GetGas());
             Assert.Equal(coin + Game.data.coin, Data.GetCoin()); // the level's coins and the boss's 200
             Assert.True(Game.data.coin >= 200);
-            Assert.True(Field<Button>(win, "btnNext").gameObject.activeSelf); // the boss of level 10 is open
+            Assert.True(Get<Button>(win, "btnNext").gameObject.activeSelf); // the boss of level 10 is open
             NoErrors();
         }
 
@@ -228,8 +199,8 @@ namespace Game.Tests
             Lobby.ShowAircraftSelectPanel();
             TestScene.Frames(0.5f);
             var panel = Lobby.aircraftSelectPanel;
-            Field<List<Button>>(panel, "listBtnSelect")[1].onClick.Invoke(); // the Lark, not owned
-            Assert.True(Field<Button>(panel, "btnTryShip").gameObject.activeSelf);
+            Get<List<Button>>(panel, "listBtnSelect")[1].onClick.Invoke(); // the Lark, not owned
+            Assert.True(Get<Button>(panel, "btnTryShip").gameObject.activeSelf);
             Click(panel, "btnTryShip");
             PlayUntilInGame();
             Assert.Equal(GameMode.TryShip, GameManager.Instance.profileUser.GetCurrentGameModeSelect());

@@ -2,24 +2,16 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestScene;
 
 namespace Game.Tests
 {
     // J18 PvP, J19 war zone, J20 leaderboards, J27 gift codes and push gifts, from the lobby.
     public class PvpJobTests : LobbyTest
     {
-        readonly List<string> errors = new List<string>();
-        readonly Application.LogCallback onLog;
-
-        public PvpJobTests()
-        {
-            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m + s); };
-            Application.logMessageReceived += onLog;
-        }
 
         public override void Dispose()
         {
-            Application.logMessageReceived -= onLog;
             PhotonNetwork.offlineMode = false; // leaves the match's offline room, which outlives the scene
             base.Dispose();
         }
@@ -55,9 +47,8 @@ namespace Game.Tests
                     }
         }
 
-        static T Field<T>(object o, string field) => (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
 
-        static string Text(object panel, string field) => Field<UnityEngine.UI.Text>(panel, field).text;
+        static string Text(object panel, string field) => Get<UnityEngine.UI.Text>(panel, field).text;
 
         // Steps frames until done() or five seconds of wall time pass (the servers answer over real HTTP).
         static void StepUntil(System.Func<bool> done)
@@ -88,7 +79,7 @@ namespace Game.Tests
             // The medal shop: 7 medals buy one 5-medal offer of gear, not a second.
             profile.AddPvpMedal(7);
             int gear = profile.GetMaterialGear();
-            Field<UnityEngine.UI.Button>(lobby, "pvpButton").onClick.Invoke();
+            Get<UnityEngine.UI.Button>(lobby, "pvpButton").onClick.Invoke();
             TestScene.Frames(1);
             var offer = Lobby.shopPVPController.GetComponentsInChildren<ElementShopCoin>()[0];
             offer.ClickBtnPurchase();
@@ -98,13 +89,13 @@ namespace Game.Tests
             offer.ClickBtnPurchase();
             Lobby.popupController.popUpShop.btnBuy.onClick.Invoke();
             Assert.Equal(2, profile.GetPvPMedal());
-            Assert.True(Field<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow);
+            Assert.True(Get<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow);
             Lobby.shopPVPController.Back();
 
             PostMatches("pvp", SkyForce.TypeAircraft.LarkAircraft, Enumerable.Range(1, 13), "Rival"); // for each level a 1vs1 may draw
             profile.SetFirstTimePlayPvp(false); // has played PvP before (a first match is against a bot)
-            Field<UnityEngine.UI.Button>(lobby, "playButton").onClick.Invoke();
-            var opponent = Field<PVPCard>(PVP_Matching1vs1.Instance, "opponentCard");
+            Get<UnityEngine.UI.Button>(lobby, "playButton").onClick.Invoke();
+            var opponent = Get<PVPCard>(PVP_Matching1vs1.Instance, "opponentCard");
             StepUntil(() => opponent.playerInfo.name.text == "Rival");
             Assert.Equal("Rival", opponent.playerInfo.name.text);
             TestScene.Frames(5, () => profile.GetPvpTotalTurn() == 1); // the countdown, then both are ready
@@ -117,17 +108,17 @@ namespace Game.Tests
             Assert.True(PVP_RankUp.Instance.isShow); // 25 points reach the second rank: the first rank's gift
             TestScene.Frames(0.1f);
             int coins = profile.GetCoin(), diamonds = profile.GetDiamond();
-            Field<UnityEngine.UI.Button>(PVP_RankUp.Instance, "claimButton").onClick.Invoke();
+            Get<UnityEngine.UI.Button>(PVP_RankUp.Instance, "claimButton").onClick.Invoke();
             TestScene.Frames(1);
             var gift = ServerConfig.PvpConfig.rewardList[0];
             Assert.Equal(coins + gift.nCoin, profile.GetCoin());
             Assert.Equal(diamonds + gift.nDiamond, profile.GetDiamond());
             Assert.Equal(3 + gift.nMedal, profile.GetPvPMedal());
 
-            Field<UnityEngine.UI.Button>(PVP_Result1vs1.Instance, "rematchButton").onClick.Invoke(); // the coin stake (0) is covered
+            Get<UnityEngine.UI.Button>(PVP_Result1vs1.Instance, "rematchButton").onClick.Invoke(); // the coin stake (0) is covered
             Assert.True(PVP_RematchPopup.Instance.isShow); // asked of the competitor, who may take it or leave
             Assert.Equal(string.Format(LocalizePvp.lb_rematch_waitingAccept, "Rival"), Text(PVP_RematchPopup.Instance, "waitingTxt"));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -138,8 +129,8 @@ namespace Game.Tests
             PostMatches("pvp", SkyForce.TypeAircraft.LarkAircraft, Enumerable.Range(1, 13), "Rival");
             PVPControler.Instance.ShowLobbyFromMainMenu();
             TestScene.Frames(1);
-            Field<UnityEngine.UI.Toggle>(PVP_Lobby.Instance, "tog1vs1").isOn = false; // 1vs3 chosen
-            Field<UnityEngine.UI.Button>(PVP_Lobby.Instance, "playButton").onClick.Invoke();
+            Get<UnityEngine.UI.Toggle>(PVP_Lobby.Instance, "tog1vs1").isOn = false; // 1vs3 chosen
+            Get<UnityEngine.UI.Button>(PVP_Lobby.Instance, "playButton").onClick.Invoke();
             Assert.True(PVP_Matching1vs3.Instance.isShow);
             TestScene.Frames(40, () => SingletonUICanvas<PVP_Result1vs3>.Instantiated && PVP_Result1vs3.Instance.isShow);
             TestScene.Frames(0.1f);
@@ -162,7 +153,7 @@ namespace Game.Tests
             PostMatches("war", SkyForce.TypeAircraft.SwallowAircraft, new[] { 8 }, "Other");
             Lobby.OpenPanelChooseMap();
             TestScene.Frames(1, () => Lobby.mapLoader != null);
-            Field<UnityEngine.UI.Button>(Lobby.mapLoader, "WarButton").onClick.Invoke();
+            Get<UnityEngine.UI.Button>(Lobby.mapLoader, "WarButton").onClick.Invoke();
             StepUntil(() => War_Lobby.Instance.isShow && Text(War_Lobby.Instance, "endInTxt") != "");
             var war = War_Lobby.Instance;
             long hour = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
@@ -170,7 +161,7 @@ namespace Game.Tests
             // The war medal shop: 3 medals buy one 2-medal offer of gear, not a second.
             profile.AddWarMedal(3);
             int gear = profile.GetMaterialGear();
-            Field<UnityEngine.UI.Button>(war, "warShopButton").onClick.Invoke();
+            Get<UnityEngine.UI.Button>(war, "warShopButton").onClick.Invoke();
             TestScene.Frames(1);
             var offer = Lobby.shopWarZoneController.GetComponentsInChildren<ElementShopCoin>()[0];
             offer.ClickBtnPurchase();
@@ -181,19 +172,19 @@ namespace Game.Tests
             Assert.Equal(gear + 10, profile.GetMaterialGear());
             Lobby.shopWarZoneController.Back();
 
-            var zones = Field<War_ZoneItem[]>(war, "zoneItems");
+            var zones = Get<War_ZoneItem[]>(war, "zoneItems");
             Assert.True(zones[0].IsShipEnable() && zones[0].shipType == (int)SkyForce.TypeAircraft.LinnetAircraft);
             Assert.False(zones[1].IsShipEnable());
 
             zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = true; // a zone whose ship the player lacks
             zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
-            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
+            Get<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
             Assert.True(War_PopupShip.Instance.isShow);
             Assert.True(ClientRoom.getCurrentRoom() == null);
 
             zones[1].GetComponent<UnityEngine.UI.Toggle>().isOn = false;
             zones[0].GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-            Field<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
+            Get<UnityEngine.UI.Button>(war, "playButton").onClick.Invoke();
             StepUntil(() => profile.GetWarTurn(0) == 1);
             Assert.Equal("Warrior", ClientRoom.getCurrentRoom().PlayerManager.GetPlayerInfo(1).name);
             Assert.Equal(1, profile.GetWarTurn(0));
@@ -203,7 +194,7 @@ namespace Game.Tests
             var zone = Helper.WarConfig.zones[0];
             Assert.Equal(coins + zone.coin, profile.GetCoin()); // a won zone match pays the zone's coins and medals
             Assert.Equal(1 + zone.medal, profile.GetWarMedal());
-            Assert.Empty(errors);
+            NoErrors();
         }
         [Fact]
         public void J20_ThePvpBoardRanksThePlayersOwnPostedPointsAmongOtherPlayersAndTheCoinBoardListsOthers()
@@ -232,7 +223,7 @@ namespace Game.Tests
             Assert.Equal(37 + 20, profile.GetPvpPoint()); // with the first-time bonus of the season the PvP sign-in started
             int mine = points.IndexOf(me + ":57");
             Assert.True(points.IndexOf("rival-top:90000") < mine && mine < points.IndexOf("rival-low:1"), string.Join(", ", points));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -286,7 +277,7 @@ namespace Game.Tests
             Assert.Equal(coins + 350, profile.GetCoin());
             Assert.Equal(gear + 4, profile.GetMaterialGear());
             Assert.Equal("A gift from the team", Text(lobby.giftPanel, "txtContent"));
-            Assert.Empty(errors);
+            NoErrors();
         }
     }
 }

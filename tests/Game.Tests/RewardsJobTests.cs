@@ -13,21 +13,6 @@ namespace Game.Tests
     // The reward jobs, from the lobby that the start boots a new save to.
     public class RewardsJobTests : LobbyTest
     {
-        readonly List<string> errors = new List<string>();
-        readonly Application.LogCallback onLog;
-
-        public RewardsJobTests()
-        {
-            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m + "\n" + s); };
-            Application.logMessageReceived += onLog;
-        }
-
-        public override void Dispose()
-        {
-            Application.logMessageReceived -= onLog;
-            base.Dispose();
-        }
-
         Profile Profile => GameManager.Instance.profileUser;
 
         // Every count a chest gift may add to.
@@ -65,7 +50,7 @@ namespace Game.Tests
             Frames(2f);
             Assert.Equal(50, Profile.GetDiamond());
             Assert.Equal(TypeNotEnough.Diamond, Lobby.typeNotEnoughResource);
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
 
         [Fact]
@@ -123,7 +108,7 @@ namespace Game.Tests
             Click(boxes[0]); // claimed: shown, not claimable again
             Frames(0.5f);
             Assert.False(box.btnClaim.gameObject.activeSelf);
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
 
         [Fact]
@@ -143,7 +128,7 @@ namespace Game.Tests
             Assert.Equal(new[] { (byte)TypeHonor.Newbies, (byte)TypeHonor.Hero_No_1 }, Data.GetListHonor()); // a new player holds Newbies
             Assert.False(hero.gameObject.activeSelf);
             Assert.False(Data.IsClamedProgressQuest(TypeProgressQuest.SuperStar1));
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
 
         [Fact]
@@ -173,7 +158,7 @@ namespace Game.Tests
                 Frames(1f);
                 Assert.Equal(diamonds + 10, Profile.GetDiamond());
                 Assert.Equal(1, Data.GetProgressStarReward());
-                Assert.True(errors.Count == 0, string.Join("\n", errors));
+                NoErrors();
             }
             finally { remote.SetDefaultsAsync(new Dictionary<string, object> { { "show_StartBox", false } }); }
         }
@@ -206,7 +191,7 @@ namespace Game.Tests
             Frames(0.5f);
             Assert.Equal(energy + 101, Profile.GetEnergy());
             Assert.Equal(4, Data.GetNumberWatchVideo(1));
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
 
         // The gift panel of gift codes and push gifts shows the items of the gift it is given, none left from an earlier one.
@@ -219,7 +204,7 @@ namespace Game.Tests
             Lobby.OpenPanelGiftCode("{\"COIN\": 50}");
             Assert.Equal(new[] { "X50" }, Lobby.giftPanel.GetComponentsInChildren<UIGift>().Select(g => g.txtQuantity.text));
             Assert.Equal(coins + 50, Profile.GetCoin());
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
     }
 }

@@ -11,35 +11,12 @@ namespace Game.Tests
     // J4-J6: ships, support units and devices, driven from the lobby's aircraft screen.
     public class ShipsJobTests : LobbyTest
     {
-        readonly List<string> errors = new List<string>();
-        readonly Application.LogCallback onLog;
-
-        public ShipsJobTests()
-        {
-            onLog = (m, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(m + "\n" + s); };
-            Application.logMessageReceived += onLog;
-        }
-
-        public override void Dispose()
-        {
-            Application.logMessageReceived -= onLog;
-            base.Dispose();
-        }
-
         Profile User => GameManager.Instance.profileUser;
         ProfileDevice Devices => User.profileDevice;
-        static T Field<T>(object o, string name)
-        {
-            for (var t = o.GetType(); ; t = t.BaseType)
-            {
-                var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-                if (f != null) return (T)f.GetValue(o);
-            }
-        }
-        static void Click(object panel, string button) { Field<Button>(panel, button).onClick.Invoke(); TestScene.Frames(0.2f); }
+        static void Click(object panel, string button) { TestScene.Get<Button>(panel, button).onClick.Invoke(); TestScene.Frames(0.2f); }
         static void Call(object o, string method) { o.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(o, null); TestScene.Frames(0.5f); }
         static T FindObject<T>() where T : Object => Object.FindObjectOfType<T>();
-        bool NotEnoughShown(TypeNotEnough type) => Field<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow && Lobby.typeNotEnoughResource == type;
+        bool NotEnoughShown(TypeNotEnough type) => TestScene.Get<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow && Lobby.typeNotEnoughResource == type;
         void CloseNotEnough() { Lobby.ShowNotEnoughResourcesPanel(false, Lobby.typeNotEnoughResource); TestScene.Frames(0.5f); }
 
         // J6: best-equip fills a set, a spare gun goes into the empty cell, an upgrade takes the shown coins and gear
@@ -60,7 +37,7 @@ namespace Game.Tests
 
             // Cell 3 (the second gun cell) takes a spare level-9 gun.
             Devices.SaveNumberDevices(CatalogDevices.Gun, new BaseInfoDevice(1, 0, 1, 9));
-            Field<List<ElementDevice>>(equip, "listCellEquipDevice")[3].btnSelect.onClick.Invoke();
+            TestScene.Get<List<ElementDevice>>(equip, "listCellEquipDevice")[3].btnSelect.onClick.Invoke();
             TestScene.Frames(0.5f);
             var upgrade = Lobby.uiDevices.canvasUpgardeDevices;
             var spare = upgrade.GetComponentsInChildren<ElementDevice>().Where(e => e.GetLevel() == 9).ToArray();
@@ -69,8 +46,8 @@ namespace Game.Tests
             Assert.Equal(45 + 15 + 8 * 2, Data.GetAtkBonusDevice());
 
             // Upgrade 9 -> 10: 500 + 8 * 100 coins and 2 + 8 gear; refused first with too few coins.
-            Assert.Equal("1300", Field<Text>(upgrade, "txtCoinUpgrade").text);
-            Assert.Equal("10", Field<Text>(upgrade, "txtGearUpgrade").text);
+            Assert.Equal("1300", TestScene.Get<Text>(upgrade, "txtCoinUpgrade").text);
+            Assert.Equal("10", TestScene.Get<Text>(upgrade, "txtGearUpgrade").text);
             User.AddCoin(1299 - User.GetCoin(), "test");
             User.AddMaterialGear(20 - User.GetMaterialGear());
             Click(upgrade, "btnUpgrade");
@@ -102,7 +79,7 @@ namespace Game.Tests
 
             // Sell the gun in cell 0 (level 1, star 1, green): 100 coins; after a reload it is gone.
             equip = Lobby.uiDevices.canvasMainDevices;
-            Field<List<ElementDevice>>(equip, "listCellEquipDevice")[0].btnSelect.onClick.Invoke();
+            TestScene.Get<List<ElementDevice>>(equip, "listCellEquipDevice")[0].btnSelect.onClick.Invoke();
             TestScene.Frames(0.5f);
             Click(upgrade, "btnSell");
             Click(Lobby.uiDevices.canvasSellDevice, "btnSell");
@@ -113,7 +90,7 @@ namespace Game.Tests
             Devices.Init();
             Assert.DoesNotContain(Devices.listDeviceGunsOwned, d => d.id == 0);
             Assert.Equal(10, Devices.listDeviceGunsOwned[Devices.GetIndexDeviceEquip(3)].level); // the equipped, upgraded gun
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
 
         // J4: a ship's upgrade takes the shown coins and gear (refused once with too few coins), a passive skill and an
@@ -125,7 +102,7 @@ namespace Game.Tests
             TestScene.Frames(0.5f);
             var panel = Lobby.aircraftSelectPanel;
             int price = Helper.GetPriceUpgrade(1, 0), gear = Helper.GetMaterialUpgrade(1);
-            Assert.Equal(price.ToString(), Field<Text>(panel, "txtCoinUpgrade").text);
+            Assert.Equal(price.ToString(), TestScene.Get<Text>(panel, "txtCoinUpgrade").text);
             User.AddCoin(price - 1 - User.GetCoin(), "test");
             Click(panel, "btnUpgrade");
             Assert.True(NotEnoughShown(TypeNotEnough.Coin));
@@ -135,14 +112,14 @@ namespace Game.Tests
             Click(panel, "btnUpgrade");
             Assert.Equal(2, Data.GetCurrentLevelShipUpgrade(0));
             Assert.Equal(1000, User.GetCoin());
-            Assert.Equal("2/30", Field<Text>(panel, "txtCurrentLevel").text);
+            Assert.Equal("2/30", TestScene.Get<Text>(panel, "txtCurrentLevel").text);
 
             // The ATK passive skill (ship level 2 allows its level 1) for the diamonds the panel shows.
             User.AddDiamond(500 - User.GetDiamond(), "test");
-            Field<Button[]>(panel, "btnPassiveSkill")[1].onClick.Invoke();
+            TestScene.Get<Button[]>(panel, "btnPassiveSkill")[1].onClick.Invoke();
             TestScene.Frames(0.5f);
             var skill = Lobby.upgradePassiveSkillPanel;
-            int skillPrice = int.Parse(Field<Text>(skill, "txtDiamond").text);
+            int skillPrice = int.Parse(TestScene.Get<Text>(skill, "txtDiamond").text);
             Click(skill, "btnUpgrade");
             Assert.Equal(1, Data.GetCurrentLevelSkillPassiveShip(0, 1));
             Assert.Equal(500 - skillPrice, User.GetDiamond());
@@ -167,7 +144,7 @@ namespace Game.Tests
             User.CheckUnlockAircraft();
             Assert.Equal(1, Data.GetCurrentLevelShipUpgrade(1));
             Assert.Equal(0, Data.GetCurrentLevelShipUpgrade(2));
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
 
         // J5: from the lobby's buttons, an SE unlocks for diamonds (refused once when short), an AE and a satellite for
@@ -183,7 +160,7 @@ namespace Game.Tests
 
             Call(top, "OnClickBtnSE");
             var se = Lobby.sESelectPanel;
-            Field<List<Button>>(se, "listBtnSelect")[1].onClick.Invoke();
+            TestScene.Get<List<Button>>(se, "listBtnSelect")[1].onClick.Invoke();
             Click(se, "btnUnlock");
             Click(Lobby.unlockSEPanel, "btnUnlock"); // the Mosquito costs 200 diamonds
             Assert.True(NotEnoughShown(TypeNotEnough.Diamond));
@@ -195,7 +172,7 @@ namespace Game.Tests
             Assert.Equal(50, User.GetDiamond());
             Click(se, "btnEquip");
             Assert.Equal(1, User.GetCurrentSESelect());
-            int coins = User.GetCoin(), price = int.Parse(Field<Text>(se, "txtCoinUpgrade").text);
+            int coins = User.GetCoin(), price = int.Parse(TestScene.Get<Text>(se, "txtCoinUpgrade").text);
             Click(se, "btnUpgrade");
             Assert.Equal(2, Data.GetCurrentLevelSE(1));
             Assert.Equal(coins - price, User.GetCoin());
@@ -204,7 +181,7 @@ namespace Game.Tests
 
             Call(top, "OnClickBtnSatellite");
             var sat = Lobby.satelliteSelectPanel;
-            Field<List<Button>>(sat, "listBtnSelect")[1].onClick.Invoke();
+            TestScene.Get<List<Button>>(sat, "listBtnSelect")[1].onClick.Invoke();
             Click(sat, "btnUnlock");
             coins = User.GetCoin();
             Click(Lobby.unlockSatellitePanel, "btnUnlock"); // the Doran Shield costs 2000 coins
@@ -216,9 +193,9 @@ namespace Game.Tests
             Click(sat, "btnUpgrade");
             Assert.Equal(2, Data.GetCurrentLevelSatellite(1));
             Assert.True(User.GetGas() < gas);
-            Field<Button[]>(sat, "btnSkillSatellite")[1].onClick.Invoke();
+            TestScene.Get<Button[]>(sat, "btnSkillSatellite")[1].onClick.Invoke();
             TestScene.Frames(0.2f);
-            int skillPrice = int.Parse(Field<Text>(Lobby.upgradeSkillSatellitePanel, "txtDiamond").text);
+            int skillPrice = int.Parse(TestScene.Get<Text>(Lobby.upgradeSkillSatellitePanel, "txtDiamond").text);
             Click(Lobby.upgradeSkillSatellitePanel, "btnUpgrade");
             Assert.Equal(2, Data.GetCurrentLevelSkillSatellite(1)); // a satellite skill starts at level 1
             Assert.Equal(50 - skillPrice, User.GetDiamond());
@@ -226,7 +203,7 @@ namespace Game.Tests
 
             Call(top, "OnClickSelectAELeft");
             var ae = Lobby.aESelectPanel;
-            Field<List<Button>>(ae, "listBtnSelect")[1].onClick.Invoke();
+            TestScene.Get<List<Button>>(ae, "listBtnSelect")[1].onClick.Invoke();
             Click(ae, "btnUnlock");
             coins = User.GetCoin();
             Click(Lobby.unlockAEPanel, "btnUnlock"); // the Grenade Launcher costs 2000 coins
@@ -236,7 +213,7 @@ namespace Game.Tests
             Assert.Equal(1, User.GetCurrentAELeftSelect());
             Click(ae, "btnUpgrade");
             Assert.Equal(2, Data.GetCurrentLevelAE(1));
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoErrors();
         }
     }
 }

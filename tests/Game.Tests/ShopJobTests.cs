@@ -15,33 +15,7 @@ namespace Game.Tests
     // Jobs J11, J14-J16, J21, J22, J26, J28, J30, J31 from the lobby that the start built.
     public class ShopJobTests : LobbyTest
     {
-        readonly List<string> log = new List<string>();
-        readonly Application.LogCallback onLog;
         Profile Profile => GameManager.Instance.profileUser;
-
-        public ShopJobTests()
-        {
-            onLog = (m, s, t) => log.Add(t + ": " + m + (t == LogType.Exception ? "\n" + s : ""));
-            Application.logMessageReceived += onLog;
-        }
-
-        public override void Dispose()
-        {
-            Application.logMessageReceived -= onLog;
-            base.Dispose();
-        }
-
-        void NoErrors() => Assert.True(!log.Any(l => l.StartsWith("Error") || l.StartsWith("Exception")), string.Join("\n", log));
-
-        static T Get<T>(object o, string field)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, field);
-        }
 
         static void Click(Button b) { Assert.True(b.gameObject.activeInHierarchy && b.interactable, b.name + " is not shown"); b.onClick.Invoke(); Frames(0.1f); }
 
