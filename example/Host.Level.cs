@@ -226,6 +226,7 @@ public static partial class Boot
     // The GamePlay scene: the camera, GameController with the scene objects its Awake/Start and its panels read.
     static partial void GamePlayScene()
     {
+        new GameObject("AdmobAds").AddComponent<AdmobAds>(); // the end-of-level ads' pacing
         var cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
         var camera = cam.AddComponent<Camera>();

@@ -27,42 +27,6 @@ namespace Game.Tests
         public void Dispose() { Application.logMessageReceived -= onLog; }
 
         [Fact]
-        public void DoubleCoinsButtonShowsARewardedVideoAndItsRewardDoublesTheRunsCoins()
-        {
-            var gm = BootScene();
-            var game = new GameObject("GameController");
-            game.SetActive(false);
-            var gc = game.AddComponent<GameController>();
-            gc.data = ScriptableObject.CreateInstance<IngameData>();
-            game.SetActive(true);
-            var panel = new GameObject("VictoryPanel");
-            panel.SetActive(false);
-            panel.AddComponent<Canvas>();
-            var victory = panel.AddComponent<VictoryPanel>();
-            var x2 = new GameObject("btnX2Coin").AddComponent<Button>();
-            foreach (var b in new[] { "btnNext", "btnHome", "btnSelectLevel", "btnReplay", "btnShareFb", "btnRank" })
-                Set(victory, b, new GameObject(b).AddComponent<Button>());
-            Set(victory, "btnX2Coin", x2);
-            victory.objDisableX2Coin = new GameObject("objDisableX2Coin");
-            panel.SetActive(true);
-            Frames(0.5f);
-            errors.Clear(); // GameController's Start stops at its pool: no level or ship is loaded, which this job does not need
-
-            gc.data.coin = 150;
-            int coins = gm.profileUser.GetCoin();
-            Assert.True(SdkManager.Instance.AdsManager.IsInterstitialLoaded(5));
-
-            x2.onClick.Invoke();
-            Assert.False(x2.gameObject.activeSelf);
-            Frames(0.5f);
-
-            Assert.Equal(coins + 150, gm.profileUser.GetCoin());
-            Assert.Equal(300, gc.data.coin);
-            Assert.True(SdkManager.Instance.AdsManager.IsInterstitialLoaded(5)); // closed, and the next ad is loaded
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
-        }
-
-        [Fact]
         public void WhileAnAdIsShowingASecondShowIsNotLoadedAndTheListenerHearsRewardAndClose()
         {
             var ads = SdkManager.Instance.AdsManager;

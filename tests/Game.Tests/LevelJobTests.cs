@@ -66,6 +66,27 @@ namespace Game.Tests
             NoErrors();
         }
 
+        // J17: the victory's double-coins button plays a rewarded video, whose reward doubles the level's coins once.
+        [Fact]
+        public void J17_TheVictoryVideoDoublesTheLevelsCoinsOnce()
+        {
+            Click(OpenLevel(1), "btnPlay");
+            PlayUntilInGame();
+            TestScene.Frames(60, () => Game.uiController.victoryPanel.isShow);
+            int won = Game.data.coin, coin = Data.GetCoin(), videos = Data.GetDailyQuest(TypeDailyQuest.Video);
+            var x2 = Get<Button>(Game.uiController.victoryPanel, "btnX2Coin");
+            Assert.True(won > 0 && x2.gameObject.activeSelf);
+            x2.onClick.Invoke();
+            TestScene.Frames(0.5f);
+            Assert.False(x2.gameObject.activeSelf);
+            Assert.Equal(2 * won, Game.data.coin);
+            Assert.Equal(coin + won, Data.GetCoin());
+            // The lobby's daily-quest list, which registered itself as the ads' listener, counts the video; its rows
+            // went with the lobby, so their refresh fails (logged, as the engine would).
+            Assert.Equal(videos + 1, Data.GetDailyQuest(TypeDailyQuest.Video));
+            Assert.All(errors, e => Assert.True(e.Contains("ElementQuest.ShowDataMissionDailyQuest") || e.StartsWith("Singleton UIMainMenuController"), e));
+        }
+
         // J2: the ship is shot down; a revive costs diamonds (refused while they are too few) and brings the ship back
         // with the revive share of its HP; once it is down again, leaving shows the failure panel and counts a loss; the
         // replay's enemies are weaker.
