@@ -50,7 +50,7 @@ namespace Game.Tests
             var gcGo = new GameObject("GameController");
             gcGo.SetActive(false);
             var gc = gcGo.AddComponent<GameController>();
-            gc.enabled = false; // only Awake: its Start loads the level map prefab, which a headless run has none of
+            gc.enabled = false; // only Awake: its Start loads and starts the level, which this test does not need
             gc.data = data;
             gcGo.SetActive(true);
 

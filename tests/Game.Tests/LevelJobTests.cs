@@ -87,6 +87,37 @@ namespace Game.Tests
             Assert.All(errors, e => Assert.True(e.Contains("ElementQuest.ShowDataMissionDailyQuest") || e.StartsWith("Singleton UIMainMenuController"), e));
         }
 
+        // The game flow that GameController builds (its FSM): the start state until the ship's GoShoot, play, the pause
+        // button stops time and play, the pause panel's continue counts down in real time back to play, and the last
+        // enemy shot down ends in the game-over state.
+        [Fact]
+        public void GameFlowGoesFromTheStartThroughPlayPauseAndResumeToGameOver()
+        {
+            Click(OpenLevel(1), "btnPlay");
+            TestScene.Frames(20, () => Game != null && Game.fsmController.GameFSM.GetCurrentState() >= 0);
+            var fsm = Game.fsmController.GameFSM;
+            var top = Game.uiController.topUIPanel;
+            Assert.Equal((int)GameState.PrepareStartGame, fsm.GetCurrentState());
+            Assert.False(top.btnBomb.interactable);
+            PlayUntilInGame();
+            Assert.Equal((int)GameState.InGame, fsm.GetCurrentState());
+            Assert.True(top.btnBomb.interactable);
+
+            top.OnClickPauseGame();
+            Assert.Equal((int)GameState.PauseGame, fsm.GetCurrentState());
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Game.uiController.pauseGamePanel.isShow && !Game.isActionIngame);
+            Click(Game.uiController.pauseGamePanel, "btnContinue");
+            Assert.Equal((int)GameState.PrepareResumGame, fsm.GetCurrentState());
+            TestScene.Frames(3.2f);
+            Assert.Equal((int)GameState.InGame, fsm.GetCurrentState());
+            Assert.Equal(1f, Time.timeScale);
+
+            TestScene.Frames(60, () => fsm.GetCurrentState() == (int)GameState.GameOver);
+            Assert.True(Game.isVictory && GameManager.Instance.isNoBack);
+            NoErrors();
+        }
+
         // J2: the ship is shot down; a revive costs diamonds (refused while they are too few) and brings the ship back
         // with the revive share of its HP; once it is down again, leaving shows the failure panel and counts a loss; the
         // replay's enemies are weaker.
