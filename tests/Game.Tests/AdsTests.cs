@@ -5,7 +5,6 @@ using AlroRex.Sdk.Services.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.PlayFabTests;
 using static Game.Tests.TestScene;
 
 namespace Game.Tests

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The guild/war server as the game reaches it: BrivaNixAPI at the server config's brivanixLink.
+    // The guild/war server's error paths as the game's client meets them (the session and a competitor: J19's test).
     [Collection("Engine")]
     public class BrivaNixTests : IDisposable
     {
@@ -37,34 +37,6 @@ namespace Game.Tests
         {
             var clock = Stopwatch.StartNew();
             while (!done() && clock.ElapsedMilliseconds < 5000) { FrameLoop.Step(1 / 60f); Thread.Sleep(5); }
-        }
-
-        [Fact]
-        public void WarLobbyGetsTheSessionAndTheMatchLoadsTheCompetitorPostedThisRun()
-        {
-            var posted = new LevelInfo { version = 14, shipType = TypeAircraft.PH90, levelShip = 9, level = 16, mode = (int)TypeMode.Easy, name = "Rival" };
-            posted.eScore.Add(new EventScore { t = 3f, s = 120 });
-            using (var http = new HttpClient())
-                http.PostAsync(url + "/war/SavePlayInfo", new StringContent(JsonConvert.SerializeObject(posted), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
-
-            GetWarSessionInfoResponse session = null;
-            BrivaNixAPI.GetWarSessionInfo(new GetWarSessionInfoRequest(), r => session = r, e => throw e);
-            LoadWarCompetitorResponse match = null;
-            BrivaNixAPI.LoadWarCompetitor(new LoadWarCompetitorRequest { version = 14, level = 16, mode = (int)TypeMode.Easy, levelShip = 10, shipType = (int)TypeAircraft.PH90 }, r => match = r, e => throw e);
-            StepUntil(() => session != null && match != null);
-
-            Assert.NotNull(session);
-            Assert.Null(session.error);
-            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            Assert.InRange(session.sessionInfo.remainTime, 1, 3600);
-            Assert.InRange(session.sessionInfo.session, (int)(now / 3600) - 1, (int)(now / 3600));
-            Assert.Equal(new[] { (int)TypeAircraft.PH90 }, session.sessionInfo.info);
-
-            Assert.NotNull(match);
-            Assert.Null(match.error);
-            Assert.Equal("Rival", match.levelInfo.name);
-            Assert.Equal(9, match.levelInfo.levelShip);
-            Assert.Equal(120, match.levelInfo.eScore[0].s);
         }
 
         [Fact]
