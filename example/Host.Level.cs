@@ -46,6 +46,7 @@ public static partial class Boot
     // The lobby's level panels (map, pre-start) and the levels themselves.
     static partial void LevelResources()
     {
+        Prefab<PopupInfoRewardShip>("UI/UIChooseMap/PopupInfoShip", c => Widgets(c)); // a map box's ship reward
         Prefab<MapLoader>("UI/UIChooseMap/CanvasSelectLevel", c =>
         {
             Widgets(c);

@@ -9,6 +9,7 @@ public static partial class Boot
 {
     static partial void ShopResources()
     {
+        Prefab<PremiumPanel>("UI/UIPremium/CanvasPremium", c => Widgets(c)); // a premium pack's daily reward
         // The coin/diamond shop (one controller, CSHOP or DSHOP offers) and its offer tile.
         Prefab<ShopCoinController>("UI/UIShop/UIShopIngame/CanvasShopCoin", c =>
         {
@@ -35,7 +36,11 @@ public static partial class Boot
         foreach (var pack in Asset<DataShopPackConfig>("DataShopPackConfig").listDataShopPack)
             pages[pack.typePack] = Widgets(Child<ElementPopupPack>(packPopup, pack.typePack.ToString()));
         Set(packPopup, "listPack", pages);
-        Set(packPopup, "listPackSpecial", new Dictionary<SkyForce.IdPackIap, ElementPackOffer>());
+        // The special offer the top bar's third pack button shows alone.
+        Set(packPopup, "listPackSpecial", new Dictionary<SkyForce.IdPackIap, ElementPackOffer>
+        {
+            [SkyForce.IdPackIap.Beginner_Pack] = Widgets(Child<ElementPackOffer>(packPopup, "Beginner_Pack"))
+        });
         Set(packPopup, "packEvol", Widgets(Child<ElementPackEvol>(packPopup, "PackEvol")));
 
         Prefab<OnlineRewardPanel>("UI/OnlineReward/CanvasOnlineReward", c =>
