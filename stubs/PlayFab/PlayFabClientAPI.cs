@@ -46,7 +46,7 @@ namespace PlayFab
             {
                 hooked = true;
                 UnityEngine.FrameLoop.Tick += Pump;
-                UnityEngine.FrameLoop.Resetting += () => pending.Clear();
+                UnityEngine.FrameLoop.Resetting += () => { pending.Clear(); current = null; }; // a new world is a new client: signed out
             }
             pending.Add(answer);
         }
