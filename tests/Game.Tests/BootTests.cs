@@ -25,7 +25,7 @@ namespace Game.Tests
         // The start (example/) boots to the lobby; on a new save the lobby's daily reset runs and its result is saved
         // to the file; a second run finds it and does not reset again.
         [Fact]
-        public void BootRunsTheLobbysDailyResetAndSavesItForTheNextRun()
+        public void J1_BootRunsTheLobbysDailyResetAndSavesItForTheNextRun()
         {
             var first = Boot.Run(dir);
             Assert.True(first.mainMenuLoaded && first.lobbyShown);

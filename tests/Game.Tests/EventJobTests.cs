@@ -56,7 +56,7 @@ namespace Game.Tests
         // J25: the server config (PlayFab title data) opens Halloween three days ago and PumpkinThrow in two days; pumpkins
         // are bought with diamonds (3 a day: a 4th buy is refused) and exchanged for coins; a play spends a pass.
         [Fact]
-        public void HalloweenWindowFromServerConfigBuyLimitAndExchange()
+        public void J25_HalloweenWindowFromServerConfigBuyLimitAndExchange()
         {
             Assert.True(EventGameManager.Instance.isLoadFirst); // the start's lobby loaded the events once
             var now = DateTime.Now;
@@ -130,7 +130,7 @@ namespace Game.Tests
         // J29: on a new save the map points at level 1; winning level 1 saves its flag and its victory panel shows the
         // upgrade step; winning level 2 saves the next flag and leads to the equip-AE step.
         [Fact]
-        public void TutorialStepsShowAndSaveTheirFlagsInOrder()
+        public void J29_TutorialStepsShowAndSaveTheirFlagsInOrder()
         {
             var view = GameManager.Instance.tutorialController.tutorialView;
             Assert.False(view.isShow);

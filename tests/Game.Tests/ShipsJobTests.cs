@@ -22,7 +22,7 @@ namespace Game.Tests
         // J6: best-equip fills a set, a spare gun goes into the empty cell, an upgrade takes the shown coins and gear
         // (refused once with too few coins) up to level 10, four level-10 guns combine, a sold gun stays sold.
         [Fact]
-        public void DevicesEquipUpgradeCombineAndSell()
+        public void J6_DevicesEquipUpgradeCombineAndSell()
         {
             Devices.AddDevice(CatalogDevices.Gun, 0, 1);
             Devices.AddDevice(CatalogDevices.Wing, 0, 1);
@@ -96,7 +96,7 @@ namespace Game.Tests
         // J4: a ship's upgrade takes the shown coins and gear (refused once with too few coins), a passive skill and an
         // evolve take diamonds (and fragments), a ship unlocks by the level reached, a skin is not granted unpaid.
         [Fact]
-        public void ShipsUpgradeSkillEvolveUnlockAndSkin()
+        public void J4_ShipsUpgradeSkillEvolveUnlockAndSkin()
         {
             Lobby.ShowAircraftSelectPanel();
             TestScene.Frames(0.5f);
@@ -150,7 +150,7 @@ namespace Game.Tests
         // J5: from the lobby's buttons, an SE unlocks for diamonds (refused once when short), an AE and a satellite for
         // coins; each is equipped and upgraded for coins and its material; a satellite skill takes diamonds.
         [Fact]
-        public void SupportUnitsUnlockEquipAndUpgrade()
+        public void J5_SupportUnitsUnlockEquipAndUpgrade()
         {
             var top = Lobby.topUIMenuPanel;
             User.AddCoin(10000 - User.GetCoin(), "test");
