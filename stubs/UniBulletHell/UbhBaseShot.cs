@@ -15,6 +15,43 @@ public abstract class UbhBaseShot : UbhMonoBehaviour
 
     public abstract void Shot();
 
+    // An n-way volley: m_bulletNum bullets in lines of wayNum from from(), FiredShot after each line and lineDelay
+    // between lines; aim(bullet, wayIndex, elapsed) starts each one (elapsed: the lines' delays so far).
+    protected System.Collections.IEnumerator NwayVolley(int wayNum, float lineDelay, Func<Vector3> from, Action<UbhBullet, int, float> aim)
+    {
+        m_shooting = true;
+        int wayIndex = 0;
+        float elapsed = 0f;
+        for (int i = 0; i < m_bulletNum; i++)
+        {
+            if (wayIndex >= wayNum)
+            {
+                wayIndex = 0;
+                FiredShot();
+                if (lineDelay > 0f)
+                {
+                    yield return UbhUtil.WaitForSeconds(lineDelay);
+                    elapsed += lineDelay;
+                }
+            }
+            UbhBullet bullet = GetBullet(from(), transform.rotation);
+            if (bullet == null)
+            {
+                break;
+            }
+            aim(bullet, wayIndex, elapsed);
+            wayIndex++;
+        }
+        FiredShot();
+        FinishedShot();
+    }
+
+    // The angle of way wayIndex in a fan of wayNum ways betweenAngle apart around center.
+    protected static float FanAngle(int wayNum, int wayIndex, float center, float betweenAngle)
+    {
+        return UbhUtil.GetShiftedAngle(wayIndex, wayNum % 2 == 0 ? center - betweenAngle / 2f : center, betweenAngle);
+    }
+
     public virtual void Init(UnityEngine.Object character, bool isLobby = false)
     {
         this.character = character;

@@ -25,37 +25,17 @@ public class UbhNwayShot : UbhBaseShot
 
     private IEnumerator ShotCoroutine()
     {
-        m_shooting = true;
-        int wayIndex = 0;
-        for (int i = 0; i < m_bulletNum; i++)
+        Vector3 From() => posShot != Vector3.zero ? posShot : transform.position;
+        return NwayVolley(m_wayNum, m_nextLineDelay, From, (bullet, wayIndex, elapsed) =>
         {
-            if (wayIndex >= m_wayNum)
-            {
-                wayIndex = 0;
-                FiredShot();
-                if (m_nextLineDelay > 0f)
-                {
-                    yield return UbhUtil.WaitForSeconds(m_nextLineDelay);
-                }
-            }
-            Vector3 from = posShot != Vector3.zero ? posShot : transform.position;
-            UbhBullet bullet = GetBullet(from, transform.rotation);
-            if (bullet == null)
-            {
-                break;
-            }
             float center = m_centerAngle;
             if (isTurnTarget && targetTurn != null)
             {
-                Vector3 d = targetTurn.transform.position - from;
+                Vector3 d = targetTurn.transform.position - From();
                 center = UbhUtil.GetAngle(d.x, d.y);
             }
-            float baseAngle = (m_wayNum % 2 == 0) ? center - m_betweenAngle / 2f : center;
-            ShotBullet(bullet, m_bulletSpeed, UbhUtil.GetShiftedAngle(wayIndex, baseAngle, m_betweenAngle));
-            wayIndex++;
-        }
-        FiredShot();
-        FinishedShot();
+            ShotBullet(bullet, m_bulletSpeed, FanAngle(m_wayNum, wayIndex, center, m_betweenAngle));
+        });
     }
 }
 
@@ -82,35 +62,14 @@ public class UbhSinWaveBulletNwayShot : UbhBaseShot
         {
             yield break;
         }
-        m_shooting = true;
-        int wayIndex = 0;
-        for (int i = 0; i < m_bulletNum; i++)
+        yield return NwayVolley(m_wayNum, m_nextLineDelay, () => isUsePosParent ? transform.position : pos, (bullet, wayIndex, elapsed) =>
         {
-            if (wayIndex >= m_wayNum)
-            {
-                wayIndex = 0;
-                FiredShot();
-                if (m_nextLineDelay > 0f)
-                {
-                    yield return UbhUtil.WaitForSeconds(m_nextLineDelay);
-                }
-            }
-            UbhBullet bullet = GetBullet(isUsePosParent ? transform.position : pos, transform.rotation);
-            if (bullet == null)
-            {
-                break;
-            }
-            float baseAngle = (m_wayNum % 2 == 0) ? m_centerAngle - m_betweenAngle / 2f : m_centerAngle;
-            float angle = UbhUtil.GetShiftedAngle(wayIndex, baseAngle, m_betweenAngle);
-            ShotBullet(bullet, m_bulletSpeed, angle, false, null, 0f, true, m_waveSpeed, m_waveRangeSize);
+            ShotBullet(bullet, m_bulletSpeed, FanAngle(m_wayNum, wayIndex, m_centerAngle, m_betweenAngle), false, null, 0f, true, m_waveSpeed, m_waveRangeSize);
             if (isLooby)
             {
                 AutoReleaseBullet(bullet);
             }
-            wayIndex++;
-        }
-        FiredShot();
-        FinishedShot();
+        });
     }
 }
 
@@ -135,33 +94,8 @@ public class UbhWavingNwayShot : UbhBaseShot
     // Each line's fan centre swings around m_waveCenterAngle by ±m_waveRangeSize/2 over time.
     private IEnumerator ShotCoroutine()
     {
-        m_shooting = true;
-        int wayIndex = 0;
-        float elapsed = 0f;
-        for (int i = 0; i < m_bulletNum; i++)
-        {
-            if (wayIndex >= m_wayNum)
-            {
-                wayIndex = 0;
-                FiredShot();
-                if (m_nextLineDelay > 0f)
-                {
-                    yield return UbhUtil.WaitForSeconds(m_nextLineDelay);
-                    elapsed += m_nextLineDelay;
-                }
-            }
-            UbhBullet bullet = GetBullet(transform.position, transform.rotation);
-            if (bullet == null)
-            {
-                break;
-            }
-            float center = m_waveCenterAngle + Mathf.Sin(elapsed * m_waveSpeed) * m_waveRangeSize / 2f;
-            float baseAngle = (m_wayNum % 2 == 0) ? center - m_betweenAngle / 2f : center;
-            ShotBullet(bullet, m_bulletSpeed, UbhUtil.GetShiftedAngle(wayIndex, baseAngle, m_betweenAngle));
-            wayIndex++;
-        }
-        FiredShot();
-        FinishedShot();
+        return NwayVolley(m_wayNum, m_nextLineDelay, () => transform.position, (bullet, wayIndex, elapsed) =>
+            ShotBullet(bullet, m_bulletSpeed, FanAngle(m_wayNum, wayIndex, m_waveCenterAngle + Mathf.Sin(elapsed * m_waveSpeed) * m_waveRangeSize / 2f, m_betweenAngle)));
     }
 }
 
@@ -208,8 +142,7 @@ public class UbhSpiralMultiNwayShot : UbhBaseShot
             }
             int arm = (i % perLine) / m_wayNum;
             float center = m_startAngle + arm * 360f / m_spiralWayNum + line * m_shiftAngle;
-            float baseAngle = (m_wayNum % 2 == 0) ? center - m_betweenAngle / 2f : center;
-            ShotBullet(bullet, m_bulletSpeed, UbhUtil.GetShiftedAngle(i % m_wayNum, baseAngle, m_betweenAngle));
+            ShotBullet(bullet, m_bulletSpeed, FanAngle(m_wayNum, i % m_wayNum, center, m_betweenAngle));
         }
         FiredShot();
         FinishedShot();
