@@ -149,6 +149,20 @@ public static partial class Boot
             Set(c, "scroller", Child<EnhancedScroller>(c, "Scroller"));
             Set(c, "cellViewPrefab", WarRow(PrefabObject("War_Ranking_Item").AddComponent<War_Ranking_Item>()));
         });
+        // A board row's player: the board's point art and name, their ships (one card per type), best ship, six device
+        // cells and passive skills.
+        Prefab<PVP_ProfilePopup>("Pvp/PVP_ProfilePopup", c =>
+        {
+            Widgets(c);
+            c.spritePoint = Blanks<Sprite>("Pvp/Profile/Point", (int)TypeRank.PVP + 1).ToArray();
+            c.strPoint = Enumerable.Range(0, (int)TypeRank.PVP + 1).Select(r => "lb_point_" + (TypeRank)r).ToArray();
+            Set(c, "flagLoader", Flag(c, "Flag"));
+            Set(c, "listShip", new List<ElementShipProfile>(Many(c, "Ship", System.Enum.GetValues(typeof(SkyForce.TypeAircraft)).Length, t => Widgets(t.gameObject.AddComponent<ElementShipProfile>()))));
+            Set(c, "bestShip", Widgets(Child<ElementShipProfile>(c, "BestShip")));
+            Set(c, "listCellEquipDevice", new List<ElementDevice>(Many(c, "Device", 6, t => ShipsUi(t.gameObject.AddComponent<ElementDevice>()))));
+            foreach (var skill in new[] { "PassiveSkillGameObj", "PassiveSkillImg", "PassiveSkillGrayImg" })
+                Set(c, skill, Many(c, skill, System.Enum.GetValues(typeof(SkyForce.TypeSkillPassive)).Length, t => t.gameObject.AddComponent<Image>()));
+        });
         Prefab<GiftCodePanel>("UI/UIGiftCode/CanvasGiftCode", c => Widgets(c));
         Prefab<GiftPanel>("UI/UIGiftCode/CanvasGift", c =>
         {

@@ -25,6 +25,8 @@ namespace Game.Tests
             PlayFab.PlayFabClientAPI.UpdateUserTitleDisplayName(new PlayFab.ClientModels.UpdateUserTitleDisplayNameRequest { DisplayName = id }, null, null);
             PlayfabHelper.UpdatePointLeaderBoard("UpdateCoin_LeaderBoard", "coin1", coins);
             PlayfabHelper.UpdatePvpPoint(pvpPoints);
+            PlayfabHelper.SyncDataToCloud(); // the profile a board row opens
+            TestScene.Frames(0.5f);
             done = false;
             PlayfabHelper.LoginWithUniqueDeviceId(r => done = true, e => { });
             TestScene.Frames(1, () => done);
@@ -216,6 +218,14 @@ namespace Game.Tests
             var coins = Rows<War_Ranking_Item>(ranking.panelRanking, r => r.txtName.text + ":" + r.txtPoint.text).ToList();
             Assert.True(coins.IndexOf("rival-top:99000000") < coins.IndexOf("rival-low:1"), string.Join(", ", coins));
             Assert.DoesNotContain(me + ":" + profile.GetCoin(), coins);
+            // A row opens that player's profile, loaded from their cloud save.
+            var rows = ranking.panelRanking.GetComponentsInChildren<EnhancedUI.EnhancedScroller.EnhancedScroller>()[0].GetComponentsInChildren<War_Ranking_Item>();
+            rows.First(r => r.txtName.text == "rival-top").onClick();
+            TestScene.Frames(0.5f);
+            var popup = SingletonUIPopup<PVP_ProfilePopup>.Instance;
+            Assert.True(popup.isShow);
+            Assert.Equal("rival-top", Get<UnityEngine.UI.Text>(popup, "Name").text);
+            popup.Show(false);
 
             ranking.OnClickRankingPvP();
             TestScene.Frames(1);
