@@ -302,7 +302,13 @@ public static partial class Boot
         var win = ui.victoryPanel = Panel<VictoryPanel>(ui, "Victory");
         Set(win, "starVictory", Child<StarVictory>(win, "Stars"));
         Set(Get(win, "starVictory"), "skeleton", Child<Spine.Unity.SkeletonGraphic>(win, "StarsSkeleton"));
-        Set(win, "listElementRewad", new List<ElementReward>(Many(win, "Reward", 4, t => Widgets(t.gameObject.AddComponent<ElementReward>()))));
+        Set(win, "listElementRewad", new List<ElementReward>(Many(win, "Reward", VictoryRewards.Length, t =>
+        {
+            t.gameObject.AddComponent<ElementPopupInfo>().btnInfo = t.gameObject.AddComponent<Button>();
+            var r = Widgets(t.gameObject.AddComponent<ElementReward>());
+            r.typeGift = VictoryRewards[int.Parse(t.name.Substring(6))];
+            return r;
+        })));
         Set(win, "listMission", new List<ElementMission>(Many(win, "Mission", 3, t => Widgets(t.gameObject.AddComponent<ElementMission>()))));
         Set(win, "animatorStar", Child<Animator>(win, "AnimStar"));
         Set(win, "aniGroup", Child<Animator>(win, "AnimGroup"));
@@ -341,6 +347,10 @@ public static partial class Boot
         mission.elementUIMissionIngame2 = Widgets(Child<ElementUIMissionIngame>(mission, "Mission2"));
         return ui;
     }
+
+    // The kinds of the victory's reward cells: what the pre-start panel promises (coins or a first heroic's diamonds,
+    // gas, nuts, gear, a rare or epic chest, a ship's fragment) and the level's device boxes.
+    static readonly TypeGift[] VictoryRewards = { TypeGift.Coin, TypeGift.Diamond, TypeGift.Gas, TypeGift.Nut, TypeGift.MaterialGear, TypeGift.Rare, TypeGift.Epic, TypeGift.BoxDevice, TypeGift.Frag_Linnet };
 
     // A hidden panel of the level (its Canvas off, as the scene keeps it until shown).
     static T Panel<T>(Component parent, string name) where T : UICanvas

@@ -38,10 +38,9 @@ public static partial class Boot
             foreach (TypeGift t in Enum.GetValues(typeof(TypeGift))) c.listIconGift[t] = Resources.Load<Sprite>("UI/Gift/" + t);
         });
         Prefab<ShopEnergyController>("UI/UIShop/UIShopEnergy/CanvasShopEnergy", c => Widgets(c));
-        // The star box, in the lobby's popup canvas, hidden until the map's star button opens it.
+        // The star box, in the lobby's popup canvas (hidden until the map's star button opens it).
         var popups = Resources.Load<GameObject>("UI/CanvasPopup").GetComponent<PopupController>();
         popups.popupStarsBox = Widgets(Child<PopupStarsBox>(popups, "PopupStarsBox"));
-        popups.popupStarsBox.GetComponent<Canvas>().enabled = false;
     }
 
     // A chest: its skeleton plays the open animation, then idles.

@@ -20,6 +20,15 @@ public static partial class Boot
             tile.txtNameProduct = Child<UILocalize>(tile, "Name");
             c.prefabsElementShopCoin = tile.gameObject;
         });
+        // The shop tab's diamond page: the same offers and offer tile as the diamond shop.
+        var coinShop = Resources.Load<ShopCoinController>("UI/UIShop/UIShopIngame/CanvasShopCoin");
+        Prefab<ShopDiamondController>("UI/UIShop/UIShopIngame/CanvasShopDiamond", c =>
+        {
+            Widgets(c);
+            c.dataShopDiamond = coinShop.dataShopDiamond;
+            c.prefabsElementShopCoin = coinShop.prefabsElementShopCoin;
+            Set(c, "listProduct", new List<ElementShopCoin>());
+        });
         // The confirm popup of an offer, in the lobby's popup canvas.
         var popups = Resources.Load<GameObject>("UI/CanvasPopup").GetComponent<PopupController>();
         popups.popUpShop = Widgets(Child<PopUpShop>(popups, "PopUpShop"));

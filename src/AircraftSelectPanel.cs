@@ -124,6 +124,7 @@ public class AircraftSelectPanel : BaseUpgrade
     {
         base.OnEnableCanvas();
         Singleton<GameManager>.Instance.tutorialController.ShowTutorial(false);
+        StartCoroutine(WaitShowTut());
     }
 
 

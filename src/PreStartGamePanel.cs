@@ -74,6 +74,7 @@ public class PreStartGamePanel : UICanvas
         // Runs once at wake-up and again on every Show(true), so the panel reflects any changes to
         // coins, stars or unlocks since it was last open.
         GetData();
+        StartCoroutine(WaitShowTut());
     }
     public override void Show(bool _isShown, bool isShowAnimation = false)
     {
@@ -81,6 +82,7 @@ public class PreStartGamePanel : UICanvas
         if (_isShown)
         {
             GetData();            
+            StartCoroutine(WaitShowTut());
         }            
     }
     #endregion

@@ -4,10 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Diamond tab; its items are fixed in the inspector, so Init has nothing to build.
+/// Diamond tab: one item per diamond offer, built by Init.
 /// </summary>
 public class ShopDiamondController : MonoBehaviour
 {
+    public DataShopCoinConfig dataShopDiamond;
     public GameObject prefabsElementShopCoin;
     public Transform parent;
 
@@ -15,6 +16,12 @@ public class ShopDiamondController : MonoBehaviour
 
     public void Init()
     {
+        for (int i = 0; i < dataShopDiamond.listDataShopCoin.Count; i++)
+        {
+            ElementShopCoin element = Instantiate(prefabsElementShopCoin, parent).GetComponent<ElementShopCoin>();
+            element.Init(i, dataShopDiamond.listDataShopCoin[i]);
+            listProduct.Add(element);
+        }
     }
 
     public void CheckActive()
@@ -82,10 +89,10 @@ public class ShopDiamondController : MonoBehaviour
         {
             if (item.btnBuyDisable.activeSelf)
             {
-                Singleton<UIMainMenuController>.Instance.shopCoinController.SetActiveReset(true);
+                GetComponentInParent<ShopController>().SetActiveReset(true);
                 return;
             }
         }
-        Singleton<UIMainMenuController>.Instance.shopCoinController.SetActiveReset(false);
+        GetComponentInParent<ShopController>().SetActiveReset(false);
     }
 }

@@ -88,6 +88,7 @@ public class TopUIMenuPanel : SerializedMonoBehaviour
         btnDailyPurchase.onClick.AddListener(OnClickDailyPurchase);
         btnOnlineRewward.onClick.AddListener(OnClickBtnOnlineReward);
         btnBigSale.onClick.AddListener(OnClickBigSale);
+        btnDevices.onClick.AddListener(OnClickBtnDevices);
 
        
 

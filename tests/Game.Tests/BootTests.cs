@@ -30,6 +30,7 @@ namespace Game.Tests
             var first = Boot.Run(dir);
             Assert.True(first.mainMenuLoaded && first.lobbyShown);
             Assert.Empty(first.log); // nothing logged by a new player's boot
+            Assert.False(DialogAttentionController.Instance.isShow); // the lobby's panels are closed until shown
             Assert.False(string.IsNullOrEmpty(GameManager.Instance.profileUser.idPlayer)); // signed in to PlayFab
             Assert.False(first.savedDataFound);
             Assert.True(first.dailyResetDue && first.dailyResetRan);

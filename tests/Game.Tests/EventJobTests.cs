@@ -127,12 +127,14 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectOfType<VictoryPanel>();
         }
 
-        // J29: on a new save the map points at level 1; winning level 1 saves its flag and its victory panel shows the
-        // upgrade step; winning level 2 saves the next flag and leads to the equip-AE step.
+        // J29: on a new save the map points at level 1 and its pre-start panel at Easy; winning level 1 saves its flag and
+        // its victory points home, where the aircraft screen points at Upgrade and an upgrade saves the next flag;
+        // winning level 2 saves the next flag, and at level 3 the AE screen points at its first AE on its first open.
         [Fact]
         public void J29_TutorialStepsShowAndSaveTheirFlagsInOrder()
         {
             var view = GameManager.Instance.tutorialController.tutorialView;
+            bool HandOn(Component c) => view.isShow && c.GetComponent<Canvas>() != null; // the step lifts its target above the hand
             Assert.False(view.isShow);
             // The map shows the step each time it is shown (OnEnableCanvas); its first copy comes up already shown.
             Lobby.OpenPanelChooseMap();
@@ -142,20 +144,37 @@ namespace Game.Tests
             TestScene.Frames(1, () => view.isShow);
             Assert.True(view.isShow && GameManager.Instance.isNoBack);
             Get<List<ElementLevel>>(Lobby.mapLoader, "listElementLevel")[0].btnSelectLevel.onClick.Invoke();
-            TestScene.Frames(1, () => Lobby.prestartGamePanel != null);
+            TestScene.Frames(1, () => Lobby.prestartGamePanel != null && HandOn(Get<Button>(Lobby.prestartGamePanel, "btn1Star")));
+            Assert.True(HandOn(Get<Button>(Lobby.prestartGamePanel, "btn1Star")));
 
             var victory = Win(Lobby.prestartGamePanel);
             Assert.True(Data.GetDoneTutorial(0) && !Data.GetDoneTutorial(1) && !Data.GetDoneTutorial(2));
             TestScene.Frames(5, () => view.isShow);
-            Assert.True(view.isShow); // the upgrade step, at level 2
+            Assert.True(HandOn(Get<Button>(victory, "btnHome"))); // the upgrade step, at level 2
 
-            Get<Button>(victory, "btnNext").onClick.Invoke(); // the lobby opens level 2's pre-start panel
-            TestScene.Frames(10, () => Lobby?.prestartGamePanel?.isShow == true);
+            Get<Button>(victory, "btnHome").onClick.Invoke();    // the lobby opens the aircraft screen
+            TestScene.Frames(10, () => Lobby?.aircraftSelectPanel != null && HandOn(Get<Button>(Lobby.aircraftSelectPanel, "btnUpgrade")));
+            var upgrade = Get<Button>(Lobby.aircraftSelectPanel, "btnUpgrade");
+            Assert.True(HandOn(upgrade));
+            GameManager.Instance.profileUser.AddCoin(100000, "test");
+            GameManager.Instance.profileUser.AddMaterialGear(100);
+            upgrade.onClick.Invoke();
+            TestScene.Frames(0.2f);
+            Assert.True(Data.GetDoneTutorial(1) && HandOn(Get<Button>(Lobby.aircraftSelectPanel, "btnBack")));
+
+            GameManager.Instance.profileUser.SetCurrentLevelSelect(2);
+            Lobby.OpenPanelChooseLevel();
+            TestScene.Frames(1, () => Lobby.prestartGamePanel?.isShow == true);
             Win(Lobby.prestartGamePanel);
             Assert.Equal(3, Data.GetLevelReached());
             Assert.True(Data.GetDoneTutorial(2) && !Data.GetDoneTutorial(3));
             TestScene.Frames(5, () => view.isShow);
             Assert.True(view.isShow); // the equip-AE step, at level 3 (the upgrade step is for level 2 only)
+            Get<Button>(UnityEngine.Object.FindObjectOfType<VictoryPanel>(), "btnHome").onClick.Invoke();
+            TestScene.Frames(10, () => Lobby?.aircraftSelectPanel != null);
+            Get<Button>(Lobby.topUIMenuPanel, "btnAELeft").onClick.Invoke();
+            TestScene.Frames(2, () => Lobby.aESelectPanel != null && HandOn(Lobby.aESelectPanel.GetObjBtnSelectAE1().transform));
+            Assert.True(HandOn(Lobby.aESelectPanel.GetObjBtnSelectAE1().transform));
             NoErrors();
         }
 

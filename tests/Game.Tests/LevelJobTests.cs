@@ -37,7 +37,8 @@ namespace Game.Tests
         }
 
         // J2: Play is refused without the energy the zone costs; with it the level loads through the loading scene,
-        // its two waves are shot down, and the victory panel pays the coins and saves stars and the next level.
+        // its two waves are shot down, and the victory panel pays the run's coins and the rewards the pre-start panel
+        // promised, and saves stars and the next level.
         [Fact]
         public void J2_CampaignLevelIsWonAndSaved()
         {
@@ -48,7 +49,8 @@ namespace Game.Tests
             Assert.True(Get<UICanvas>(Lobby, "notResourcesPanel").isShow);
             Assert.Equal(cost - 1, Data.GetEnergy());
             GameManager.Instance.profileUser.AddEnergy(cost + 1, false);
-            int coin = Data.GetCoin();
+            int coin = Data.GetCoin(), gas = GameManager.Instance.profileUser.GetGas();
+            string promised = prestart.listGift[0].txtQuantity.text, promisedGas = prestart.listGift[1].txtQuantity.text;
             Click(prestart, "btnPlay");
             PlayUntilInGame();
             Assert.Equal(cost, Data.GetEnergy());
@@ -61,6 +63,10 @@ namespace Game.Tests
             Assert.Equal(6, Game.data.numEnemyDie); // two waves of three
             Assert.True(Game.data.coin > 0);
             Assert.Equal(coin + Game.data.coin, Data.GetCoin());
+            var rewards = Get<List<ElementReward>>(Game.uiController.victoryPanel, "listElementRewad"); // the level-clear rewards promised
+            Assert.Equal(promised, Get<Text>(rewards.Single(r => r.typeGift == TypeGift.Coin), "txtInfo").text);
+            Assert.True(Game.data.coin >= int.Parse(promised.Substring(1)));
+            Assert.Equal(gas + int.Parse(promisedGas.Substring(1)), GameManager.Instance.profileUser.GetGas());
             Assert.Equal(2, Data.GetLevelReached());
             Assert.Equal(3, Data.GetStarMode(1, TypeMode.Easy));
             NoErrors();
@@ -179,7 +185,10 @@ namespace Game.Tests
         {
             var map = OpenMap();
             Click(map, "btnModeEndless");
-            Assert.Null(Lobby.uiEndless.prestartEndlessMode); // locked: the attention dialog instead
+            Assert.Null(Lobby.uiEndless.prestartEndlessMode); // locked: the attention dialog instead, until closed
+            Assert.True(DialogAttentionController.Instance.isShow && DialogAttentionController.Instance.mess.text != "");
+            Click(DialogAttentionController.Instance, "btnClose");
+            Assert.False(DialogAttentionController.Instance.isShow);
             Data.SaveLevelReached(12);
             Click(map, "btnModeEndless");
             TestScene.Frames(0.1f);

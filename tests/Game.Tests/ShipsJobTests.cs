@@ -19,17 +19,19 @@ namespace Game.Tests
         bool NotEnoughShown(TypeNotEnough type) => TestScene.Get<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow && Lobby.typeNotEnoughResource == type;
         void CloseNotEnough() { Lobby.ShowNotEnoughResourcesPanel(false, Lobby.typeNotEnoughResource); TestScene.Frames(0.5f); }
 
-        // J6: best-equip fills a set, a spare gun goes into the empty cell, an upgrade takes the shown coins and gear
-        // (refused once with too few coins) up to level 10, four level-10 guns combine, a sold gun stays sold.
+        // J6: the header's devices button opens the device screen; best-equip fills a set, a spare gun goes into the
+        // empty cell, an upgrade takes the shown coins and gear (refused once with too few coins) up to level 10, four
+        // level-10 guns combine, a sold gun stays sold.
         [Fact]
         public void J6_DevicesEquipUpgradeCombineAndSell()
         {
             Devices.AddDevice(CatalogDevices.Gun, 0, 1);
             Devices.AddDevice(CatalogDevices.Wing, 0, 1);
             Devices.AddDevice(CatalogDevices.Armor, 0, 1);
-            Lobby.aircraftController.ShowCanvasMainDevices(true);
+            Click(Lobby.topUIMenuPanel, "btnDevices"); // the header's devices button
             TestScene.Frames(0.5f);
             var equip = Lobby.uiDevices.canvasMainDevices;
+            Assert.True(equip != null && equip.isShow);
             Click(equip, "btnEquippedBest");
             Assert.All(Enumerable.Range(0, 6), c => Assert.Equal(c < 3 ? 0 : -1, Devices.GetIndexDeviceEquip(c)));
             Assert.Equal(10 * 3 + 15, Data.GetAtkBonusDevice()); // three level-1 devices of set 1 and its set bonus

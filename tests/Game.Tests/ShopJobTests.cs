@@ -21,7 +21,8 @@ namespace Game.Tests
 
         // J14: the shop tab lists the coin offers; each is bought once (after the confirm popup); a VIP offer sends a
         // non-VIP player to the real-money shop; the tab's paid restock and the 12-hour restock make bought offers
-        // buyable again; the lobby's diamond shop lists the diamond offers after the coin shop was opened.
+        // buyable again; the tab's diamond page sells an offer for diamonds and refuses one for too few; the lobby's
+        // diamond shop lists the diamond offers after the coin shop was opened.
         [Fact]
         public void J14_CoinAndDiamondShopsSellOffersOnceAndRestock()
         {
@@ -68,6 +69,18 @@ namespace Game.Tests
             Data.SaveTimeResetShop(DateTime.Now.AddHours(-13).ToString());
             tab.GetTimeReset();
             Assert.False(Data.GetStatusProductShopCoin(2));
+
+            Click(tab.btnDiamond);                           // the tab's diamond page: the diamond offers
+            var page = Object.FindObjectOfType<ShopDiamondController>().GetComponentsInChildren<ElementShopCoin>();
+            Assert.Equal(new[] { "shop_coin", "shop_energy", "shop_shield" }, page.Select(t => t.txtNameProduct.key));
+            int shields = Profile.GetShield();
+            Profile.AddDiamond(50, "test", false);
+            Click(page[2].btnBuy); Click(confirm.btnBuy);    // 2 shields for 50 diamonds
+            Click(page[1].btnBuy); Click(confirm.btnBuy);    // too few diamonds left for the energy: refused
+            Assert.Equal(10, Profile.GetDiamond());
+            Assert.Equal(shields + 2, Profile.GetShield());
+            Assert.True(Data.GetStatusProductShopDamond(2) && !Data.GetStatusProductShopDamond(1));
+            Assert.True(Get<NotResourcesPanel>(Lobby, "notResourcesPanel").isShow);
 
             Lobby.OpenPanelShopCoin();
             Frames(0.5f);
