@@ -25,7 +25,7 @@ public static partial class Boot
             c.numItemText.text = "0"; // the pumpkin counter's label until a count is shown
         });
         Prefab<UIPopupBuyItemEvent>("UI/UIEventGame/PopupBuyItemEvent", c => Widgets(c));
-        Prefab<UIPopupBuyTurn>("UI/UIEventGame/PopupBuyTurn", c => Widgets(c));
+        Prefab<UIPopupBuyTurn>("UI/UIEventGame/PopupBuyTurn", c => Widgets(c).exchangeButton.gameObject.AddComponent<Image>()); // dimmed while no turn can be bought
     }
 
     static partial void EventBoot(GameManager gm)

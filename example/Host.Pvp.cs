@@ -78,6 +78,7 @@ public static partial class Boot
             c.listRatioReceiveGift = Enumerable.Range(0, war.rewards.Length + 1).Select(i => (float)i / war.rewards.Length).ToArray(); // the bar's fill per tier reached
         });
         Prefab<War_PopupShip>("War/PopupShip", c => Widgets(c));
+        Prefab<PopupReceiveGiftWarZone>("War/CanvasRewardWarZone", c => GiftBox(c, war.rewards.Max(r => r.gifts.Count))); // a gift tier's box
         // A match's end: the results, the rank-up gift, the rematch and lucky-card popups.
         Prefab<OkCancelPopup>("Popup/OkCancelPopup", c => Widgets(c));
         Prefab<PVP_Result1vs1>("Pvp/PVP_Result1vs1", c =>
@@ -132,6 +133,7 @@ public static partial class Boot
             var reward = Child<PVP_Reward>(c, "Reward");
             reward.RewardItems = Many(reward, "Rank", ServerConfig.defaultConfig().pvpConfig.rewardList.Count, t => // one per rank
             {
+                t.gameObject.AddComponent<Image>(); // the row's background, marked on the player's rank
                 var item = Widgets(t.gameObject.AddComponent<PVPRewardItem>());
                 item.gift = Gift(Child<PVP_Gift>(item, "Gift"));
                 return item;

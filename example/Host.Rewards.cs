@@ -1,4 +1,4 @@
-// The rewards part of the host: the chest panels, the daily quests' gift boxes and progress quests, the star box, the
+// The rewards part of the host: the chest panels, the gift boxes (daily quests', war's) and progress quests, the star box, the
 // energy shop, and the lobby's reward tables (the daily bonus after day 30, the star box steps).
 using System;
 using System.Collections.Generic;
@@ -24,23 +24,30 @@ public static partial class Boot
         {
             Widgets(c);
             c.listTitleTreasure = new List<string> { "lb_treasure_rare", "lb_treasure_epic" }; // by TypeTreasure
-            c.listGift = new List<UIGift>(Many(c, "Gift", 10, t => Widgets(t.gameObject.AddComponent<UIGift>()))); // a ten-open shows ten
-        });
-        Prefab<PanelGiftDailyQuest>("UI/UIQuest/CanvasGiftDailyQuest", c =>
-        {
-            Widgets(c);
-            c.listUIGift = new List<ElementGiftDailyQuest>(Many(c, "Gift", 3, t =>
+            c.listGift = new List<UIGift>(Many(c, "Gift", 10, t => // a ten-open shows ten; each hidden until a gift shows it
             {
-                t.gameObject.SetActive(false); // shown by the box's gifts
-                return Widgets(t.gameObject.AddComponent<ElementGiftDailyQuest>());
+                t.gameObject.SetActive(false);
+                return Widgets(t.gameObject.AddComponent<UIGift>());
             }));
-            c.listIconGift = new Dictionary<TypeGift, Sprite>();
-            foreach (TypeGift t in Enum.GetValues(typeof(TypeGift))) c.listIconGift[t] = Resources.Load<Sprite>("UI/Gift/" + t);
         });
+        Prefab<PanelGiftDailyQuest>("UI/UIQuest/CanvasGiftDailyQuest", c => GiftBox(c, 3));
         Prefab<ShopEnergyController>("UI/UIShop/UIShopEnergy/CanvasShopEnergy", c => Widgets(c));
         // The star box, in the lobby's popup canvas (hidden until the map's star button opens it).
         var popups = Resources.Load<GameObject>("UI/CanvasPopup").GetComponent<PopupController>();
         popups.popupStarsBox = Widgets(Child<PopupStarsBox>(popups, "PopupStarsBox"));
+    }
+
+    // A gift box's popup: its gift cells and an icon per gift kind.
+    static void GiftBox(PanelGiftDailyQuest c, int cells)
+    {
+        Widgets(c);
+        c.listUIGift = new List<ElementGiftDailyQuest>(Many(c, "Gift", cells, t =>
+        {
+            t.gameObject.SetActive(false); // shown by the box's gifts
+            return Widgets(t.gameObject.AddComponent<ElementGiftDailyQuest>());
+        }));
+        c.listIconGift = new Dictionary<TypeGift, Sprite>();
+        foreach (TypeGift t in Enum.GetValues(typeof(TypeGift))) c.listIconGift[t] = Resources.Load<Sprite>("UI/Gift/" + t);
     }
 
     // A chest: its skeleton plays the open animation, then idles.

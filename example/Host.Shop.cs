@@ -85,6 +85,7 @@ public static partial class Boot
                 return d;
             })));
             Set(c, "detailVipController", vip);
+            ((GameObject)Get(c, "objDetailVip")).SetActive(false); // the packs show first, the VIP detail on its button
         });
 
         Prefab<BuyResourcePopup>("UI/UIShop/CanvasBuyResourcePopup", c =>

@@ -54,7 +54,8 @@ namespace Game.Tests
         }
 
         // J25: the server config (PlayFab title data) opens Halloween three days ago and PumpkinThrow in two days; pumpkins
-        // are bought with diamonds (3 a day: a 4th buy is refused) and exchanged for coins; a play spends a pass.
+        // are bought with diamonds (3 a day: a 4th buy is refused) and exchanged for coins; a play spends a pass; with
+        // none left a play is bought with diamonds.
         [Fact]
         public void J25_HalloweenWindowFromServerConfigBuyLimitAndExchange()
         {
@@ -115,6 +116,16 @@ namespace Game.Tests
             TestScene.Frames(10, () => Lobby != null && CanvasEventGame.Instance.isShow);
             Assert.Equal(TypeEventGame.Halloween, CanvasEventGame.Instance.typeEventShowing);
             Assert.EndsWith(" 4/5", CanvasEventGame.Instance.numTurnPlayText.text);
+
+            // With no plays left, Play offers a play for diamonds (5, the first of the day's 3), which then starts.
+            events.eventsActive[TypeEventGame.Halloween].numPlayPass = 0;
+            diamonds = Data.GetDiamond();
+            CanvasEventGame.Instance.buttonPlay.onClick.Invoke();
+            Assert.True(UIPopupBuyTurn.Instance.isShow);
+            UIPopupBuyTurn.Instance.exchangeButton.onClick.Invoke();
+            Assert.Equal(diamonds - 5, Data.GetDiamond());
+            Assert.Equal(2, ObscuredPrefs.GetInt("Halloween_TurnBoughtTurnPlay"));
+            Assert.Equal(0, ObscuredPrefs.GetInt("Halloween_PlayPass")); // bought, then spent on the play
             NoErrors();
         }
 

@@ -77,6 +77,12 @@ namespace Game.Tests
             Assert.InRange(profile.GetPvpSessionNumber(), hour - 1, hour); // this hour's season
             Assert.Equal(20, profile.GetPvpPoint()); // the first-time bonus
             Assert.Equal("20", Text(lobby, "pvpPoint"));
+            Get<UnityEngine.UI.Button>(lobby, "rewardButton").onClick.Invoke(); // the rank rewards, the player's rank marked
+            TestScene.Frames(1);
+            var ranks = Get<PVP_Reward>(PVP_RankingReward.Instance, "reward").RewardItems;
+            Assert.True(PVP_RankingReward.Instance.isShow);
+            Assert.Equal(PvpSprite.Instance.rewardItem_bgCurrentRank, ranks[(int)profile.GetCurrentRank()].GetComponent<UnityEngine.UI.Image>().sprite);
+            Get<UnityEngine.UI.Button>(PVP_RankingReward.Instance, "backButton").onClick.Invoke();
 
             // The medal shop: 7 medals buy one 5-medal offer of gear, not a second.
             profile.AddPvpMedal(7);
@@ -173,6 +179,21 @@ namespace Game.Tests
             Assert.Equal(1, profile.GetWarMedal());
             Assert.Equal(gear + 10, profile.GetMaterialGear());
             Lobby.shopWarZoneController.Back();
+
+            // A gift tier reached (10 turns over the zones) pays its coins and war medals once, from its box.
+            for (int i = 0; i < 10; i++) profile.IncreaseWarTurn(2);
+            war.updateUI();
+            int before = profile.GetCoin();
+            Get<UnityEngine.UI.Button>(war.listGiftWarZone[0], "btnGift").onClick.Invoke();
+            TestScene.Frames(1);
+            var box = Get<PopupReceiveGiftWarZone>(war, "popupReceiveWarZone");
+            Assert.True(box.isShow && !WaitingCanvas.Instance.isShow);
+            box.btnClaim.onClick.Invoke();
+            TestScene.Frames(0.5f);
+            Assert.Equal(before + Helper.WarConfig.rewards[0].gifts[0].quantity, profile.GetCoin());
+            Assert.Equal(1 + Helper.WarConfig.rewards[0].gifts[1].quantity, profile.GetWarMedal());
+            Assert.True(Data.GetClaimedWarZoneReward(0) && !box.isShow);
+            profile.AddWarMedal(1 - profile.GetWarMedal());
 
             var zones = Get<War_ZoneItem[]>(war, "zoneItems");
             Assert.True(zones[0].IsShipEnable() && zones[0].shipType == (int)SkyForce.TypeAircraft.LinnetAircraft);

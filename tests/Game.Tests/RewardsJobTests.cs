@@ -36,6 +36,7 @@ namespace Game.Tests
             Frames(3f);
             int gift = int.Parse(Find<UIOpenChest>().listGift[0].txtQuantity.text.Substring(1));
             Assert.Equal(stock + gift, Stock);
+            Assert.Single(Find<UIOpenChest>().listGift, g => g.gameObject.activeSelf); // one open shows its one gift
             Assert.Equal(1, Data.GetCountShowVideo()); // the day's video opens are counted
             Assert.True(chest.rareCoin.activeSelf);
 

@@ -140,7 +140,7 @@ namespace Game.Tests
             Click(packs.First(p => p.txtName.GetComponent<UILocalize>().key == "pack_materials").btnBuy);
             Click(confirm.btnBuy);                          // needs VIP 1: the diamond shop opens instead
             Frames(1f);
-            Assert.True(Lobby.shopIAP.isShow);
+            Assert.True(Lobby.shopIAP.isShow && !Lobby.shopIAP.IsShowDetailVip()); // the packs, not the VIP detail
 
             var rows = Get<List<ElementShopPurchase>>(Lobby.shopIAP, "listElementShopPurchase");
             Click(Get<Button>(rows[0], "btnBuy"));
