@@ -14,6 +14,7 @@ public static partial class Boot
     static partial void LevelBoot(GameManager gm)
     {
         gm.listDataEnemys = Asset<ListEnemyData>("ListEnemyData");
+        gm.enemyConfig = Asset<EnemyConfig>("EnemyConfig");
         gm.rewardCompletelevel = Asset<RewardCompleteLevel>("RewardCompleteLevel");
         gm.rewardBossMode = Asset<RewardBossMode>("RewardBossMode");
         gm.missionMode = Asset<MissionMode>("MissionMode");
@@ -135,7 +136,8 @@ public static partial class Boot
         });
         for (int i = 1; i <= MaxLevelMap; i++) Level("LevelMap/Level_" + i, i);
         foreach (int boss in bossLevels) Level("LevelBoss/LevelBoss_" + boss, boss);
-        Level("LevelHalloween/LevelHalloween", 1);
+        var halloween = Level("LevelHalloween/LevelHalloween", 1);
+        halloween.listPath.Add(BossWave(halloween, TypeEnemy.BossSpider, 17f)); // the event's boss, whose hits drop its pumpkins
         for (int z = 0; z < Zones; z++) PrefabObject("BGZone" + z, "11 BGZone/BGZone" + z);
         PrefabObject("BGHalloween", "11 BGZone/BGHalloween");
         foreach (var fx in new[] { "Shield", "ShieldTimeCountDown" }) PrefabObject(fx, "Prefabs/FX/" + fx).AddComponent<Animator>(); // the ship's shields
@@ -178,7 +180,7 @@ public static partial class Boot
     sealed class BossLevels { public int[] valueIdBoss = new int[0]; }
 
     // A level: two waves of the one enemy kind, flying down the middle of the screen on a path.
-    static void Level(string path, int level)
+    static LevelController Level(string path, int level)
     {
         var go = PrefabObject(path.Substring(path.LastIndexOf('/') + 1), path);
         var lc = go.AddComponent<LevelController>();
@@ -203,6 +205,21 @@ public static partial class Boot
                 listPos = new List<Vector3> { new Vector3(0, 6), new Vector3(0, 1), new Vector3(0, -7) },
             });
         }
+        return lc;
+    }
+
+    // A boss's wave: the boss alone, placed just above the screen (its own entrance brings it down) once the map has
+    // scrolled posStart.
+    static PathData BossWave(LevelController lc, TypeEnemy boss, float posStart)
+    {
+        var wave = Child<InfoWave>(lc, "WaveBoss");
+        wave.typeMove = TypeMove.Straight;
+        wave.listEnemy = new List<TypeEnemy> { boss };
+        wave.listPosEnemy = new List<Vector3> { new Vector3(0, 6) };
+        wave.listItemDrop = new List<ItemDrop>();
+        wave.HPBonus = 0;
+        wave.pathSpeed = 0;
+        return new PathData { infoWave = wave, typeMove = TypeMove.Straight, posStart = posStart, listPos = new List<Vector3>() };
     }
 
     const TypeEnemy Enemy = TypeEnemy.I1; // the one enemy kind the levels hold (data/ListEnemyData.json)
@@ -374,9 +391,13 @@ public static partial class Boot
         int sats = Enum.GetValues(typeof(TypeSatellite)).Length - 1; // None excluded
         d.listIconSkillSatelliteActive = Blanks<Sprite>("GamePlay/Satellite/Active", sats).ToArray();
         d.listIconSkillSatelliteDeactive = Blanks<Sprite>("GamePlay/Satellite/Deactive", sats).ToArray();
-        var monsters = new List<EnemyController>();
-        for (int i = 0; i <= (int)Enemy; i++) monsters.Add(i == (int)Enemy ? EnemyPrefab(Enemy) : null);
+        var monsters = new List<EnemyController>(new EnemyController[(int)TypeEnemy.BossSpider + 1]); // by TypeEnemy
+        monsters[(int)Enemy] = EnemyPrefab(Enemy);
+        monsters[(int)TypeEnemy.BossSpider] = SpiderBoss();
+        monsters[(int)TypeEnemy.SpiderSmall] = SmallSpider();
         Set(d, "listMonster", monsters);
+        d.objWebSpider = PrefabObject("WebSpider");  // the web a spider's electric grid leaves on the ship
+        d.objWebSpider.AddComponent<DestroyWebSpider>();
         d.fxExploision = new FX[15];
         for (int i = 0; i < d.fxExploision.Length; i++)
         {
@@ -470,6 +491,81 @@ public static partial class Boot
         e.typeEnemy = type;
         e.rotationEnemy = Child<Transform>(e, "Rotation");
         return e;
+    }
+
+    // The spider boss: it enters, then wanders and attacks in turn (electric grids, a bomb volley, leg lasers, poison,
+    // rockets, small spiders); its body is one collider, its bullets are enemy bullets.
+    static BossSpiderController SpiderBoss()
+    {
+        var go = PrefabObject("EnemyBossSpider");
+        go.tag = "Enemy";
+        var col = go.AddComponent<CircleCollider2D>();
+        col.isTrigger = true;
+        col.radius = 1f;
+        var boss = go.AddComponent<BossSpiderController>();
+        boss.col = col;
+        Set(boss, "boxCollider", col);
+        boss.typeEnemy = TypeEnemy.BossSpider;
+        boss.rotationEnemy = Child<Transform>(boss, "Rotation");
+        boss.animator = Child<Animator>(boss, "Anim");
+        boss.explosion = new DataExplosion { objExploDie = Child<Transform>(boss, "ExploDie").gameObject, objExploDieFinish = Child<Transform>(boss, "ExploDieFinish").gameObject };
+        Set(boss, "listObjEffLegs", new List<GameObject>());
+        Set(boss, "timeChange", 2f);
+        boss.listObjTrailWeb = new List<GameObject>();
+        boss.objWarningBomb = Child<Transform>(boss, "WarningBomb").gameObject;
+        boss.transLegSpider = new List<Transform> { Child<Transform>(boss, "Leg") };
+        var laser = Child<LaserSpider>(boss.transLegSpider[0], "Laser");
+        laser.col = laser.gameObject.AddComponent<BoxCollider2D>();
+        laser.col.isTrigger = true;
+        boss.listObjLazeSpider = new List<LaserSpider> { laser };
+        boss.listObjWarningLaze = new List<GameObject> { Child<Transform>(boss.transLegSpider[0], "WarningLaser").gameObject };
+        boss.ratioHp = 5;
+        boss.transPosGunRocket = Child<Transform>(boss, "GunRocket");
+        boss.listTargetMoveForwardRocket = new List<Transform> { Edge(boss, "RocketTarget", 0, -1) };
+        var rocket = boss.rocketSpider = EnemyBulletPrefab<BulletRocketSpider>("RocketSpider");
+        Set(rocket, "transAnimation", Child<Transform>(rocket, "Anim"));
+        Set(rocket, "objTrail", Child<Transform>(rocket, "Trail").gameObject);
+        var grid = boss.prefabElectricBullet = PrefabObject("GirdElectric").AddComponent<GirdElectricBullet>();
+        grid.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+        Set(grid, "ani", grid.gameObject.AddComponent<Animator>());
+        Set(grid, "speed", 2f);
+        Set(grid, "timeIdle", 2f);
+        boss.ratioATKWeb = 5;
+        boss.timeSpawnSpider = 0.5f;
+        boss.totalTimeSpawnSpider = 1.5f;
+        boss.timeFollow = 2f;
+        boss.speedSpiderSmall = 2f;
+        var guns = boss.bulletController = Child<MultiBulletController>(boss, "Guns");
+        guns.listWave = new List<UbhBaseShot>(Many(guns, "Wave", 4, t => // 1: the bomb volley, 3: poison (and where grids start)
+        {
+            var shot = t.gameObject.AddComponent<UbhNwayShot>();
+            shot.m_bulletPrefab = EnemyBulletPrefab<EnemyBullet>("SpiderBullet" + t.name).gameObject;
+            shot.m_bulletNum = 3;
+            shot.m_bulletSpeed = 4;
+            return shot;
+        }));
+        return boss;
+    }
+
+    // A small spider the boss spawns: it runs at the ship and explodes.
+    static SmallSpiderController SmallSpider()
+    {
+        var go = PrefabObject("EnemySpiderSmall");
+        go.tag = "Enemy";
+        var spider = go.AddComponent<SmallSpiderController>();
+        spider.col = go.AddComponent<CircleCollider2D>();
+        spider.col.isTrigger = true;
+        spider.typeEnemy = TypeEnemy.SpiderSmall;
+        spider.rotationEnemy = Child<Transform>(spider, "Rotation");
+        Set(spider, "percentAtk", 10f);
+        return spider;
+    }
+
+    static T EnemyBulletPrefab<T>(string name) where T : EnemyBullet
+    {
+        var go = PrefabObject(name);
+        go.AddComponent<CircleCollider2D>().isTrigger = true;
+        return go.AddComponent<T>();
     }
 
     // The support ship of the first levels; its hull's collider is a child (enemies and their bullets find it by tag).

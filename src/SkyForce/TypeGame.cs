@@ -185,6 +185,7 @@ namespace SkyForce
         EnemySnow_Big_Straight,
         EnemySnow_Big_Left,
         EnemySnow_Big_Right,
+        BossSpider, // the spider boss (BossSpiderController) of the Halloween event's level
     }
 
     /// <summary>

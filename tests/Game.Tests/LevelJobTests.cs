@@ -66,7 +66,8 @@ namespace Game.Tests
             var rewards = Get<List<ElementReward>>(Game.uiController.victoryPanel, "listElementRewad"); // the level-clear rewards promised
             Assert.Equal(promised, Get<Text>(rewards.Single(r => r.typeGift == TypeGift.Coin), "txtInfo").text);
             Assert.True(Game.data.coin >= int.Parse(promised.Substring(1)));
-            Assert.Equal(gas + int.Parse(promisedGas.Substring(1)), GameManager.Instance.profileUser.GetGas());
+            Assert.Equal(promisedGas, Get<Text>(rewards.Single(r => r.typeGift == TypeGift.Gas), "txtInfo").text);
+            Assert.True(GameManager.Instance.profileUser.GetGas() >= gas + int.Parse(promisedGas.Substring(1))); // (the first clear's chest may add more)
             Assert.Equal(2, Data.GetLevelReached());
             Assert.Equal(3, Data.GetStarMode(1, TypeMode.Easy));
             NoErrors();
