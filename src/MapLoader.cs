@@ -137,6 +137,7 @@ public class MapLoader : UICanvas
         EnLessButtonImg = btnModeEndless.GetComponent<Image>();
         BossButtonImg = btnModeBoss.GetComponent<Image>();
         Init();
+        StartCoroutine(WaitShowTut());
         btnBackMenu.onClick.AddListener(OnClickBtnBackMenu);
         Helper.AddListenerWithSound(PVPButton, delegate
         {

@@ -154,13 +154,14 @@ namespace Game.Tests
             var view = GameManager.Instance.tutorialController.tutorialView;
             bool HandOn(Component c) => view.isShow && c.GetComponent<Canvas>() != null; // the step lifts its target above the hand
             Assert.False(view.isShow);
-            // The map shows the step each time it is shown (OnEnableCanvas); its first copy comes up already shown.
-            Lobby.OpenPanelChooseMap();
-            TestScene.Frames(1, () => Lobby.mapLoader != null);
-            Lobby.ClosePanelChooseMap();
+            // The map shows the step when it is loaded (it comes up shown) and each time it is shown again.
             Lobby.OpenPanelChooseMap();
             TestScene.Frames(1, () => view.isShow);
             Assert.True(view.isShow && GameManager.Instance.isNoBack);
+            Lobby.ClosePanelChooseMap();
+            Lobby.OpenPanelChooseMap();
+            TestScene.Frames(1, () => view.isShow);
+            Assert.True(view.isShow);
             Get<List<ElementLevel>>(Lobby.mapLoader, "listElementLevel")[0].btnSelectLevel.onClick.Invoke();
             TestScene.Frames(1, () => Lobby.prestartGamePanel != null && HandOn(Get<Button>(Lobby.prestartGamePanel, "btn1Star")));
             Assert.True(HandOn(Get<Button>(Lobby.prestartGamePanel, "btn1Star")));
