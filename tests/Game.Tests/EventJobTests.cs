@@ -131,9 +131,10 @@ namespace Game.Tests
             Assert.Equal(diamonds - 5, Data.GetDiamond());
             Assert.Equal(2, ObscuredPrefs.GetInt("Halloween_TurnBoughtTurnPlay"));
             Assert.Equal(0, ObscuredPrefs.GetInt("Halloween_PlayPass")); // bought, then spent on the play
-            // A web that the boss's electric grid left on the ship clears itself 1.7 s later, even after the level is
-            // gone (logged, as the engine would).
-            Assert.All(errors, e => Assert.True(e.Contains("DestroyWebSpider.<OnEnable>") || e.StartsWith("Singleton GameController"), e));
+            // The boss's next attack and the web its electric grid leaves on the ship come on timers that may fire after
+            // the level is gone (logged, as the engine would).
+            Assert.All(errors, e => Assert.True(e.Contains("StartActionNotUseCorutines") || e.StartsWith("Singleton GameController")
+                || e.StartsWith("Coroutine couldn't be started because the the game object 'Wave"), e));
         }
 
         // Play on the pre-start panel, then the level is flown until its victory panel shows.
