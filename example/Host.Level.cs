@@ -396,7 +396,7 @@ public static partial class Boot
         monsters[(int)TypeEnemy.BossSpider] = SpiderBoss();
         monsters[(int)TypeEnemy.SpiderSmall] = SmallSpider();
         Set(d, "listMonster", monsters);
-        d.objWebSpider = PrefabObject("WebSpider");  // the web a spider's electric grid leaves on the ship
+        d.objWebSpider = PrefabObject("WebSpider"); // the web a spider's electric grid leaves on the ship
         d.objWebSpider.AddComponent<DestroyWebSpider>();
         d.fxExploision = new FX[15];
         for (int i = 0; i < d.fxExploision.Length; i++)

@@ -1,5 +1,5 @@
-// The rewards part of the host: the chest panels, the gift boxes (daily quests', war's) and progress quests, the star box, the
-// energy shop, and the lobby's reward tables (the daily bonus after day 30, the star box steps).
+// The rewards part of the host: the chest panels, the gift boxes (the daily quests' and the war's) and progress quests,
+// the star box, the energy shop, and the lobby's reward tables (the daily bonus after day 30, the star box steps).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
