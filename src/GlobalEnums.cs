@@ -45,11 +45,12 @@ public enum TypeScene
 }
 
 /// <summary>
-/// Reward kinds of the watch-video counters (PlayerDataManager.GetNumberWatchVideo takes an int).
+/// Reward kinds of the watch-video counters (PlayerDataManager.GetNumberWatchVideo takes an int), numbered as
+/// NotResourcesPanel's: energy 1, gear 2, nut 3, gas 4.
 /// </summary>
 public static class SpinType
 {
-    public const int gas = 0;
-    public const int nut = 1;
+    public const int gas = 4;
+    public const int nut = 3;
     public const int engineer = 2;
 }

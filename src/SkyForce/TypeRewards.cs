@@ -10,7 +10,8 @@ namespace SkyForce
     }
 
     /// <summary>
-    /// Index into the gift sprites; laid out like TypeTitleInfo, which the rewards map onto.
+    /// Index into the gift sprites, as the first commit's numbers pin it: Epic 7 and Rare 8 (PreStartGamePanel),
+    /// the ship fragments 34-36, and the devices from Device_Armor_0 up to the device fragments (ElementRewardDevice).
     /// </summary>
     public enum TypeGift
     {
@@ -21,25 +22,24 @@ namespace SkyForce
         MaterialGear,
         Coin,
         Diamond,
-        Rare,
         Epic,
+        Rare,
         PvPCoin,
         PvP_War,
         BoxDevice,
+        Device_Armor_0,
+        Device_Armor_1,
+        Device_Armor_2,
         Device_Gun_0,
         Device_Gun_1,
         Device_Gun_2,
         Device_Wing_0,
         Device_Wing_1,
         Device_Wing_2,
-        Device_Armor_0,
-        Device_Armor_1,
-        Device_Armor_2,
         HackT2,
-        DarkBat,
+        Device_Armor_3,
         Device_Gun_3,
         Device_Wing_3,
-        Device_Armor_3,
         Frag_Iron_Gun_2,
         Frag_Platium_Gun_2,
         Frag_Steel_Gun_2,
@@ -52,6 +52,7 @@ namespace SkyForce
         Frag_Linnet,
         Frag_Lark,
         Frag_Eagle,
+        DarkBat,
     }
 
     /// <summary>
@@ -403,8 +404,8 @@ namespace SkyForce
     }
 
     /// <summary>
-    /// Value = index in the store product list (EPackType numbers the same list); One..GoldenChest
-    /// are 1..6. The names are part of saved prefs keys.
+    /// Value = index in the store product list (EPackType numbers the same list), as
+    /// IapController.CheckPackageNonConsumable pins it. The names are part of saved prefs keys.
     /// </summary>
     public enum IdPackIap
     {
@@ -415,37 +416,37 @@ namespace SkyForce
         Cloth_Sack,
         Iron_Case,
         GoldenChest,
-        Permanent_Pack,
-        Flaming_Pack,
-        BlueturnPack,
-        DarkPack,
-        Scarlet_Pack,
-        Rocket_Pack,
-        Ocean_Pack,
-        DarkBat_Pack,
-        Supply_pack,
-        Premium_Pack,
-        Golden_Pack,
-        X_File,
-        Fantastic3,
         Starter_Pack,
-        PhoenixPack,
-        Beginner_Pack,
+        Fantastic3,
+        X_File,
+        Golden_Pack,
+        Premium_Pack,
+        Supply_pack,
+        Permanent_Pack,
+        DarkBat_Pack,
+        Ocean_Pack,
         Big_Coin_Pack,
         Super_Coin_Pack,
         Materials_Pack,
         BigSale,
         BigSaleShip,
-        Linnet_Evole1,
-        Linnet_Evole2,
-        Linnet_Evole3,
-        Lark_Evole1,
-        Lark_Evole2,
-        Lark_Evole3,
+        Scarlet_Pack,
+        Rocket_Pack,
+        DarkPack,
+        BlueturnPack,
+        PhoenixPack,
+        Flaming_Pack,
         Skin_Ship_Linnet,
         Skin_Ship_Lark,
         Skin_Ship_Swallow,
+        Beginner_Pack,
+        Linnet_Evole1,
+        Linnet_Evole2,
+        Linnet_Evole3,
         Skin_Ship_DarkBat,
+        Lark_Evole1,
+        Lark_Evole2,
+        Lark_Evole3,
     }
 
     public enum PVPMode

@@ -96,7 +96,8 @@ namespace Game.Tests
         }
 
         // J4: a ship's upgrade takes the shown coins and gear (refused once with too few coins), a passive skill and an
-        // evolve take diamonds (and fragments), a ship unlocks by the level reached, a skin is not granted unpaid.
+        // evolve take diamonds (and fragments), a ship unlocks by the level reached, a skin is not granted unpaid, and a
+        // paid one is.
         [Fact]
         public void J4_ShipsUpgradeSkillEvolveUnlockAndSkin()
         {
@@ -140,6 +141,11 @@ namespace Game.Tests
             Click(panel, "btnSkin");
             Click(FindObject<SkinShipController>(), "btnBuy");
             Assert.Equal(0, Data.GetSkinShip(0));
+            // Paid by the test's own store purchase: the skin is given and its pack booked.
+            UnityEngine.Purchasing.StoreController.SimulateTestPurchase(
+                AlroRex.Sdk.Services.Payment.PaymentManager.instance.GetIDPack((int)IdPackIap.Skin_Ship_Linnet));
+            Assert.Equal(1, Data.GetSkinShip(0));
+            Assert.True(Data.GetPurchaseSuccessPack((int)IdPackIap.Skin_Ship_Linnet));
 
             // Reaching level 4 unlocks the Lark (unlocked past level 3), not the Swallow (past level 6).
             Data.SaveLevelReached(4);

@@ -123,7 +123,8 @@ namespace Game.Tests
         }
 
         // J15: the real-money shop's diamond rows, the shop tab's packs (after their confirm popup) and a restore go to the
-        // billing stand-in, which refuses: nothing is granted. A VIP pack sends a non-VIP player to the diamond shop.
+        // billing stand-in, which refuses: nothing is granted. A VIP pack sends a non-VIP player to the diamond shop. A
+        // premium pack the test's own store purchase pays starts its premium days.
         [Fact]
         public void J15_RealMoneyPurchasesAndRestoreAreRefusedAndGrantNothing()
         {
@@ -153,6 +154,13 @@ namespace Game.Tests
             Assert.Equal(TypeVip.NoneVip, Profile.GetTypeVip());
             Assert.False(WaitingCanvas.Instance.isShow);
             Assert.False(Data.GetRestoreSuccess() || Data.GetPurchaseSuccessPack((int)IdPackIap.Big_Coin_Pack));
+
+            // The premium pack, paid by the test's own store purchase, is booked as itself: its premium days start.
+            GameManager.Instance.iapController.PurchaseProduct(IdPackIap.Premium_Pack);
+            StoreController.SimulateTestPurchase(AlroRex.Sdk.Services.Payment.PaymentManager.instance.GetIDPack((int)IdPackIap.Premium_Pack));
+            Frames(0.5f);
+            Assert.True(Data.GetPurchaseSuccessPack((int)IdPackIap.Premium_Pack));
+            Assert.Equal(1, Data.GetNumerDailyPremium());
             NoErrors();
         }
 
