@@ -76,7 +76,11 @@ public static partial class Boot
             for (int i = 0; i < des.Count; i++) des[i].type = (SkyForce.TypeSkillPassive)i;
         });
         Prefab<SESelectPanel>("UI/UISE/CanvasSelectSE", c => ShipsUnits<ElementSE>(c, 5));
-        Prefab<AESelectPanel>("UI/UIAE/CanvasSelectAE", c => ShipsUnits<ElementAE>(c, 6));
+        Prefab<AESelectPanel>("UI/UIAE/CanvasSelectAE", c =>
+        {
+            ShipsUnits<ElementAE>(c, 6);
+            ShipsGet<Image>(c, "imgAELeft").enabled = ShipsGet<Image>(c, "imgAERight").enabled = false; // the side markers, unlit until the code marks one
+        });
         Prefab<SatelliteSelectPanel>("UI/UISatellite/CanvasSelectSatellite", c =>
         {
             ShipsUnits<ElementSatellite>(c, 5);

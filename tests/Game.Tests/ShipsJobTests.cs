@@ -150,7 +150,8 @@ namespace Game.Tests
         }
 
         // J5: from the lobby's buttons, an SE unlocks for diamonds (refused once when short), an AE and a satellite for
-        // coins; each is equipped and upgraded for coins and its material; a satellite skill takes diamonds.
+        // coins; each is equipped and upgraded for coins and its material; a satellite skill takes diamonds; the AE
+        // screen's right tab equips the right slot.
         [Fact]
         public void J5_SupportUnitsUnlockEquipAndUpgrade()
         {
@@ -215,6 +216,10 @@ namespace Game.Tests
             Assert.Equal(1, User.GetCurrentAELeftSelect());
             Click(ae, "btnUpgrade");
             Assert.Equal(2, Data.GetCurrentLevelAE(1));
+            Click(ae, "btnAERight"); // the right tab, then Equip: the right slot
+            Click(ae, "btnEquip");
+            Assert.Equal(0, User.GetCurrentAERightSelect());
+            Assert.Equal(1, User.GetCurrentAELeftSelect());
             NoErrors();
         }
     }
