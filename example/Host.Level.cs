@@ -48,6 +48,7 @@ public static partial class Boot
     static partial void LevelResources()
     {
         Prefab<PopupInfoRewardShip>("UI/UIChooseMap/PopupInfoShip", c => Widgets(c)); // a map box's ship reward
+        Prefab<PopupInfoFragShip>("UI/UIChooseMap/PopupInfoFragShip", c => Widgets(c)); // a map box's ship fragments
         Prefab<MapLoader>("UI/UIChooseMap/CanvasSelectLevel", c =>
         {
             Widgets(c);

@@ -36,12 +36,24 @@ namespace Game.Tests
             Assert.True(Game != null && Game.isActionIngame, string.Join("\n", errors));
         }
 
-        // J2: Play is refused without the energy the zone costs; with it the level loads through the loading scene,
+        // J2: the map's fragment box of level 3 shows its level, tip and the countdown to the fragments' reset, and
+        // closes; Play is refused without the energy the zone costs; with it the level loads through the loading scene,
         // its two waves are shot down, and the victory panel pays the run's coins and the rewards the pre-start panel
         // promised, and saves stars and the next level.
         [Fact]
         public void J2_CampaignLevelIsWonAndSaved()
         {
+            var box = Get<List<ElementLevel>>(OpenMap(), "listElementLevel")[2].GetComponentsInChildren<InfoBoxFragShip>().Single();
+            Click(box, "btnOpenInfo");
+            var frag = Lobby.popupInfoFragShip;
+            TestScene.Frames(1.1f);
+            Assert.True(frag.isShow);
+            Assert.Equal("Level 3", Get<Text>(frag, "txtLevel").text);
+            Assert.Equal("lb_des_tip_frag_ship", Get<Text>(frag, "txtTip").text);
+            Assert.InRange(TimeSpan.Parse(Get<Text>(frag, "txtTimeReset").text).TotalSeconds, Helper.TotalTimeReset() - 2, Helper.TotalTimeReset() + 1);
+            Click(frag, "btnClose");
+            TestScene.Frames(0.5f);
+            Assert.False(frag.isShow);
             var prestart = OpenLevel(1);
             int cost = GameManager.Instance.dataPlayer.GetEnegryZone(0), energy = Data.GetEnergy();
             GameManager.Instance.profileUser.AddEnergy(cost - 1 - energy, false);
