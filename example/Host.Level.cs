@@ -18,6 +18,8 @@ public static partial class Boot
         gm.rewardCompletelevel = Asset<RewardCompleteLevel>("RewardCompleteLevel");
         gm.rewardBossMode = Asset<RewardBossMode>("RewardBossMode");
         gm.missionMode = Asset<MissionMode>("MissionMode");
+        gm.dataPopupInfo = Asset<DataPopupInfoConfig>("DataPopupInfoConfig"); // the item info popup's rows, by TypeTitleInfo
+        foreach (var row in gm.dataPopupInfo.listDataPopup) row.imgIcon = Resources.Load<Sprite>("UI/PopupInfo/" + row.typePopup);
         gm.endlessModeController.dataReward = Asset<RewardEndlessConfig>("RewardEndlessConfig");
         gm.objectPooler.listSpriteGift = Blanks<Sprite>("UI/Gift/Gift", Enum.GetValues(typeof(TypeGift)).Length); // one per gift type (art)
         int ships = Enum.GetValues(typeof(TypeAircraft)).Length;
@@ -64,10 +66,12 @@ public static partial class Boot
         {
             Widgets(c);
             Set(c, "txtUnlockMode", Child<UILocalize>(c, "UnlockMode"));
-            c.listGift = new List<ElementGift>(Many(c, "Gift", 8, t => // coin, gas, nut, gear, chest, -, first heroic diamonds, ship
+            c.listGift = new List<ElementGift>(Many(c, "Gift", PreStartGifts.Length, t =>
             {
                 var g = Widgets(t.gameObject.AddComponent<ElementGift>());
-                t.gameObject.AddComponent<ElementPopupInfo>().btnInfo = t.gameObject.AddComponent<Button>();
+                var info = t.gameObject.AddComponent<ElementPopupInfo>();
+                info.btnInfo = t.gameObject.AddComponent<Button>();
+                info.typeItem = PreStartGifts[int.Parse(t.name.Substring(4))];
                 return g;
             }));
             c.listMission = new List<ElementMission>(Many(c, "Mission", 3, t => Widgets(t.gameObject.AddComponent<ElementMission>())));
@@ -149,6 +153,8 @@ public static partial class Boot
     static int MaxLevelMap => Levels.MaxLevelMap;
     static int Zones => Levels.MaxLevelMap / Levels.MaxLevelZone;
     const int EndlessTiers = 5, EndlessGifts = 2; // data/RewardEndlessConfig.json
+    // The kinds of the pre-start panel's reward cells (the code sets the chest's, the fragment's and the ship's itself).
+    static readonly TypeTitleInfo[] PreStartGifts = { TypeTitleInfo.COIN, TypeTitleInfo.GAS, TypeTitleInfo.NUT, TypeTitleInfo.GEAR, TypeTitleInfo.CHEST_RARE, TypeTitleInfo.Frag_Linnet, TypeTitleInfo.DIAMOND, TypeTitleInfo.Lark };
     static readonly TypeGift[] BossGifts = { TypeGift.Coin, TypeGift.Gas, TypeGift.Nut }; // data/RewardBossMode.json
 
     static Dictionary<E, Sprite> Icons<E>(string path) where E : struct, Enum
@@ -240,6 +246,7 @@ public static partial class Boot
         int bosses = Read<BossLevels>("ModeBossController").valueIdBoss.Length;
         lobby.dataLobby.listSprModeBossEnable = Blanks<Sprite>("UI/ModeBoss/Enable", bosses);
         lobby.dataLobby.listSprModeBossDisable = Blanks<Sprite>("UI/ModeBoss/Disable", bosses);
+        Widgets(Child<PopupInfoDetail>(lobby, "PopupInfoDetail")); // the item info popup the reward icons open
     }
 
     // The GamePlay scene: the camera, GameController with the scene objects its Awake/Start and its panels read.
@@ -357,6 +364,7 @@ public static partial class Boot
         ui.notEnoughDiamondsPanel = Panel<NotEnoughDiamondsPanel>(ui, "NotEnoughDiamonds");
         ui.notEnoughCoinPanel = Panel<NotEnoughCoinPanel>(ui, "NotEnoughCoin");
         ui.uiTopInfo = Panel<UITop>(ui, "TopInfo");
+        Panel<PopupInfoDetail>(ui, "PopupInfoDetail"); // the item info popup the victory's reward icons open
         var mission = ui.uiMissionIngame = Child<UIMissionIngame>(ui, "Mission");
         mission.listIcon = Blanks<Sprite>("GamePlay/Mission/Icon", Enum.GetValues(typeof(TypeUIMission)).Length);
         mission.bgProgress = Resources.Load<Sprite>("GamePlay/Mission/Progress");

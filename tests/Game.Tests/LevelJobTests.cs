@@ -265,6 +265,42 @@ namespace Game.Tests
             NoErrors();
         }
 
+        // J32: the pre-start panel's gear icon opens the item info with its title and text; its Buy opens the gear
+        // purchase (bought once for diamonds, refused once for too few); its video adds the gear and counts on the gear
+        // video counter; the coin icon shows its info without a buy row.
+        [Fact]
+        public void J32_ItemInfoShowsTheItemAndSellsGearForDiamondsOrAVideo()
+        {
+            var prestart = OpenLevel(1);
+            void Tap(int cell) { TestScene.Frames(0.5f); prestart.listGift[cell].GetComponent<ElementPopupInfo>().btnInfo.onClick.Invoke(); }
+            var info = PopupInfoDetail.Instance;
+            var user = GameManager.Instance.profileUser;
+            Tap(3);
+            Assert.True(info.isShow);
+            Assert.Equal(("tit_info_GEAR", "des_info_GEAR"), (info.imgTitle.text, info.content.text));
+            Click(info, "btnBuy");
+            var buy = BuyResourcePopup.Instance;
+            Assert.True(buy.isShow);
+            int price = int.Parse(buy.txtPrice.text), gear = user.GetMaterialGear();
+            user.AddDiamond(2 * price - 1 - Data.GetDiamond(), "test");
+            buy.btnBuy.onClick.Invoke();
+            buy.btnBuy.onClick.Invoke(); // too few diamonds left: the not-enough panel
+            Assert.Equal(gear + int.Parse(buy.txtQuantity.text.Substring(1)), user.GetMaterialGear());
+            Assert.Equal(price - 1, Data.GetDiamond());
+            Assert.True(Get<UICanvas>(Lobby, "notResourcesPanel").isShow);
+            gear = user.GetMaterialGear();
+            int videos = Data.GetNumberWatchVideo(SpinType.engineer);
+            Tap(3);
+            Click(info, "btnWatchVideo");
+            TestScene.Frames(0.5f);
+            Assert.Equal(gear + GameManager.Instance.dataPlayer.numberRewardVideo, user.GetMaterialGear());
+            Assert.Equal(videos - 1, Data.GetNumberWatchVideo(SpinType.engineer));
+            Tap(0);
+            Assert.Equal("tit_info_COIN", info.imgTitle.text);
+            Assert.False(Get<GameObject>(info, "objShowBuyItem").activeSelf);
+            NoErrors();
+        }
+
         // J3: from the aircraft screen, a ship not owned is tried and a skin test-driven: each flies its level and shoots,
         // the lobby comes back when the level ends, and neither the ship nor the skin is owned afterwards.
         [Fact]
