@@ -36,12 +36,24 @@ namespace Game.Tests
             Assert.True(Game != null && Game.isActionIngame, string.Join("\n", errors));
         }
 
-        // J2: Play is refused without the energy the zone costs; with it the level loads through the loading scene,
+        // J2: the map's fragment box of level 3 shows its level, tip and the countdown to the fragments' reset, and
+        // closes; Play is refused without the energy the zone costs; with it the level loads through the loading scene,
         // its two waves are shot down, and the victory panel pays the run's coins and the rewards the pre-start panel
         // promised, and saves stars and the next level.
         [Fact]
         public void J2_CampaignLevelIsWonAndSaved()
         {
+            var box = Get<List<ElementLevel>>(OpenMap(), "listElementLevel")[2].GetComponentsInChildren<InfoBoxFragShip>().Single();
+            Click(box, "btnOpenInfo");
+            var frag = Lobby.popupInfoFragShip;
+            TestScene.Frames(1.1f);
+            Assert.True(frag.isShow);
+            Assert.Equal("Level 3", Get<Text>(frag, "txtLevel").text);
+            Assert.Equal("lb_des_tip_frag_ship", Get<Text>(frag, "txtTip").text);
+            Assert.InRange(TimeSpan.Parse(Get<Text>(frag, "txtTimeReset").text).TotalSeconds, Helper.TotalTimeReset() - 2, Helper.TotalTimeReset() + 1);
+            Click(frag, "btnClose");
+            TestScene.Frames(0.5f);
+            Assert.False(frag.isShow);
             var prestart = OpenLevel(1);
             int cost = GameManager.Instance.dataPlayer.GetEnegryZone(0), energy = Data.GetEnergy();
             GameManager.Instance.profileUser.AddEnergy(cost - 1 - energy, false);
@@ -250,6 +262,42 @@ namespace Game.Tests
             Assert.Equal(coin + Game.data.coin, Data.GetCoin()); // the level's coins and the boss's 200
             Assert.True(Game.data.coin >= 200);
             Assert.True(Get<Button>(win, "btnNext").gameObject.activeSelf); // the boss of level 10 is open
+            NoErrors();
+        }
+
+        // J32: the pre-start panel's gear icon opens the item info with its title and text; its Buy opens the gear
+        // purchase (bought once for diamonds, refused once for too few); its video adds the gear and counts on the gear
+        // video counter; the coin icon shows its info without a buy row.
+        [Fact]
+        public void J32_ItemInfoShowsTheItemAndSellsGearForDiamondsOrAVideo()
+        {
+            var prestart = OpenLevel(1);
+            void Tap(int cell) { TestScene.Frames(0.5f); prestart.listGift[cell].GetComponent<ElementPopupInfo>().btnInfo.onClick.Invoke(); }
+            var info = PopupInfoDetail.Instance;
+            var user = GameManager.Instance.profileUser;
+            Tap(3);
+            Assert.True(info.isShow);
+            Assert.Equal(("tit_info_GEAR", "des_info_GEAR"), (info.imgTitle.text, info.content.text));
+            Click(info, "btnBuy");
+            var buy = BuyResourcePopup.Instance;
+            Assert.True(buy.isShow);
+            int price = int.Parse(buy.txtPrice.text), gear = user.GetMaterialGear();
+            user.AddDiamond(2 * price - 1 - Data.GetDiamond(), "test");
+            buy.btnBuy.onClick.Invoke();
+            buy.btnBuy.onClick.Invoke(); // too few diamonds left: the not-enough panel
+            Assert.Equal(gear + int.Parse(buy.txtQuantity.text.Substring(1)), user.GetMaterialGear());
+            Assert.Equal(price - 1, Data.GetDiamond());
+            Assert.True(Get<UICanvas>(Lobby, "notResourcesPanel").isShow);
+            gear = user.GetMaterialGear();
+            int videos = Data.GetNumberWatchVideo(SpinType.engineer);
+            Tap(3);
+            Click(info, "btnWatchVideo");
+            TestScene.Frames(0.5f);
+            Assert.Equal(gear + GameManager.Instance.dataPlayer.numberRewardVideo, user.GetMaterialGear());
+            Assert.Equal(videos - 1, Data.GetNumberWatchVideo(SpinType.engineer));
+            Tap(0);
+            Assert.Equal("tit_info_COIN", info.imgTitle.text);
+            Assert.False(Get<GameObject>(info, "objShowBuyItem").activeSelf);
             NoErrors();
         }
 
