@@ -330,8 +330,11 @@ public static partial class Boot
         Set(win, "listElementRewad", new List<ElementReward>(Many(win, "Reward", VictoryRewards.Length, t =>
         {
             t.gameObject.AddComponent<ElementPopupInfo>().btnInfo = t.gameObject.AddComponent<Button>();
-            var r = Widgets(t.gameObject.AddComponent<ElementReward>());
-            r.typeGift = VictoryRewards[int.Parse(t.name.Substring(6))];
+            var kind = VictoryRewards[int.Parse(t.name.Substring(6))];
+            var r = Widgets(kind == TypeGift.BoxDevice ? t.gameObject.AddComponent<ElementRewardDevice>() : t.gameObject.AddComponent<ElementReward>());
+            r.typeGift = kind;
+            if (kind == TypeGift.Rare || kind == TypeGift.Epic || kind == TypeGift.BoxDevice) Set(r, "animator", Child<Animator>(r, "OpenChest")); // the chests open
+            if (kind == TypeGift.BoxDevice) ((GameObject)Get(r, "objInfoDevice")).SetActive(false); // the device frame, shown once a device is out
             return r;
         })));
         Set(win, "listMission", new List<ElementMission>(Many(win, "Mission", 3, t => Widgets(t.gameObject.AddComponent<ElementMission>()))));

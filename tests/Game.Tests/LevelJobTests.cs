@@ -37,9 +37,10 @@ namespace Game.Tests
         }
 
         // J2: the map's fragment box of level 3 shows its level, tip and the countdown to the fragments' reset, and
-        // closes; Play is refused without the energy the zone costs; with it the level loads through the loading scene,
-        // its two waves are shot down, and the victory panel pays the run's coins and the rewards the pre-start panel
-        // promised, and saves stars and the next level.
+        // closes; the pre-start panel shows that fragment and a rare chest by their gift icons; Play is refused without
+        // the energy the zone costs; with it the level loads through the loading scene, its two waves are shot down, and
+        // the victory panel pays the run's coins and the rewards the pre-start panel promised, and saves stars and the
+        // next level; a device box opening on a gun device shows its device frame.
         [Fact]
         public void J2_CampaignLevelIsWonAndSaved()
         {
@@ -54,7 +55,10 @@ namespace Game.Tests
             Click(frag, "btnClose");
             TestScene.Frames(0.5f);
             Assert.False(frag.isShow);
+            Assert.Same(Get<Image>(box, "imgIcon").sprite, OpenLevel(3).listGift[5].imgIcon.sprite); // level 3's fragment: the box's
             var prestart = OpenLevel(1);
+            var icons = GameManager.Instance.objectPooler.listSpriteGift;
+            Assert.Same(icons[(int)TypeGift.Rare], prestart.listGift[4].imgIcon.sprite); // the first clear's chest: a rare one
             int cost = GameManager.Instance.dataPlayer.GetEnegryZone(0), energy = Data.GetEnergy();
             GameManager.Instance.profileUser.AddEnergy(cost - 1 - energy, false);
             Click(prestart, "btnPlay");
@@ -82,6 +86,13 @@ namespace Game.Tests
             Assert.True(GameManager.Instance.profileUser.GetGas() >= gas + int.Parse(promisedGas.Substring(1))); // (the first clear's chest may add more)
             Assert.Equal(2, Data.GetLevelReached());
             Assert.Equal(3, Data.GetStarMode(1, TypeMode.Easy));
+            // The device box (none picked up this run) opening on a gun device shows it in the device frame.
+            var device = rewards.Single(r => r.typeGift == TypeGift.BoxDevice);
+            TestScene.Set(device, "gift", new Gift { typeGift = TypeGift.Device_Gun_0, quantity = 1 });
+            device.gameObject.SetActive(true);
+            device.ShowAnimationOpenChest();
+            TestScene.Frames(2f);
+            Assert.True(Get<GameObject>(device, "objInfoDevice").activeSelf && !Get<GameObject>(device, "objFrag").activeSelf);
             NoErrors();
         }
 

@@ -192,6 +192,14 @@ namespace Game.Tests
             Frames(0.5f);
             Assert.Equal(energy + 101, Profile.GetEnergy());
             Assert.Equal(4, Data.GetNumberWatchVideo(1));
+
+            // A nut video from an item's info (as a nut icon opens it) counts on the nut videos (3), not the energy ones.
+            int nut = Profile.GetNut();
+            PopupInfoDetail.Instance.ShowInfo(TypeTitleInfo.NUT);
+            Click(Get<Button>(PopupInfoDetail.Instance, "btnWatchVideo"));
+            Frames(0.5f);
+            Assert.Equal(nut + GameManager.Instance.dataPlayer.numberRewardVideo, Profile.GetNut());
+            Assert.Equal((4, 4), (Data.GetNumberWatchVideo(3), Data.GetNumberWatchVideo(1)));
             NoErrors();
         }
 
