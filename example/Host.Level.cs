@@ -329,8 +329,10 @@ public static partial class Boot
         Set(Get(win, "starVictory"), "skeleton", Child<Spine.Unity.SkeletonGraphic>(win, "StarsSkeleton"));
         Set(win, "listElementRewad", new List<ElementReward>(Many(win, "Reward", VictoryRewards.Length, t =>
         {
-            t.gameObject.AddComponent<ElementPopupInfo>().btnInfo = t.gameObject.AddComponent<Button>();
+            var info = t.gameObject.AddComponent<ElementPopupInfo>();
+            info.btnInfo = t.gameObject.AddComponent<Button>();
             var kind = VictoryRewards[int.Parse(t.name.Substring(6))];
+            if (VictoryInfos.TryGetValue(kind, out var item)) info.typeItem = item; // the device box and the fragment: set by the code
             var r = Widgets(kind == TypeGift.BoxDevice ? t.gameObject.AddComponent<ElementRewardDevice>() : t.gameObject.AddComponent<ElementReward>());
             r.typeGift = kind;
             if (kind == TypeGift.Rare || kind == TypeGift.Epic || kind == TypeGift.BoxDevice) Set(r, "animator", Child<Animator>(r, "OpenChest")); // the chests open
@@ -380,6 +382,12 @@ public static partial class Boot
     // The kinds of the victory's reward cells: what the pre-start panel promises (coins or a first heroic's diamonds,
     // gas, nuts, gear, a rare or epic chest, a ship's fragment) and the level's device boxes.
     static readonly TypeGift[] VictoryRewards = { TypeGift.Coin, TypeGift.Diamond, TypeGift.Gas, TypeGift.Nut, TypeGift.MaterialGear, TypeGift.Rare, TypeGift.Epic, TypeGift.BoxDevice, TypeGift.Frag_Linnet };
+    // The item info each fixed cell opens (the chests' until they open).
+    static readonly Dictionary<TypeGift, TypeTitleInfo> VictoryInfos = new Dictionary<TypeGift, TypeTitleInfo>
+    {
+        { TypeGift.Coin, TypeTitleInfo.COIN }, { TypeGift.Diamond, TypeTitleInfo.DIAMOND }, { TypeGift.Gas, TypeTitleInfo.GAS }, { TypeGift.Nut, TypeTitleInfo.NUT },
+        { TypeGift.MaterialGear, TypeTitleInfo.GEAR }, { TypeGift.Rare, TypeTitleInfo.CHEST_RARE }, { TypeGift.Epic, TypeTitleInfo.CHEST_EPIC }
+    };
 
     // A hidden panel of the level (its Canvas off, as the scene keeps it until shown).
     static T Panel<T>(Component parent, string name) where T : UICanvas

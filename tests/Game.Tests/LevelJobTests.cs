@@ -40,7 +40,7 @@ namespace Game.Tests
         // closes; the pre-start panel shows that fragment and a rare chest by their gift icons; Play is refused without
         // the energy the zone costs; with it the level loads through the loading scene, its two waves are shot down, and
         // the victory panel pays the run's coins and the rewards the pre-start panel promised, and saves stars and the
-        // next level; a device box opening on a gun device shows its device frame.
+        // next level; its gas icon opens the gas's info; a device box opening on a gun device shows its device frame.
         [Fact]
         public void J2_CampaignLevelIsWonAndSaved()
         {
@@ -86,6 +86,8 @@ namespace Game.Tests
             Assert.True(GameManager.Instance.profileUser.GetGas() >= gas + int.Parse(promisedGas.Substring(1))); // (the first clear's chest may add more)
             Assert.Equal(2, Data.GetLevelReached());
             Assert.Equal(3, Data.GetStarMode(1, TypeMode.Easy));
+            rewards.Single(r => r.typeGift == TypeGift.Gas).GetComponent<ElementPopupInfo>().btnInfo.onClick.Invoke();
+            Assert.Equal("tit_info_GAS", PopupInfoDetail.Instance.imgTitle.text); // the gas icon opens the gas's info
             // The device box (none picked up this run) opening on a gun device shows it in the device frame.
             var device = rewards.Single(r => r.typeGift == TypeGift.BoxDevice);
             TestScene.Set(device, "gift", new Gift { typeGift = TypeGift.Device_Gun_0, quantity = 1 });
