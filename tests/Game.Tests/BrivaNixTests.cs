@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using BrivaNix;
@@ -49,7 +51,11 @@ namespace Game.Tests
             Assert.NotNull(none.error);
             Assert.Null(none.levelInfo);
 
-            BrivaNixServer.Stop();
+            // A port nothing listens on (a stopped server's kept-alive connection could still be answered as it closes).
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            ServerConfigManager.Instance.Config.brivanixLink = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             Exception failed = null;
             bool answered = false;
             BrivaNixAPI.GetWarSessionInfo(new GetWarSessionInfoRequest(), r => answered = true, e => failed = e);
