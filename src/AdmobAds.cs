@@ -178,9 +178,8 @@ public class AdmobAds : Singleton<AdmobAds>
     }
 
     /// <summary>
-    /// Falls back to showing an ad after every win when Firebase is not ready. An exception still
-    /// sets the fallback before being rethrown, so the config is usable even though the caller sees
-    /// the error.
+    /// Falls back to showing an ad after every win when Firebase is not ready or the remote value
+    /// is empty. An exception sets the fallback and is logged, so the config is usable.
     /// </summary>
     private void ReloadConfig()
     {
@@ -189,7 +188,17 @@ public class AdmobAds : Singleton<AdmobAds>
             if (Singleton<SpaceXServices>.Instance.firebaseInitialized)
             {
                 user_ads_config = RocketRemoteConfig.GetConfig("user_ads_config").StringValue;
-                endGameConfig = JsonUtility.FromJson<EndGameConfig>(user_ads_config);
+                if (string.IsNullOrEmpty(user_ads_config))
+                {
+                    endGameConfig = new EndGameConfig
+                    {
+                        config = new[] { 1 }
+                    };
+                }
+                else
+                {
+                    endGameConfig = JsonUtility.FromJson<EndGameConfig>(user_ads_config);
+                }
             }
             else
             {
@@ -199,13 +208,13 @@ public class AdmobAds : Singleton<AdmobAds>
                 };
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
             endGameConfig = new EndGameConfig
             {
                 config = new[] { 1 }
             };
-            throw;
+            Debug.LogException(e);
         }
     }
 
@@ -240,13 +249,13 @@ public class AdmobAds : Singleton<AdmobAds>
                 };
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
             endGameConfigLose = new EndGameConfig
             {
                 config = new[] { 2, 0, 2, 0, 0 }
             };
-            throw;
+            Debug.LogException(e);
         }
     }
 
@@ -282,13 +291,13 @@ public class AdmobAds : Singleton<AdmobAds>
                 });
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
             endGameConfigSale = new EndGameConfig
             {
                 config = new[] { 30, 50, 20 }
             };
-            throw;
+            Debug.LogException(e);
         }
     }
 
