@@ -412,7 +412,7 @@ public class Analytics
     {
         if (!SpaceXServices.Instance.firebaseInitialized)
             return;
-        Firebase.Analytics.FirebaseAnalytics.LogEvent(TREASURE_RARE + "1_video");
+        Firebase.Analytics.FirebaseAnalytics.LogEvent(TREASURE_EPIC + "1_video");
     }
 
 
@@ -420,13 +420,13 @@ public class Analytics
     {
         if (!SpaceXServices.Instance.firebaseInitialized)
             return;
-        Firebase.Analytics.FirebaseAnalytics.LogEvent(TREASURE_RARE + "1_coin");
+        Firebase.Analytics.FirebaseAnalytics.LogEvent(TREASURE_EPIC + "1_diamond");
     }
     public static void LogOpenTreasureTenEpicByDiamond()
     {
         if (!SpaceXServices.Instance.firebaseInitialized)
             return;
-        Firebase.Analytics.FirebaseAnalytics.LogEvent(TREASURE_RARE + "10");
+        Firebase.Analytics.FirebaseAnalytics.LogEvent(TREASURE_EPIC + "10");
     }
 
     public static void LogDailyGift(int day)
@@ -753,7 +753,7 @@ public class Analytics
             // The value 1 counts one click. The package name goes in as a parameter.
             FB.LogAppEvent("fb_mobile_click_cross_promotion", 1, parameters);
         }
-        Firebase.Analytics.FirebaseAnalytics.LogEvent("mobile_click_cross_promotion", "package_name", 1);
+        Firebase.Analytics.FirebaseAnalytics.LogEvent("mobile_click_cross_promotion", "package_name", package_name);
     }
 
     public static void LogRate()
