@@ -132,7 +132,7 @@ public class BigBoss3Controller : BattleShip {
         e1.InitInfor(this, 0.2f);
         Singleton<GameController>.Instance.listEnemy.Add(e1);
         Singleton<GameController>.Instance.numberEnemyInvisibleInScene++;
-        var e2 = Singleton<GameController>.Instance.poolController.SpawnEnemy(TypeEnemy.I1_BigBoss3, rightF.transform.position).GetComponent<EnemyLegBigBoss3>();
+        var e2 = Singleton<GameController>.Instance.poolController.SpawnEnemy(TypeEnemy.I1_BigBoss3, leftF.transform.position).GetComponent<EnemyLegBigBoss3>();
         e2.InitInfor(this, 0.2f);
         Singleton<GameController>.Instance.listEnemy.Add(e2);
         Singleton<GameController>.Instance.numberEnemyInvisibleInScene++;
