@@ -521,6 +521,12 @@ public class BigBoss4Controller : BattleShip
                 stateAttack = StateAttack.Bullet;
             }
 
+            if (rd > regionLaze_GCA.startValue && rd <= regionLaze_GCA.endValue)
+            {
+                timeShoot = timeDelayShootLaze;
+                stateAttack = StateAttack.Laze;
+            }
+
             if (rd > regionSword_GCA.startValue && rd <= regionSword_GCA.endValue)
             {
                 timeShoot = timeDelayShootSword;
