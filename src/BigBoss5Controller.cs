@@ -68,6 +68,7 @@ public class BigBoss5Controller : EnemyLeaderSquard
         isStartTakeDamage = false;
 
         stateMoveParts = PartBigBoss5.StateMove.Defend;
+        stateMove = StateMove.MoveAppear;
         isMoveDownPlayer = false;
         isMainBossAttacking = false;
         isInvisibling = false;
