@@ -167,9 +167,9 @@ public class BigBoss7 : BossAttackSequen
         bigExplosion_Fx[1].transform.parent = parentExploEnd;
         bigExplosion_Fx[1].transform.localPosition = new Vector3(-0.04f, 1.53f, 0);
 
-        bigExplosion_Fx[0].SetActive(false);
-        bigExplosion_Fx[0].transform.parent = parentExploEnd;
-        bigExplosion_Fx[0].transform.localPosition = new Vector3(2.12f, 2.73f, 0);
+        bigExplosion_Fx[2].SetActive(false);
+        bigExplosion_Fx[2].transform.parent = parentExploEnd;
+        bigExplosion_Fx[2].transform.localPosition = new Vector3(2.12f, 2.73f, 0);
 
         holyExplosion_Fx.SetActive(false);
         holyExplosion_Fx.transform.parent = parentExploEnd;
