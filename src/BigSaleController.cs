@@ -45,6 +45,7 @@ public class BigSaleController : UIPopup
     private float _time,timeSale;
     private TimeSpan elapsedSpan;
     private bool isSale = false;
+    private bool isOpen = false;
 
     void Start()
     {
@@ -97,6 +98,7 @@ public class BigSaleController : UIPopup
     public override void Show(bool _isShown, bool isShowAnimation = false)
     {
         base.Show(_isShown, isShowAnimation);
+        isOpen = _isShown;
         if (_isShown)
         {
             // The IAP success callback is bound only while the popup is open and cleared on hide,
@@ -369,7 +371,7 @@ public class BigSaleController : UIPopup
 
     /// <summary>
     /// Called when a ship is obtained. If it is the ship on sale, the offer switches to the diamond
-    /// sale. The ship data is cleared in any case, so a later call does nothing.
+    /// sale and the ship data is cleared, so a later call does nothing.
     /// </summary>
     public void UpdateBigSaleShip(TypeAircraft typeShip)
     {
@@ -380,8 +382,8 @@ public class BigSaleController : UIPopup
                 Singleton<UIMainMenuController>.Instance.topUIMenuPanel.btnBigSale.gameObject.SetActive(false);
                 typeSale = TypeSale.DIAMOND;
                 ServerConfigManager.Instance.loadTitleData(keyBigSaleDiamond, SetDataBigSaleDiamond, LoadConfigError);
+                saleShipData = null;
             }
-            saleShipData = null;
         }
 
     }
@@ -405,10 +407,10 @@ public class BigSaleController : UIPopup
                 }
                 else
                 {
-                    // When the countdown reaches zero it stops, closes the popup and hides the
-                    // menu button.
+                    // When the countdown reaches zero it stops, closes the popup if it is open and
+                    // hides the menu button.
                     isSale = false;
-                    Close();
+                    if (isOpen) Close();
                     Singleton<UIMainMenuController>.Instance.topUIMenuPanel.btnBigSale.gameObject.SetActive(false);
                 }
             }
