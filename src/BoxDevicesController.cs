@@ -23,6 +23,13 @@ public class BoxDevicesController : EnemyMoveStraight
             box.enabled = false;
             col.enabled = false;
         }
+        else
+        {
+            sprite.enabled = true;
+            box.enabled = true;
+            col.enabled = true;
+            col.gameObject.SetActive(true);
+        }
     }
 
     protected override void Die()
