@@ -77,6 +77,6 @@ namespace BrivaNix.Guild
 
     public class SendApplicationRequest : BrivaNixRequest
     {
-        public int guildId;
+        public string guildId;
     }
 }
