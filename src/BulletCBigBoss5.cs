@@ -13,6 +13,7 @@ public class BulletCBigBoss5 : BulletNotUbh {
     public float scaleEnd = 1;
     public float timeScale = 10f;
     public float speedRotation = 20f;
+    private bool scaleStarted;
 
     public void Init (float speedMove, float damage, float timeScale, float speedRotation = 20f) {
         this.speedMove = speedMove;
@@ -23,6 +24,10 @@ public class BulletCBigBoss5 : BulletNotUbh {
         rotationBullet.transform.rotation = Quaternion.Euler(0,0, Random.Range(0, 360));
         // Color takes 0..1 channels; values above 1 are used as given.
         rotationBullet.color = new Color(255, 255, 255, 1);
+        // A bullet put away mid-tween starts its grow and fade again.
+        rotationBullet.transform.DOKill();
+        rotationBullet.DOKill();
+        scaleStarted = false;
     }  
     void Rotate () {
         rotationBullet.transform.Rotate(new Vector3(0,0,1) * speedRotation * Time.deltaTime );
@@ -31,6 +36,7 @@ public class BulletCBigBoss5 : BulletNotUbh {
     void Scale () {
             rotationBullet.transform.DOScale(Vector3.one *  scaleEnd, timeScale).OnComplete(() => {
                 rotationBullet.DOColor(new Color(255, 255, 255, 0), 0.5f).OnComplete(() => {
+                    scaleStarted = false;
                     gameObject.SetActive(false);
                     rotationBullet.gameObject.transform.DOKill();
                 });
@@ -40,8 +46,11 @@ public class BulletCBigBoss5 : BulletNotUbh {
     // Update is called once per frame
     void Update () {
         Rotate();
-        // Scale starts a new DOTween scale tween every frame.
-        Scale();
+        // Scale starts the DOTween scale tween once per activation.
+        if (!scaleStarted) {
+            scaleStarted = true;
+            Scale();
+        }
     }
 
     /// <summary>
