@@ -36,22 +36,26 @@ public class BulletHand3Attack : BulletGunSmallMiniBossG1 {
     }
 
     /// <summary>
-    /// A player or support hit damages and returns the bullet, and the later block then also runs
-    /// for that collider, since neither tag is DestroyArena.
+    /// A player or support hit damages and returns the bullet, and the later block does not run
+    /// for that collider.
     /// </summary>
     public override void OnTriggerEnter2D(Collider2D other) {
         if (other.CompareTag("Player")) {
             Singleton<GameController>.Instance.shipController.HP(atk);
+            posExploision = transform.position;
             ShowExploision();
             Resets();
             Singleton<GameController>.Instance.poolController.DestroyBulletHand3Q1(this);
             transform.position = Vector3.zero;
+            return;
         } else if (other.CompareTag("PlayerSupport")) {
             Singleton<GameController>.Instance.playerSupport.HP(atk);
+            posExploision = transform.position;
             ShowExploision();
             Resets();
             Singleton<GameController>.Instance.poolController.DestroyBulletHand3Q1(this);
             transform.position = Vector3.zero;
+            return;
         }
 
         // Any collider other than DestroyArena records the explosion position before the bullet
