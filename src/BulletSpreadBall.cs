@@ -56,12 +56,14 @@ public class BulletSpreadBall : BulletNotUbh {
     public override void OnTriggerEnter2D(Collider2D other) {
         if (other.CompareTag("Player")) {
             Singleton<GameController>.Instance.shipController.HP(atk);
+            posExploision = base.transform.position;
             Resets();
             base.gameObject.SetActive(false);
             base.transform.position = Vector3.zero;
             ShowExploision();
         } else if (other.CompareTag("PlayerSupport")) {
             Singleton<GameController>.Instance.playerSupport.HP(atk);
+            posExploision = base.transform.position;
             Resets();
             base.gameObject.SetActive(false);
             base.transform.position = Vector3.zero;
