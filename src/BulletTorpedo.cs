@@ -48,6 +48,8 @@ public class BulletTorpedo : BulletNotUbh {
         // The tween runs at half of speedMove. For example, 4 units at speedMove 0.5 takes 16
         // seconds.
         float timeMove = (Vector2.Distance(transform.position, this.desinationMoveForward) / (speedMove * 0.5f));
+        transform.DOKill(false);
+        int version = ++moveVersion;
         transform.DOMove(desinationMoveForward, timeMove).OnUpdate(() => {
             // Z is held at 0 on every tween step, which keeps the torpedo on the 2D play plane.
             transform.position = new Vector3(transform.position.x, transform.position.y, 0);
@@ -57,6 +59,9 @@ public class BulletTorpedo : BulletNotUbh {
             // After the follow time the state moves to MoveOutScreen, and directionMove freezes at
             // its last chase value.
             Helper.StartActionNotUseCorutines(() => {
+                if (version != moveVersion) {
+                    return;
+                }
                 stateMove = StateMove.MoveOutScreen;
             }, timeMoveFollow);
         });
@@ -89,6 +94,7 @@ public class BulletTorpedo : BulletNotUbh {
     }
     private Vector3 directionMove;
     private float posYDestroy;
+    private int moveVersion;
     public override void OnTriggerEnter2D(Collider2D other) {
         if (other.CompareTag("Player")) {
             Singleton<GameController>.Instance.shipController.HP(atk);
