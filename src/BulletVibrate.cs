@@ -98,6 +98,7 @@ public class BulletVibrate : BulletNotUbh
     {
         if (other.CompareTag("Player"))
         {
+            posExploision = transform.position;
             Singleton<GameController>.Instance.shipController.HP(atk, false);
             gameObject.SetActive(false);
             transform.position = Vector3.zero;
@@ -107,13 +108,14 @@ public class BulletVibrate : BulletNotUbh
         }
         else if (other.CompareTag("PlayerSupport"))
         {
+            posExploision = transform.position;
             Singleton<GameController>.Instance.playerSupport.HP(atk, false);
             gameObject.SetActive(false);
             transform.position = Vector3.zero;
             ShowExploision();
         }
-        // posExploision is only written here, after the damage branches, so the explosions in
-        // those branches use the value from an earlier hit.
+        // posExploision is also written here, after the damage branches; those branches record
+        // it themselves before their explosions.
         if (!other.CompareTag("DestroyArena"))
         {
             posExploision.x = transform.position.x;
