@@ -925,16 +925,18 @@ public class CanvasCombineDevices : UICanvas
     }
 
     /// <summary>
-    /// Keeps overwriting, so it returns the id of the last matching slot rather than the second.
+    /// Returns the id of the first matching slot whose id differs from the first id found.
     /// </summary>
     private int IdDeviceIndexTwo(List<ElementDevice> listElementDevices, int rare)
     {
+        int idFirst = IdDeviceIndexFirst(listElementDevices, rare);
         int idCatalogCombine = 0;
         for (int i = 0; i < listIndexDevicesSelected.Length; i++)
         {
-            if (listIndexDevicesSelected[i] != -1 && listElementDevices[listIndexDevicesSelected[i]].GetRare() == rare)
+            if (listIndexDevicesSelected[i] != -1 && listElementDevices[listIndexDevicesSelected[i]].GetRare() == rare && listElementDevices[listIndexDevicesSelected[i]].GetId() != idFirst)
             {
                 idCatalogCombine = listElementDevices[listIndexDevicesSelected[i]].GetId();
+                break;
             }
         }
         return idCatalogCombine;
@@ -942,7 +944,8 @@ public class CanvasCombineDevices : UICanvas
 
     /// <summary>
     /// Falls back on slot 3, or slot 2 when slot 3 is the odd one out, based on the first slot that
-    /// is empty or of another rarity.
+    /// is empty or of another rarity; when all four share the rarity, the first id that differs
+    /// from the first two distinct ids.
     /// </summary>
     private int IdDeviceIndexThree(List<ElementDevice> listElementDevices, int rare)
     {
@@ -962,6 +965,20 @@ public class CanvasCombineDevices : UICanvas
         else if (listIndexDevicesSelected[3] == -1 || listElementDevices[listIndexDevicesSelected[3]].GetRare() != rare)
         {
             idCatalogCombine = listElementDevices[listIndexDevicesSelected[2]].GetId();
+        }
+        else
+        {
+            int idFirst = IdDeviceIndexFirst(listElementDevices, rare);
+            int idTwo = IdDeviceIndexTwo(listElementDevices, rare);
+            for (int i = 0; i < listIndexDevicesSelected.Length; i++)
+            {
+                int idSlot = listElementDevices[listIndexDevicesSelected[i]].GetId();
+                if (idSlot != idFirst && idSlot != idTwo)
+                {
+                    idCatalogCombine = idSlot;
+                    break;
+                }
+            }
         }
 
         return idCatalogCombine;
