@@ -89,6 +89,8 @@ public class CanvasEventGame : UICanvas
     [HideInInspector] public int numRemberStart;
 
     private static UnityAction caz;
+
+    private Coroutine countdownCoroutine;
     /// <summary>
     /// Sets the static Instance, so only one live CanvasEventGame is expected at a time.
     /// </summary>
@@ -105,6 +107,11 @@ public class CanvasEventGame : UICanvas
     /// </summary>
     public void InitEventUI(EventActiving eventAct, EventGameData dataConfig, UnityAction actionPlay, bool isShopExchangeLife = true)
     {
+        if (countdownCoroutine != null)
+        {
+            StopCoroutine(countdownCoroutine);
+            countdownCoroutine = null;
+        }
         bannerEvent.gameObject.SetActive(true);
         iconReward.sprite = dataConfig.iconItemReward;
         var timeTo = string.Empty;
@@ -158,7 +165,7 @@ public class CanvasEventGame : UICanvas
                 + eventAct.numMaxPlay.ToString();
             buttonPlay.interactable = false;
             // Refreshes the countdown text every second until the event state becomes Activing.
-            StartCoroutine(Helper.StartThread(() =>
+            countdownCoroutine = StartCoroutine(Helper.StartThread(() =>
             {
                 TimeManager.ShowTimeOnlyDay(ref timeTo, (long)eventAct.timeLeftEndEvent);
                 timeText.text = "Comming: " + timeTo;
@@ -176,7 +183,7 @@ public class CanvasEventGame : UICanvas
             // text.
             numTurnPlayText.text = eventAct.numPlayPass <= 0 ? Localization.Get("lb_PLAY") :  Localization.Get("lb_PLAY") + " " + eventAct.numPlayPass.ToString() + "/" + eventAct.numMaxPlay.ToString();
 
-            StartCoroutine(Helper.StartThread(() =>
+            countdownCoroutine = StartCoroutine(Helper.StartThread(() =>
             {
                 TimeManager.ShowTimeOnlyDay(ref timeTo, (long)eventAct.timeLeftEndEvent);
                 timeText.text = "End In: " + timeTo;
