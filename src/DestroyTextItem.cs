@@ -27,6 +27,12 @@ public class DestroyTextItem : MonoBehaviour
     // Update is called once per frame
     void Update () 
     {
+        // The box device flies to the ship and is put away by BoxDeviceItem.
+        if (itemType == TypeItem.BoxDevice)
+        {
+            return;
+        }
+        tmpTimeDestroy += Time.deltaTime;
         if(tmpTimeDestroy > timeDestroy)
         {
      		tmpTimeDestroy = 0;
