@@ -122,10 +122,10 @@ public class DialogAttentionController : UICanvas
             });
             return;
         }
-        // This overload does not store typeContent, so ClosePanel raises events for the type kept
-        // from an earlier dialog.
+        // This overload stores typeContent, so ClosePanel raises events for this dialog's type.
         SetupNPC(typeContent);
         this.typeTitlePopup = typePopup;
+        this.typeContentPopup = typeContent;
         Singleton<GameManager>.Instance.m_objectCloseStack.Push(ClosePanel);
         this.Show(true);
         mess.text = content;
