@@ -80,8 +80,7 @@ public class DialogBehaviour : SingletonUIPopup<DialogBehaviour> {
 
     }
     /// <summary>
-    /// The content type is not stored here, so ClosePanel still acts on the type left by the
-    /// previous dialog.
+    /// The content type is set to one that ClosePanel raises no events for.
     /// </summary>
     public void ShowDialog (TypeTitlePopup typePopup, string content, TypeButtonPopup typeButton = TypeButtonPopup.Blue) {
         if (isShow) {
@@ -91,6 +90,7 @@ public class DialogBehaviour : SingletonUIPopup<DialogBehaviour> {
             return;
         }
         this.typeTitlePopup = typePopup;
+        this.typeContentPopup = TypeContentPopup.Exit;
         Singleton<GameManager>.Instance.m_objectCloseStack.Push (ClosePanel);
         this.Show (true);
         mess.text = content;
@@ -170,6 +170,7 @@ public class DialogBehaviour : SingletonUIPopup<DialogBehaviour> {
     /// </summary>
     public void ShowDialogExit () {
         Singleton<GameManager>.Instance.m_objectCloseStack.Push (ClosePanel);
+        this.typeContentPopup = TypeContentPopup.Exit;
         this.Show (true);
         txtConfirm.text = Localization.Get ("btn_yes");
         txtClose.text = Localization.Get ("btn_no");
