@@ -85,7 +85,7 @@ public class ElectricFrencePartC3 : MonoBehaviour
                     if (Vector2.Distance(electricRenderer.GetPosition(0), pointConnect.transform.position) > 0.5f)
                     {
                         electricRenderer.SetPosition(0, Vector3.Lerp(electricRenderer.GetPosition(0), pointConnect.transform.position, speed * Time.deltaTime));
-                        currentLenghtLaser = electricRenderer.GetPosition(0);
+                        currentLenghtLaser = electricRenderer.GetPosition(1);
                         CheckColliderWithPlayer();
 					
                     }
@@ -172,19 +172,11 @@ public class ElectricFrencePartC3 : MonoBehaviour
     {
         // Three rays half a unit apart in height make a thin beam still hit a ship slightly above
         // or below its line.
-        CastingRay((Vector2) sprite.transform.position + 0.5f*Vector2.up);
-        CastingRay((Vector2) sprite.transform.position);
-        CastingRay((Vector2) sprite.transform.position - 0.5f*Vector2.up);
-    }
-    void CastingRay(Vector2 origin)
-    {
-        // The ray runs from the origin to the current beam tip, so only the part already drawn can
-        // hit.
-        RaycastHit2D hit = Physics2D.Raycast(origin, (Vector2) currentLenghtLaser - origin, Vector2.Distance(currentLenghtLaser, origin));
-
-        // Layer 10 is taken to be the player ship; each of the three rays that misses resets the
-        // timer.
-        if (hit.collider != null && hit.collider.gameObject.layer == 10)
+        anyRayHit = false;
+        CastingRay((Vector2) electricRenderer.GetPosition(0) + 0.5f*Vector2.up);
+        CastingRay((Vector2) electricRenderer.GetPosition(0));
+        CastingRay((Vector2) electricRenderer.GetPosition(0) - 0.5f*Vector2.up);
+        if (anyRayHit)
         {
             SetDamPersecond();
         }
@@ -192,6 +184,20 @@ public class ElectricFrencePartC3 : MonoBehaviour
         {
             time = 0f;
             isHitPlayer = true;
+        }
+    }
+    bool anyRayHit;
+    void CastingRay(Vector2 origin)
+    {
+        // The ray runs from the origin to the current beam tip, so only the part already drawn can
+        // hit.
+        RaycastHit2D hit = Physics2D.Raycast(origin, (Vector2) currentLenghtLaser - origin, Vector2.Distance(currentLenghtLaser, origin));
+
+        // Layer 10 is taken to be the player ship; the timer resets only when all three rays
+        // miss.
+        if (hit.collider != null && hit.collider.gameObject.layer == 10)
+        {
+            anyRayHit = true;
         }
     }
 
