@@ -28,7 +28,8 @@ public class ElementBomb : MonoBehaviour
 
     void MoveP1(Vector3 target)
     {
-        time += Time.deltaTime;
+        if (!isMoveP2)
+            time += Time.deltaTime;
         // The same timer handles the first wait; once phase two starts it is reset and reused for
         // the second wait.
         if (time < timeDelayToMove || isMoveP2)
