@@ -199,8 +199,7 @@ public class EnemyController : BaseEnemy, IHealth
                     return;
                 }
             }
-            // When all four slots are taken, the new source is not recorded but its damage below
-            // still applies.
+            // When all four slots are taken, the new source is not recorded and deals no damage.
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
@@ -211,6 +210,10 @@ public class EnemyController : BaseEnemy, IHealth
                     isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
 
