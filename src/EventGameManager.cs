@@ -278,7 +278,7 @@ public class EventGameManager : MonoBehaviour
                     Singleton<CanvasEventGameMainMenu>.Instance.Inits(eventAct, eventGameConfig.lstEventInGame[(int)eventAct.typeEvent],
                         delegate () {
                             OpenEventUI(eventAct.typeEvent);
-                        }, timeLeftReceiveReward <= eventAct.timeLifeExchange);
+                        }, timeLeftReceiveReward <= eventAct.timeLifeExchange * 3600f);
                     EventEnded(eventAct, eventGameConfig.lstEventInGame[(int)eventAct.typeEvent], isFirstState);
                     if (SceneManager.GetActiveScene().buildIndex == 1)
                     {
@@ -373,6 +373,7 @@ public class EventGameManager : MonoBehaviour
                 StartCoroutine(Helper.StartAction(() =>
                 {
                     eventsActive[eventAc.typeEvent].isCanChangeDiamod = true;
+                    CheckResetTurnBuyItem(eventAc, true);
                     if(eventAc.typeEvent == CanvasEventGame.Instance.typeEventShowing)
                     {
                         CanvasEventGame.Instance.ActiveButtonBuyItem(true);
@@ -421,11 +422,14 @@ public class EventGameManager : MonoBehaviour
         DateTime dayStart = new DateTime(startEventDt.Year, startEventDt.Month, startEventDt.Day, 23, 59, 59);
         float timeDistanceToEndDay = TimeManager.CaculateTime(timeNow, dayStart);
         // Treating CaculateTime as the gap in seconds between two times, this counts the whole
-        // days since the event's first day closed at 23:59:59, plus one. For example, with that
+        // days since the event's first day closed at 23:59:59, plus one once that close has passed. For example, with that
         // close at Mon 23:59:59 and now at Wed 10:00, the gap is about 34h, so 1 + 1 = 2, and the
         // next reset is Wed 23:59:59.
         int dayPass = (int)(timeDistanceToEndDay / 86400f);
-        dayPass += 1;
+        if (timeNow >= dayStart)
+        {
+            dayPass += 1;
+        }
 
         string keyTimeReset = eventAc.typeEvent.ToString() + "_TimeReset";
         string timeResetStr = ObscuredPrefs.GetString(keyTimeReset, string.Empty);
@@ -498,6 +502,10 @@ public class EventGameManager : MonoBehaviour
                         UIPopupBuyItemEvent.Instance.ActiveButtonBuy(true, string.Empty);
                         UIPopupBuyItemEvent.Instance.availableText.text = eventsActive[eventAc.typeEvent].numTurnChangeDiamod.ToString() + "/" + eventsActive[eventAc.typeEvent].numTurnChangeDiamod.ToString();
                     }
+                }
+                if (eventsActive[eventAc.typeEvent].state == StateEvenGame.Activing)
+                {
+                    CheckResetTurnBuyItem(eventAc, true);
                 }
             }, () => thisEvent.timeLeftResetBuyItem <= 0));
             // The countdown only runs when time is left. At zero or below, the StartAction above
@@ -612,6 +620,10 @@ public class EventGameManager : MonoBehaviour
                         Singleton<UIMainMenuController>.Instance.ClosePopupUIBuyTurnEvent();
                     }
                 }
+                if (eventsActive[eventAc.typeEvent].state == StateEvenGame.Activing)
+                {
+                    CheckResetTurnBuyTurnPlay(eventAc, true);
+                }
             }, () => thisEvent.timeLeftResetBuyTurn <= 0));
             if(eventsActive[eventAc.typeEvent].timeLeftResetBuyTurn > 0)
             {
@@ -689,20 +701,19 @@ public class EventGameManager : MonoBehaviour
         DateTime timeEnd = DateTime.Parse(eventAc.timeEnd);
         bool isShowGo = true;
 
-        float timeSpace = TimeManager.CaculateTime(timeNow, timeEnd);
         // timeSpace2 is the gap to the end of the exchange window, timeLifeExchange hours after
-        // the event end. If it is not larger than the gap to the end itself, the window is over
-        // and the data is deleted now. Otherwise deletion waits for the difference.
+        // the event end. Once now is past that point, the window is over
+        // and the data is deleted now. Otherwise deletion waits for that gap.
         float timeSpace2 = TimeManager.CaculateTime(timeNow, timeEnd.AddHours(eventAc.timeLifeExchange));
         float timeToDeleteEvent = 0;
-        if (timeSpace > timeSpace2)
+        if (timeNow >= timeEnd.AddHours(eventAc.timeLifeExchange))
         {
             isShowGo = false;
         }
         else
         {
             isShowGo = true;
-            timeToDeleteEvent = timeSpace2 - timeSpace;
+            timeToDeleteEvent = timeSpace2;
         }
 
         // If this event's panel is open, it is redrawn so it shows the ended state.
