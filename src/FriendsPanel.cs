@@ -19,8 +19,8 @@ public class FriendsPanel : MonoBehaviour
     private void Start()
     {
         btnClaimAll.onClick.AddListener(OnClickClaimAll);
-        // Hidden until CheckShowClaimAll finds an unclaimed friend.
-        btnClaimAll.gameObject.SetActive(false);
+        // Shown only when CheckShowClaimAll finds an unclaimed friend.
+        CheckShowClaimAll();
     }
     
     public void Show(bool _isShown)
