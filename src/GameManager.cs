@@ -522,7 +522,7 @@ public class GameManager : Singleton<GameManager> {
 
     /// <summary>
     /// One star per completed mission. Mission 0 counts as done if any other mission is done,
-    /// always in Easy, or otherwise when the old mission 1 flag is set. Example: mission1 true,
+    /// always in Easy, or otherwise when the old mission 0 flag is set. Example: mission1 true,
     /// mission2 false gives 2 stars.
     /// </summary>
     public void ConvertValueProgressMission(int level, TypeMode typeMode){
@@ -540,7 +540,7 @@ public class GameManager : Singleton<GameManager> {
             if(typeMode == TypeMode.Easy){
                 mission0 = true;
             }else{
-                mission0 = Singleton<PlayerDataManager>.Instance.GetProgesstMissionModeConvert(level,typeMode, 1);
+                mission0 = Singleton<PlayerDataManager>.Instance.GetProgesstMissionModeConvert(level,typeMode, 0);
             }
         }
         
