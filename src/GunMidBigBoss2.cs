@@ -64,6 +64,9 @@ public class GunMidBigBoss2 : PartEnemy
         {
             listLaserBoss[i].SetActive(false);
         }
+        isShoting = false;
+        boss.isGunMidShooting = isShoting;
+        boss.isGunMidShootingLaser = false;
         base.Die();
     }
 
