@@ -153,12 +153,12 @@ public class H370Aircraff : ShipController
             }
             // target is always null here, so both rockets fly straight up.
             GameObject target = null;
+            numRocket = 0;
             RocketStraightPlayer rocket_L = Singleton<GameController>.Instance.poolController.GetPoolRocketStraightPlayer(posShootRocket[numRocket].position, "RocketStraightPlayer_H370");
             rocket_L.Init(speedMoveRocket, (target==null ? Vector2.up : (Vector2)(target.transform.position - posShootRocket[numRocket].position).normalized), -1);
 
-            // numRocket is never reset and goes up by one per pair, so on the second pass the left
-            // rocket uses index 1 and the right uses index 2, and so on. With only two positions
-            // the second pass reads index 2.
+            // numRocket is reset at the start of each pass, so every pair fires from index 0 on the
+            // left and index 1 on the right.
             numRocket++;
             RocketStraightPlayer rocket_R = Singleton<GameController>.Instance.poolController.GetPoolRocketStraightPlayer(posShootRocket[numRocket].position, "RocketStraightPlayer_H370");
             rocket_R.Init(speedMoveRocket, (target == null ? Vector2.up : (Vector2)(target.transform.position - posShootRocket[numRocket].position).normalized), 1);
