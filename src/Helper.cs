@@ -2898,7 +2898,7 @@ public static class Helper
     }
 
     /// <summary>
-    /// Accepts an optional '#'. Bytes are read from high to low as alpha, red, green, blue. Non-hex
+    /// Accepts an optional '#'. Bytes are read from high to low as red, green, blue, alpha. Non-hex
     /// text throws FormatException, and more than 8 digits throws OverflowException.
     /// </summary>
     public static Color ToColor(this string color)
@@ -2914,10 +2914,10 @@ public static class Helper
         }
 
         uint colorVal = System.Convert.ToUInt32(color, 16);
-        float a = ((colorVal & 0xFF000000) >> 24) / 255.0f;
-        float r = ((colorVal & 0x00FF0000) >> 16) / 255.0f;
-        float g = ((colorVal & 0x0000FF00) >> 8) / 255.0f;
-        float b = ((colorVal & 0x000000FF) >> 0) / 255.0f;
+        float r = ((colorVal & 0xFF000000) >> 24) / 255.0f;
+        float g = ((colorVal & 0x00FF0000) >> 16) / 255.0f;
+        float b = ((colorVal & 0x0000FF00) >> 8) / 255.0f;
+        float a = ((colorVal & 0x000000FF) >> 0) / 255.0f;
         return new Color(r, g, b, a);
     }
 
