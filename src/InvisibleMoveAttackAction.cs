@@ -95,6 +95,11 @@ public class InvisibleMoveAttackAction : FSMAction
     {
         base.OnExit();
         enemyController.ActiveBoxCollider(true);
+        if (isActiveHp)
+        {
+            isActiveHp = false;
+            enemyController.g_Hp.SetActive(true);
+        }
     }
 
     void Shoot()
