@@ -25,13 +25,14 @@ public class InviteFriendPanel : MonoBehaviour
         int length = listFriends.Count;
         btnInvite.gameObject.SetActive(true);
         toggleSelectAll.gameObject.SetActive(true);
-        // Reuse path: rows are filled by index, so the new list must not be longer than the rows
-        // already made.
+        // Reuse path: rows are filled by index, and more rows are made when the new list is longer
+        // than the rows already made.
         if(listElementFriendInvite.Count > 0)
         {
             for (int i = 0; i < length; i++)
             {
-                ElementFriendInvite ele = listElementFriendInvite[i];
+                ElementFriendInvite ele = i < listElementFriendInvite.Count ? listElementFriendInvite[i] : Instantiate(elementFriendInvite, transContents);
+                if (i >= listElementFriendInvite.Count) listElementFriendInvite.Add(ele);
                 ele.SetInfo(listFriends[i].Name, listFriends[i].ProfileImageURL, listFriends[i].Id);
                 ele.gameObject.SetActive(true);
             }
@@ -63,7 +64,7 @@ public class InviteFriendPanel : MonoBehaviour
         listIdUserInvite = new List<string>();
         for (int i = 0; i < listElementFriendInvite.Count; i++)
         {
-            if(listElementFriendInvite[i].GetSelected())
+            if(listElementFriendInvite[i].gameObject.activeSelf && listElementFriendInvite[i].GetSelected())
             {
                 listIdUserInvite.Add(listElementFriendInvite[i].GetIdUser());
             }
