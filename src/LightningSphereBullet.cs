@@ -19,8 +19,8 @@ public class LightningSphereBullet : MonoBehaviour
     }
 
     /// <summary>
-    /// A player or support hit applies damage, then falls through to the DestroyArena check, so the
-    /// explosion effect is spawned a second time for those hits.
+    /// A player or support hit applies damage and spawns the explosion effect once; any other
+    /// collider goes to the DestroyArena check.
     /// </summary>
     public virtual void OnTriggerEnter2D(Collider2D other)
     {
@@ -39,7 +39,7 @@ public class LightningSphereBullet : MonoBehaviour
         }
         // Anything other than the arena boundary, including enemy colliders, ends the shot with an
         // explosion; leaving the arena ends it silently.
-        if (!other.CompareTag("DestroyArena"))
+        else if (!other.CompareTag("DestroyArena"))
         {
             //active boom
             ShowExploision();
