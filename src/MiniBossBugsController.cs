@@ -287,13 +287,14 @@ public class MiniBossBugsController : BossAttackSequen
 
         }
 
+        SetTimeShot();
     }
 
     /// <summary>
-    /// Only reads the delay for the attack current at the time; no other call is shown, so later
-    /// attacks keep this value.
+    /// Reads the delay for the attack current at the time; it is read again each time the next
+    /// attack is chosen.
     /// </summary>
-    private void SetTimeShot()
+    protected void SetTimeShot()
     {
         switch (allAtateAttack[currentStateAttack])
         {
