@@ -311,7 +311,7 @@ public class MiniBossD2 : BossAttackSequen
 
     private void TwoLaserAttackState(int turn)
     {
-        if (turn >= numTurnShootLaser)
+        if (turn >= numTurnShootLaser || isDie)
         {
             isShooting = false;
             ChangeStateAttack();
@@ -352,6 +352,7 @@ public class MiniBossD2 : BossAttackSequen
             isLaserning = true;
             Helper.StartActionNotUseCorutines(() =>
             {
+                if (isDie) return;
                 laserLeft.transform.GetChild(0).gameObject.SetActive(false);
                 laserRight.transform.GetChild(0).gameObject.SetActive(false);
                 laserLeft.transform.GetChild(1).gameObject.SetActive(true);
@@ -379,8 +380,7 @@ public class MiniBossD2 : BossAttackSequen
 
     private void CircleBulletAttackState(int turn)
     {
-        // Checking isDie stops the chain after death; the other attacks, apart from the lightning
-        // one, lack this check and keep going.
+        // Checking isDie stops the chain after death, as in the other attacks.
         if (turn >= numTurnShootbulletCircle || isDie)
         {
             isShooting = false;
@@ -398,7 +398,7 @@ public class MiniBossD2 : BossAttackSequen
 
     private void RiceBulletState(int turn)
     {
-        if (turn >= numTurnShootbulletRice)
+        if (turn >= numTurnShootbulletRice || isDie)
         {
             isShooting = false;
             // The emitter goes back to the center for the next use.
@@ -480,7 +480,7 @@ public class MiniBossD2 : BossAttackSequen
 
     public void ShazamAttack(int turn)
     {
-        if (turn >= numTurnBulletShazam)
+        if (turn >= numTurnBulletShazam || isDie)
         {
             isShooting = false;
             ChangeStateAttack();
@@ -535,7 +535,7 @@ public class MiniBossD2 : BossAttackSequen
 
     private void LaserHeadAttackState(int turn)
     {
-        if (turn >= numTurnShootRocket)
+        if (turn >= numTurnShootRocket || isDie)
         {
             laserHead.SetTrigger("LaserEnd");
             // The head object is hidden only after 0.5 s so its end animation can play, but its
@@ -579,6 +579,21 @@ public class MiniBossD2 : BossAttackSequen
             {
                 ChangeStateAttack();
                 isShooting = false;
+                for (int i = 0; i < warningObj.Length; i++)
+                {
+                    warningObj[i].SetActive(false);
+                    warningObj[i].transform.parent = transform;
+                }
+
+                for (int i = 0; i < booms.Length; i++)
+                {
+                    booms[i].gameObject.SetActive(false);
+                }
+
+                for (int i = 0; i < warnings.Length; i++)
+                {
+                    warnings[i].gameObject.SetActive(false);
+                }
             };
         }
 
