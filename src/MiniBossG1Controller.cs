@@ -244,6 +244,7 @@ public class MiniBossG1Controller : BattleShip
         isStartTakeDamage = false;
         isMiddleGunShooting = false;
         isSmallGunsShooting = false;
+        isRocketsShooting = false;
         numPartAttackDone = 0;
         typeAttackPart = 0;
         numPartDownInPosition = 0;
@@ -330,7 +331,7 @@ public class MiniBossG1Controller : BattleShip
 
     /// <summary>
     /// Each pair of regions sits end to end on one scale, with the second starting where the first
-    /// ends. With both percentages at 50 the laser covers rolls above 1 up to 50 and the sound wave
+    /// ends. With both percentages at 50 the laser covers rolls from 1 up to 50 and the sound wave
     /// above 50 up to 100.
     /// </summary>
     private void SetUpRegionPercent()
@@ -378,7 +379,7 @@ public class MiniBossG1Controller : BattleShip
             // The second check runs after the first without else, so when regions overlap the
             // later attack type wins. A roll outside both regions leaves the previous type and
             // delay in place.
-            if (random > regionLaze_MiddleGun.startValue && random <= regionLaze_MiddleGun.endValue)
+            if (random >= regionLaze_MiddleGun.startValue && random <= regionLaze_MiddleGun.endValue)
             {
                 timeShootMiddleGun = timeDelayShootLaze_MiddleGun;
                 typeAttack_Middle = TypeAttack.LaserMiddle;
@@ -391,7 +392,7 @@ public class MiniBossG1Controller : BattleShip
         }
         else if (typeGun == TypeGun.SmallGuns)
         {
-            if (random > regionC_SmallGun.startValue && random <= regionC_SmallGun.endValue)
+            if (random >= regionC_SmallGun.startValue && random <= regionC_SmallGun.endValue)
             {
                 timeShootSmallGun = timeDelayShootC_SmallGun;
                 typeAttack_SmallGuns = TypeAttack.C_GunSmall;
@@ -437,7 +438,7 @@ public class MiniBossG1Controller : BattleShip
         // Each part raises numPartAttackDone when it finishes, so this waits until every surviving
         // gun has reported before another part attack can begin; countGuns shrinks as guns die, so
         // the target drops with it.
-        yield return new WaitUntil(() => numPartAttackDone == countGuns);
+        yield return new WaitUntil(() => numPartAttackDone >= countGuns);
         isPartAtting = false;
     }
 
