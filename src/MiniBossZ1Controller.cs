@@ -538,6 +538,7 @@ public class MiniBossZ1Controller : EnemyMoveStraight
             //break find paths cause off game
             bossIsOver = true;
             StartCoroutine(FXAllExploisionSpawn());
+            yield break;
         }
         // While any element lives, paths are cycled in order and wrap to 0 after the last.
         if (numElementLife > 0)
