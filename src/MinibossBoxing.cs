@@ -114,6 +114,8 @@ public class MinibossBoxing : EnemyMoveStraight
     protected override void Die()
     {
         isDie = true;
+        // Leaving the attack state disposes its timers, so a dead boss stops attacking.
+        fsm.GameFSM.ChangeToState(null);
 
         GameController.Instance.RemoveEnemy(this);
         GameController.Instance.uiController.topUIPanel.ShowScore(score);

@@ -20,6 +20,7 @@ public class MinibossBoxingAttackAction : FSMAction
     private bool isMove = false;
     private float hpCheck1, hpCheck2;
     private WaveBulletEnemyBase1 bulletSword;
+    private CompositeDisposable attackTimers = new CompositeDisposable();
 
     private Vector3 tmpPosTarget = Vector3.zero;
     private Vector3 tmpPos = Vector3.zero;
@@ -243,22 +244,21 @@ public class MinibossBoxingAttackAction : FSMAction
         // the ship at 1.6 s and stops at 3 s.
         timeChangeStateMove = 4;
         boss.animationController.AnimAttackBySkill();
-        // These timers are not disposed when the state exits, so they still fire after a change to
-        // Move.
+        // These timers are disposed when the state exits.
         Observable.Timer(TimeSpan.FromSeconds(0.5f)).Subscribe(i =>
         {
             boss.ball.SetStartDPS();
-        });
+        }).AddTo(attackTimers);
 
         Observable.Timer(TimeSpan.FromSeconds(1.6f)).Subscribe(i =>
         {
             boss.transform.DOMoveX(GameController.Instance.shipController.transform.position.x, 0.5f).SetAutoKill();
-        });
+        }).AddTo(attackTimers);
 
         Observable.Timer(TimeSpan.FromSeconds(3f)).Subscribe(i =>
         {
             boss.ball.SetStopDPS();
-        });
+        }).AddTo(attackTimers);
     }
 
     public void AttackByPunch()
@@ -278,7 +278,7 @@ public class MinibossBoxingAttackAction : FSMAction
         Observable.Timer(TimeSpan.FromSeconds(0.5f)).Subscribe(i =>
         {
             CheckBoxAttackByPunch();
-        });
+        }).AddTo(attackTimers);
 
         GetPosTarget();
         boss.transform.DOMove(tmpPosTarget, 0.8f).SetAutoKill();
@@ -297,8 +297,8 @@ public class MinibossBoxingAttackAction : FSMAction
             Observable.Timer(TimeSpan.FromSeconds(0.5f)).Subscribe(j =>
             {
                 CheckBoxAttackByPunch();
-            });
-        });
+            }).AddTo(attackTimers);
+        }).AddTo(attackTimers);
 
     }
     public void AttackBySword()
@@ -315,28 +315,28 @@ public class MinibossBoxingAttackAction : FSMAction
                 GetPosTarget();
                 boss.transform.DOMoveX(tmpPosTarget.x, 0.5f);
                 CompleteAttackBySword();
-            });
+            }).AddTo(attackTimers);
 
             Observable.Timer(TimeSpan.FromSeconds(1.5f)).Subscribe(i =>
             {
                 GetPosTarget();
                 boss.transform.DOMoveX(tmpPosTarget.x, 0.5f);
                 CompleteAttackBySword();
-            });
+            }).AddTo(attackTimers);
 
             Observable.Timer(TimeSpan.FromSeconds(2)).Subscribe(i =>
             {
                 GetPosTarget();
                 boss.transform.DOMoveX(tmpPosTarget.x, 0.5f);
                 CompleteAttackBySword();
-            });
+            }).AddTo(attackTimers);
 
             Observable.Timer(TimeSpan.FromSeconds(2.5f)).Subscribe(i =>
             {
                 GetPosTarget();
                 boss.transform.DOMoveX(tmpPosTarget.x, 0.5f);
                 CompleteAttackBySword();
-            });
+            }).AddTo(attackTimers);
         });
 
     }
@@ -355,7 +355,7 @@ public class MinibossBoxingAttackAction : FSMAction
         Observable.Timer(TimeSpan.FromSeconds(0.5f)).Subscribe(i =>
         {
             boss.bulletControllerSword.Shoot();
-        });
+        }).AddTo(attackTimers);
     }
 
     private void EndAttackBySword()
@@ -371,15 +371,15 @@ public class MinibossBoxingAttackAction : FSMAction
         Observable.Timer(TimeSpan.FromSeconds(0.5f)).Subscribe(i =>
         {
             boss.bulletController.Shoot();
-        });
+        }).AddTo(attackTimers);
         Observable.Timer(TimeSpan.FromSeconds(2f)).Subscribe(i =>
         {
             boss.bulletController.Shoot();
-        });
+        }).AddTo(attackTimers);
         Observable.Timer(TimeSpan.FromSeconds(2.5f)).Subscribe(i =>
         {
             boss.animationController.AnimHandOut();
-        });
+        }).AddTo(attackTimers);
     }
     public void AttackByLaser()
     {
@@ -401,7 +401,7 @@ public class MinibossBoxingAttackAction : FSMAction
             isMove = true;
             boss.lase1.SetStartDPS();
             boss.lase2.SetStartDPS();
-        });
+        }).AddTo(attackTimers);
 
         Observable.Timer(TimeSpan.FromSeconds(5f)).Subscribe(i =>
         {
@@ -409,7 +409,7 @@ public class MinibossBoxingAttackAction : FSMAction
             isMove = false;
             boss.lase1.SetStopDPS();
             boss.lase2.SetStopDPS();
-        });
+        }).AddTo(attackTimers);
     }
 
     private void CheckBoxAttackByPunch()
@@ -434,6 +434,22 @@ public class MinibossBoxingAttackAction : FSMAction
         {
             // Each punch that lands costs 5% of the ship's maxHp.
             GameController.Instance.shipController.HP(0.05f * GameController.Instance.shipController.maxHp);
+        }
+    }
+
+    public override void OnExit()
+    {
+        base.OnExit();
+        attackTimers.Clear();
+        if (statusAttack == StatusAttack.SKILL_BALL)
+        {
+            boss.ball.SetStopDPS();
+        }
+        if (statusAttack == StatusAttack.LASER)
+        {
+            isMove = false;
+            boss.lase1.SetStopDPS();
+            boss.lase2.SetStopDPS();
         }
     }
 
