@@ -152,6 +152,8 @@ public class MinibossC3 : EnemyMoveStraight
         DisruptiveStateAttack();
         isStartTakeDamage = false;
         isShooting = false;
+        stateMove = StateMove.MoveAppear;
+        isStopMove = false;
         currentStateAttack = 0;
         numElectricInPos = 0;
         for (int i = 0; i < electrics.Length; i++)
@@ -193,6 +195,7 @@ public class MinibossC3 : EnemyMoveStraight
         {
             gunsI1[i].controllerRocketI1.InitBullet(this, false);
             gunsI1[i].controllerRocketI1.bullet.SetDamage(damageRocketI1);
+            gunsI1[i].objWarning.SetActive(false);
         }
     }
 
@@ -637,6 +640,7 @@ public class MinibossC3 : EnemyMoveStraight
             Singleton<GameController>.Instance.uiController.uiMissionIngame.ShowMission(TypeUIMission.Kill_All_Enemy, Singleton<GameController>.Instance.data.numEnemyDie);
         }
 
+        this.StopAllCoroutines();
         StartCoroutine(FXExploisionSpawn());
     }
 
