@@ -241,10 +241,10 @@ public class MinibossCircleDie : BattleShip
         transObjMove.position += dirMove * Time.deltaTime * speed;
         v3Distance = target - transObjMove.position;
         v3Distance.z = 0;
-        // The squared distance is compared with 0.15, which is about 0.39 units. A speed too high
-        // for one frame's step can skip past that window.
+        // The squared distance is compared with 0.15, which is about 0.39 units. A step that
+        // passes the target also completes the move.
         distance = v3Distance.sqrMagnitude;
-        if (distance < 0.15f)
+        if (distance < 0.15f || Vector3.Dot(v3Distance, dirMove) <= 0f)
         {
             isMoveCompleted = true;
             // The object snaps onto the target, the move is marked complete, and the callback runs
