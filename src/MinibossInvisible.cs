@@ -133,6 +133,7 @@ public class MinibossInvisible : EnemyMoveStraight
         atk = ratioAtkShip * Singleton<GameController>.Instance.shipController.maxHp;
         bulletController.InitBullet(this, false);
         isShoot = false;
+        isMoveFinished = false;
     }
 
     public override void UpdateEnemy(Vector3 dir)
@@ -277,6 +278,8 @@ public class MinibossInvisible : EnemyMoveStraight
 
     override protected void Die()
     {
+        // A boss killed on its way out still reaches the exit, and dies only once.
+        if (isDie) return;
         isDie = true;
         // The enemy is marked dead and removed from the controller at once. The body is hidden at
         // 2.5 s, after the explosion has time to play, and base.Die runs at 4 s.
@@ -361,7 +364,7 @@ public class MinibossInvisible : EnemyMoveStraight
         float sqrDis = dis.sqrMagnitude;
         if (sqrDis < 0.2f)
         {
-            isMoveFinished = false;
+            isMoveFinished = true;
             Die();
         }
     }
