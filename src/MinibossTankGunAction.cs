@@ -117,8 +117,12 @@ public class MinibossTankGunAction : FSMAction
     void CheckLazeGun()
     {
         // With the laser off the timer is frozen, not reset.
-        if (!controller.isLazeGun)
+        if (!controller.isLazeGun || controller.isDie)
+        {
+            if (controller.warning.activeSelf)
+                controller.warning.SetActive(false);
             return;
+        }
 
         timeCheckLaze += Time.deltaTime;
         if (timeCheckLaze <= timeCheckLazeGun)
@@ -203,6 +207,7 @@ public class MinibossTankGunAction : FSMAction
         }
         // Gives the laser animation 0.3 s before the shot is spawned.
         yield return new WaitForSeconds(0.3f);
+        if (controller.isDie) yield break;
         controller.GunLazeShoot();
 
     }
