@@ -131,7 +131,8 @@ public class PVPCard : MonoBehaviour
         if (isOpponent)
         {
             // The flag is reset first so the last opponent's flag does not show during the flip.
-            playerInfo.flagLoader.LoadFlag("unknown");
+            if (playerInfo.flagLoader != null)
+                playerInfo.flagLoader.LoadFlag("unknown");
             if (hideTween != null)
             {
                 hideTween.Kill();
