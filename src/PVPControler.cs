@@ -453,7 +453,11 @@ public class PVPControler : Singleton<PVPControler>
         {
             _willShowQuickPlay1vs3 = false;
             SingletonUICanvas<WaitingCanvas>.Instance.Show(LocalizePvp.joining_other_room, null);
-            ClientRoom.joinRandomRoom(4, Helper.RoomProperties(PVPRoomInfo.typeMoney, PVPRoomInfo.n, true, Helper.GetCurrentLevelShip()), Helper.LobbyProperties, ShowMatching1vs1, () =>
+            ClientRoom.joinRandomRoom(4, Helper.RoomProperties(PVPRoomInfo.typeMoney, PVPRoomInfo.n, true, Helper.GetCurrentLevelShip()), Helper.LobbyProperties, () =>
+            {
+                SingletonUICanvas<WaitingCanvas>.Instance.Hide();
+                SingletonUICanvas<PVP_Matching1vs3>.Instance.Show(true, false);
+            }, () =>
             {
                 SingletonUICanvas<WaitingCanvas>.Instance.Hide();
                 SingletonUICanvas<Popup>.Instance.Show(LocalizePvp.cannot_join_room, LocalizePvp.cannot_join_room_try_again);
