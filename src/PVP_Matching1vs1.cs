@@ -33,6 +33,7 @@ public class PVP_Matching1vs1 : SingletonUICanvasAutoClose<PVP_Matching1vs1>
 
     private Tweener tweenerClock;
     private IDisposable countDownObservable;
+    private IDisposable botTimerObservable;
 
     /// <summary>
     /// Holds the point change applied when the match starts.
@@ -55,6 +56,11 @@ public class PVP_Matching1vs1 : SingletonUICanvasAutoClose<PVP_Matching1vs1>
         {
             countDownObservable.Dispose();
             countDownObservable = null;
+        }
+        if (botTimerObservable != null)
+        {
+            botTimerObservable.Dispose();
+            botTimerObservable = null;
         }
         if (onExitButtonClick != null)
         {
@@ -267,7 +273,7 @@ public class PVP_Matching1vs1 : SingletonUICanvasAutoClose<PVP_Matching1vs1>
                     Singleton<GameManager>.Instance.profileUser.SetFirstTimePlayPvp(false);
                     // A random 0.05 to 3 s delay before the bot appears.
                     float timer = UnityEngine.Random.Range(0.05f, 3f);
-                    Observable.Timer(TimeSpan.FromSeconds(timer)).Subscribe(i =>
+                    botTimerObservable = Observable.Timer(TimeSpan.FromSeconds(timer)).Subscribe(i =>
                     {
                         FirstTimePlay();
                     }).AddTo(this);
@@ -293,7 +299,7 @@ public class PVP_Matching1vs1 : SingletonUICanvasAutoClose<PVP_Matching1vs1>
     private void SetTimerBot()
     {
         float timer = UnityEngine.Random.Range(0.05f, 3f);
-        Observable.Timer(TimeSpan.FromSeconds(timer)).Subscribe(i =>
+        botTimerObservable = Observable.Timer(TimeSpan.FromSeconds(timer)).Subscribe(i =>
         {
             // Locked before checking so no real player can join while a bot or fake is placed.
             clientRoom.LockRoom();
