@@ -45,6 +45,7 @@ public class PVP_Matching1vs3 : SingletonUICanvasAutoClose<PVP_Matching1vs3>
 
 	private Tweener tweenerClock = null;
 	private IDisposable countDownObservable = null;
+	private IDisposable botTimerObservable = null;
 
 	public static int tempPvpPoint = 0;
 
@@ -69,6 +70,11 @@ public class PVP_Matching1vs3 : SingletonUICanvasAutoClose<PVP_Matching1vs3>
 			countDownObservable.Dispose();
 			countDownObservable = null;
         }
+		if (botTimerObservable != null)
+		{
+			botTimerObservable.Dispose();
+			botTimerObservable = null;
+		}
 		
 		if(onExitButtonClick !=null)
         {
@@ -292,8 +298,6 @@ public class PVP_Matching1vs3 : SingletonUICanvasAutoClose<PVP_Matching1vs3>
 							opponentCard.ShowNoEffect(opponentInfo);
 						})
 					.AddTo(opponentCard);
-
-				StartCountDown();
 			}
 			else
 			{
@@ -315,6 +319,10 @@ public class PVP_Matching1vs3 : SingletonUICanvasAutoClose<PVP_Matching1vs3>
 				SetTimerBot();
 			}
 		}
+		else
+		{
+			StartCountDown();
+		}
 
 
 		Helper.randomTipPvp(tip);
@@ -333,7 +341,7 @@ public class PVP_Matching1vs3 : SingletonUICanvasAutoClose<PVP_Matching1vs3>
 	{
 		// The bot fill waits a random 0.05 to 3 s.
 		float time = UnityEngine.Random.Range(0.05f, 3f);
-		Observable.Timer(TimeSpan.FromSeconds(time))
+		botTimerObservable = Observable.Timer(TimeSpan.FromSeconds(time))
 			.Subscribe((i) =>
 				{
 					// The room is locked before bots are added, so no real player can join while
