@@ -240,8 +240,8 @@ public class PVP_Result1vs1 : SingletonUICanvasAutoClose<PVP_Result1vs1>
     }
 
     /// <summary>
-    /// Rematch is only enabled in one-on-one mode; this runs last in both show methods, so it
-    /// overrides any earlier setting.
+    /// Rematch is only enabled in one-on-one mode; this runs near the end of both show methods, so
+    /// it overrides any earlier setting except the opponent-exited check in ShowNormal.
     /// </summary>
     private void adjustButton()
     {
@@ -372,8 +372,8 @@ public class PVP_Result1vs1 : SingletonUICanvasAutoClose<PVP_Result1vs1>
         playerCard.ShowNoEffect(data.playerInfo);
         opponentCard.ShowNoEffect(data.opponentInfo);
 
-        // Rematch is off when the opponent has left, but adjustButton runs after and enables it
-        // again in one-on-one mode.
+        // Rematch is off when the opponent has left; adjustButton runs after, so the exit check is
+        // applied again once it has run.
         if (data.opponentInfo.state == PlayerState.EXITED)
         {
             rematchButton.interactable = false;
@@ -384,6 +384,10 @@ public class PVP_Result1vs1 : SingletonUICanvasAutoClose<PVP_Result1vs1>
         }
 
         adjustButton();
+        if (data.opponentInfo.state == PlayerState.EXITED)
+        {
+            rematchButton.interactable = false;
+        }
     }
 
     /// <summary>
