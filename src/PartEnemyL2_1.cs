@@ -179,15 +179,11 @@ public class PartEnemyL2_1 : EnemyController
             g_Hp.SetActive(true);
         }
 
-        // Death on damage inlines Die's steps instead of calling Die, so overrides of Die (such as
-        // shadow hiding) are skipped here.
+        // Death on damage calls Die, so overrides of Die (such as shadow hiding) run here too.
         if (hp <= 0)
         {
-            FXExploision();
             scaleHp.x = 0;
-            enemyController.CheckDieAllEnemy();
-            g_Hp.SetActive(false);
-            base.gameObject.SetActive(false);
+            Die();
         }
         else
         {
