@@ -108,6 +108,11 @@ public class PartMiniBossG1 : PartEnemy
         col.enabled = false;
         tmpTimeShootBullet = 0f;
         LaserPoint_FX.SetActive(false);
+        typeMove = TypeMove.Pause;
+        directionMove = Vector2.zero;
+        barFolow.target = posTail;
+        transform.rotation = Quaternion.identity;
+        transform.localScale = new Vector3(1, 1, 1);
 
         // Layers 0 and 1 are on and layers 2 and 3 are off. Layer 2 is the laser layer that the
         // attack states turn on and off.
@@ -363,7 +368,7 @@ public class PartMiniBossG1 : PartEnemy
                             }, 3.5f);
                         }
 
-                    }, ()=> boss.numPartDownInPosition == boss.numPartDownIsAlive));                    
+                    }, ()=> boss.numPartDownInPosition >= boss.numPartDownIsAlive));                    
                 }
                 // transform.Translate works in local space, and the part is rotated ±90°. So left
                 // and right here become vertical movement on screen.
@@ -631,11 +636,11 @@ public class PartMiniBossG1 : PartEnemy
     {
         if (warningObject[0].transform.eulerAngles.z < 359.5)
         {            
-            warningObject[0].transform.rotation = Quaternion.Euler(0, 0, speedWarningClose * Time.deltaTime + warningObject[0].transform.eulerAngles.z);
+            warningObject[0].transform.rotation = Quaternion.Euler(0, 0, Mathf.Min(speedWarningClose * Time.deltaTime + warningObject[0].transform.eulerAngles.z, 359.75f));
         }            
         if (warningObject[1].transform.eulerAngles.z > 0.5f)
         {
-            warningObject[1].transform.rotation = Quaternion.Euler(0, 0, warningObject[1].transform.eulerAngles.z - speedWarningClose * Time.deltaTime);
+            warningObject[1].transform.rotation = Quaternion.Euler(0, 0, Mathf.Max(warningObject[1].transform.eulerAngles.z - speedWarningClose * Time.deltaTime, 0f));
         }            
 
         if (warningObject[0].transform.eulerAngles.z >= 359.5)
