@@ -382,7 +382,7 @@ public partial class GameServices : Singleton<GameServices>
     private void UpdateUserPlayfabDisplayName(string displayName)
     {
         var request = new UpdateUserTitleDisplayNameRequest
-            { DisplayName = $"{displayName}#" };
+            { DisplayName = $"{displayName}#{UnityEngine.Random.Range(1000, 10000)}" };
         PlayFabClientAPI.UpdateUserTitleDisplayName(request, result =>
         {
             // The callback dereferences CurrentUserPlayfabProfile. Both callers return early when
