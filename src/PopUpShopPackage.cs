@@ -162,10 +162,14 @@ public class PopUpShopPackage : UIPopup
             else if(Singleton<PlayerDataManager>.Instance.GetLevelReached() < dataPack.levelCampaignUnLock)
             {
                 txtPrice.text = Localization.Get("lb_Need_Level") + " " + dataPack.levelCampaignUnLock;
-                if (Singleton<UIMainMenuController>.Instance != null)
+                btnBuy.onClick.AddListener(() =>
                 {
-                    Singleton<UIMainMenuController>.Instance.OpenPanelChooseMap();
-                }
+                    Close();
+                    if (Singleton<UIMainMenuController>.Instance != null)
+                    {
+                        Singleton<UIMainMenuController>.Instance.OpenPanelChooseMap();
+                    }
+                });
             }
         }
         // Without a localized label, only the raw discount value is shown. Otherwise the label key
@@ -277,7 +281,11 @@ public class PopUpShopPackage : UIPopup
             else if (Singleton<PlayerDataManager>.Instance.GetLevelReached() < dataPack.levelCampaignUnLock)
             {
                 txtPrice.text = Localization.Get("lb_Need_Level") + " " + dataPack.levelCampaignUnLock;
-                Singleton<UIMainMenuController>.Instance.OpenPanelChooseMap();
+                btnBuy.onClick.AddListener(() =>
+                {
+                    Close();
+                    Singleton<UIMainMenuController>.Instance.OpenPanelChooseMap();
+                });
             }
         }
         ActivePack(dataPack.typePack);
