@@ -246,6 +246,8 @@ public class PreStartGamePanel : UICanvas
                 for (int i = 0; i < 3; i++)
                 {
                     listStarModeEasy[i].SetActive(false);
+                    listStarModeNormal[i].SetActive(false);
+                    listStarModeHeroic[i].SetActive(false);
                 }
                 gLockMode2Star.SetActive(true);
                 gLockMode3Star.SetActive(true);
@@ -258,6 +260,7 @@ public class PreStartGamePanel : UICanvas
                     else
                         listStarModeEasy[i].SetActive(false);
                     listStarModeNormal[i].SetActive(false);
+                    listStarModeHeroic[i].SetActive(false);
                 }
                 gLockMode2Star.SetActive(false);
                 gLockMode3Star.SetActive(true);
