@@ -237,6 +237,7 @@ public class Profile
         gas = new IntProfile(Singleton<PlayerDataManager>.Instance.GetGas());
         pvpPoint = new IntProfile(Singleton<PlayerDataManager>.Instance.GetPvpPoint());
         pvpMedal = new IntProfile(Singleton<PlayerDataManager>.Instance.GetPvpMedal());
+        warMedal = new IntProfile(Singleton<PlayerDataManager>.Instance.GetWarMedal());
         boosterHp = new IntProfile(Singleton<PlayerDataManager>.Instance.GetNumberBoosterHP());
         boosterPow = new IntProfile(Singleton<PlayerDataManager>.Instance.GetNumberBoosterPow());
 
@@ -266,11 +267,18 @@ public class Profile
         this.isFirstTimePlayPvp = Singleton<PlayerDataManager>.Instance.IsFirstTimePlayPvp();
         this.pvpIsBonusFirstTime = Singleton<PlayerDataManager>.Instance.IsBonusFirstTimePvp();
 
+        this.warSession = Singleton<PlayerDataManager>.Instance.GetWarSession();
+        this.warTurns = Singleton<PlayerDataManager>.Instance.GetWarTurns();
+
         // Kiểm tra những thứ đã mở khóa để cập nhật thông giảm quest
         totalShip = Singleton<GameManager>.Instance.dataLevelPlayer.listPlayerData.Count;
         totalEquipment = Singleton<GameManager>.Instance.listAEData.aeData.Count;
         totalSatellite = Singleton<GameManager>.Instance.satelliteData.listDataSatellite.Count;
         totalSlide = Singleton<GameManager>.Instance.listSEData.listSEData.Count;
+        this.numShip = 0;
+        this.numAE = 0;
+        this.numSE = 0;
+        this.numSatellite = 0;
         for (int i = 0; i < totalShip; i++)
         {
             if (Singleton<PlayerDataManager>.Instance.GetCurrentLevelShipUpgrade(i) > 0)
