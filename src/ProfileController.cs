@@ -73,9 +73,9 @@ public class ProfileController : MonoBehaviour
                 isCompleted = Singleton<PlayerDataManager>.Instance.IsClamedProgressQuest(Singleton<GameManager>.Instance.progressQuestDataConfig.listData[i].typeQuest);
                 if (isCompleted)
                 {
-                    // Entry 0 is always the default honor, and claimed quest index i is stored as
-                    // honor id i; these ids must stay under 256 to fit in a byte.
-                    byte _id = (byte)i;
+                    // Entry 0 is always the default honor, and a claimed quest is stored as its own
+                    // honor id, as Profile.SaveListHonor does; ids must stay under 256 to fit in a byte.
+                    byte _id = (byte)Singleton<GameManager>.Instance.progressQuestDataConfig.listData[i].typeHonor;
                     list.Add(_id);
                 }
             }
