@@ -47,6 +47,7 @@ public class ProgressQuestController : MonoBehaviour
         if (isShow)
         {
             parent.localPosition = Vector3.zero;
+            gameObject.SetActive(true);
             for (int i = 0; i < count; i++)
             {
                 listprogressQuest[i].ShowDataMissionProgressQuest();
