@@ -159,6 +159,7 @@ public class ServerConfigManager
                                 string json = result.Data["ServerConfig"];
 
                                 remoteConfig = JsonConvert.DeserializeObject<ServerConfig>(json);
+                                remoteConfig.genaralConfig.ReloadConfig();
                                 localConfig = remoteConfig;
                                 // The raw JSON is stored, so its own version field becomes the
                                 // next local version. It must be at least ServerConfigVersion, or
