@@ -6,6 +6,7 @@ public class ServerTime : Singleton<ServerTime>
 {
     public DateTime currentTimeServer;
     public bool isHasTimeServer;
+    private float timeFetchedServer;
 
     public override void Awake()
     {
@@ -32,6 +33,7 @@ public class ServerTime : Singleton<ServerTime>
             PlayfabHelper.GetTime(delegate(DateTime time)
             {
                 currentTimeServer = time;
+                timeFetchedServer = Time.realtimeSinceStartup;
                 isHasTimeServer = true;
             }, delegate()
             {
@@ -48,6 +50,7 @@ public class ServerTime : Singleton<ServerTime>
         PlayfabHelper.GetTime(delegate(DateTime time)
         {
             currentTimeServer = time;
+            timeFetchedServer = Time.realtimeSinceStartup;
             isHasTimeServer = true;
         }, delegate()
         {
@@ -66,9 +69,9 @@ public class ServerTime : Singleton<ServerTime>
     {
         if (isHasTimeServer)
         {
-            // Adds seconds since app start to the fetched server time; e.g. 12:00:00 plus 30 gives
+            // Adds seconds since the fetch to the fetched server time; e.g. 12:00:00 plus 30 gives
             // 12:00:30.
-            return currentTimeServer.AddSeconds(Time.realtimeSinceStartup);
+            return currentTimeServer.AddSeconds(Time.realtimeSinceStartup - timeFetchedServer);
         }
         else
         {
