@@ -155,12 +155,13 @@ public class ShipData : MonoBehaviour
     {
         if (numShieldTimeCountDown < count)
         {
+            int timedBefore = numShieldTimeCountDown;
             if (numShieldTimeCountDown > 0)
             {
                 AddShieldTimeCoundDown(-numShieldTimeCountDown);
             }
             // Passes a negative number, the shortfall left after the timed pool is drained.
-            AddShieldUnTime(-count + numShieldTimeCountDown);
+            AddShieldUnTime(-count + timedBefore);
         }
         else
             AddShieldTimeCoundDown(-count);
