@@ -70,7 +70,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
                 if (attr != null && attr.IsDontDestroy)
                 {
-                    // Applied only to an instance found in the scene, not to a prefab clone.
+                    // Applied to an instance found in the scene; a prefab clone is handled below.
                     DontDestroyOnLoad(_instance.gameObject);
                 }
                 _instantiated = true;
@@ -103,6 +103,10 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
             _instance = clone.GetComponent<T>();
             // The clone is renamed to the type name.
             clone.name = t.ToString();
+            if (attr.IsDontDestroy)
+            {
+                DontDestroyOnLoad(clone);
+            }
             _instantiated = true;
 
             return _instance;
