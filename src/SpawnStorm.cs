@@ -68,9 +68,10 @@ public class SpawnStorm : MonoBehaviour {
         {
             if (isShowingStorm)
             {
-                // All storms have been shown, so updates stop until the next Init.
-                if (currentStorm >= numStorm)
+                // Once the last storm has passed its end post, it stops and updates stop until the next Init.
+                if (currentStorm >= numStorm && posY * -1 > dataStormCurrent.posXEnd)
                 {
+                    parStorm.Stop(true);
                     isInitStorm = false;
                     return;
                 }
