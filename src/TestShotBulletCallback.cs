@@ -21,8 +21,7 @@ public class TestShotBulletCallback : MonoBehaviour
             // Cleared first so that ticking isShot fires both shots once per tick.
             isShot = false;
 
-            b1.Shot();
-            b2.Shot();
+            StartCoroutine(Shot());
         }
     }
     
