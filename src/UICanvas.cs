@@ -22,6 +22,7 @@ public abstract class UICanvas : SerializedMonoBehaviour
     public Animator _animator;
     private AnimationClip openClip;
     private AnimationClip closeClip;
+    private IDisposable closeTimer;
 
     public bool isInit { get; set; }
     public bool isShow { get; set; }
@@ -100,7 +101,8 @@ public abstract class UICanvas : SerializedMonoBehaviour
             
             // The canvas is disabled only after the close clip's length has passed. The null
             // checks guard against the object having been destroyed before the timer fires.
-            Observable.Timer(TimeSpan.FromSeconds(closeClip.length)).Subscribe(l =>
+            closeTimer?.Dispose();
+            closeTimer = Observable.Timer(TimeSpan.FromSeconds(closeClip.length)).Subscribe(l =>
             {
                 if (canvas)
                 {
@@ -139,6 +141,8 @@ public abstract class UICanvas : SerializedMonoBehaviour
 
     public void Active()
     {
+        closeTimer?.Dispose();
+        closeTimer = null;
         if (canvas)
         {
             canvas.enabled = true;
