@@ -575,6 +575,7 @@ public class UIMainMenuController : Singleton<UIMainMenuController>
         else
         {
             this.listSEOnUpgrade[indexCurrent].gameObject.SetActive(false);
+            this.listSEOnUpgrade[index].gameObject.transform.position = this.transPosSEUpgrade.position;
             this.listSEOnUpgrade[index].gameObject.SetActive(true);
             this.listSEOnUpgrade[index].SetInfo(true);
         }
