@@ -215,6 +215,7 @@ public class UITopMainMenu : MonoBehaviour
                 isMax = true;
                 txtTime.text = Localization.Get("lb_max");
             }
+            tmpTimeCountDownEnergy = UITopMainMenu.timeCountDownEnergy;
             return;
         }
         if (isMax)
