@@ -412,7 +412,7 @@ public class VictoryPanel : UICanvas
     /// </summary>
     public void SetStartAniScore(bool isStart)
     {
-        amountScore = Singleton<GameController>.Instance.data.score.Value / ratio;
+        amountScore = Mathf.Max(1, Singleton<GameController>.Instance.data.score.Value / ratio);
         isStartAniScore = isStart;
     }
 
@@ -422,7 +422,7 @@ public class VictoryPanel : UICanvas
     /// </summary>
     public void SetStartAniCoin(bool isStart)
     {
-        amountCoin = Singleton<GameController>.Instance.data.coin / ratio;
+        amountCoin = Mathf.Max(1, Singleton<GameController>.Instance.data.coin / ratio);
         isStartAniCoin = isStart;
     }
 
