@@ -131,7 +131,7 @@ public class War_Lobby : SingletonUICanvasAutoClose<War_Lobby>
     {
         for (int i = 0; i < zoneItems.Length; i++)
         {
-            if (zoneItems[i].IsOn())
+            if (zoneItems[i].GetComponent<Toggle>().isOn)
             {
                 return zoneItems[i];
             }
@@ -203,6 +203,11 @@ public class War_Lobby : SingletonUICanvasAutoClose<War_Lobby>
         for (int i = 0; i < listGiftWarZone.Count; i++)
         {
             listGiftWarZone[i].SetLayout();
+        }
+        War_ZoneItem selectedZone = getZoneSelect();
+        if (selectedZone != null)
+        {
+            OnZoneSelect(selectedZone);
         }
     }
 
