@@ -39,9 +39,9 @@ public class WaveSkillShip4 : UbhBaseShot {
             }
             BulletSkillShip4 bullet = (BulletSkillShip4)base.GetBullet(base.transform.position, base.transform.rotation, false);
             if (bullet == null) {
-                // Unlike the other patterns this returns instead of breaking, so FiredShot and
-                // FinishedShot are skipped and m_shooting stays true.
-                return;
+                // Like the other patterns this breaks, so FiredShot and FinishedShot still run
+                // and m_shooting is reset.
+                break;
             }
             // Sky enemies within 17 units come first, and water enemies are only searched when
             // none is found; the target may still be null.
