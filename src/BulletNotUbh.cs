@@ -16,6 +16,7 @@ public class BulletNotUbh : MonoBehaviour {
         if(other.CompareTag("Player"))
         {
             Singleton<GameController>.Instance.shipController.HP(atk);
+            posExploision = transform.position;
             ShowExploision();
             Resets();
             gameObject.SetActive(false);
@@ -23,6 +24,7 @@ public class BulletNotUbh : MonoBehaviour {
         } else if (other.CompareTag("PlayerSupport")) 
         {
             Singleton<GameController>.Instance.playerSupport.HP(atk);
+            posExploision = transform.position;
             ShowExploision();
             Resets();
             gameObject.SetActive(false);
