@@ -18,6 +18,7 @@ public class EnemyU1 : MiniBossBugsController {
     protected override void RandomStateAttack(bool isLowHP) {
         // Ignores low health and always steps to the next attack in the list.
         ChangeStateAttack();
+        SetTimeShot();
     }
 
     protected override void Die() {
