@@ -297,9 +297,8 @@ public class MissionFaildPanel : UICanvas
 
     public void SetStartAniScore(bool isStart)
     {
-        // Integer division: a score below 10 gives a step of 0, and the count then never reaches a
-        // positive score.
-        amountScore = Singleton<GameController>.Instance.data.score.Value / ratio;
+        // At least one point per frame, so a score below 10 still finishes.
+        amountScore = Mathf.Max(1, Singleton<GameController>.Instance.data.score.Value / ratio);
         isStartAniScore = isStart;
     }
 
