@@ -23,7 +23,7 @@ public class WaveAE1 : WaveAEShot
         {
             UbhBullet bullet = GetBullet(transform.position, transform.rotation, false);
             if (bullet == null)
-                return;
+                break;
             bullet.tag = isAELeft ? "AELeftBullet" : "AERightBullet";
             ShotBullet(bullet, m_bulletSpeed, m_angle);
 

@@ -20,7 +20,7 @@ public class WaveAE2 : WaveAEShot
         {
             AE2Bullet bullet = (AE2Bullet)GetBullet(transform.position, transform.rotation, false);
             if (bullet == null)
-                return;
+                break;
             bullet.tag = isAELeft ? "AELeftBullet" : "AERightBullet";
 
             // Sky enemies on EnemySky within radius 7 are preferred; sea enemies on EnemyWater are

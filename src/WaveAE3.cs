@@ -19,7 +19,7 @@ public class WaveAE3 : WaveAEShot
         {
             AE3Bullet bullet = (AE3Bullet)GetBullet(transform.position, transform.rotation, false);
             if (bullet == null)
-                return;
+                break;
             // The tag records whether the support craft fires from the left or the right side.
             bullet.tag = isAELeft ? "AELeftBullet" : "AERightBullet";
             ShotBullet(bullet, m_bulletSpeed, angle);

@@ -19,7 +19,7 @@ public class WaveBulletEnemyBase3 : UbhBaseShot
         {
             BulletBase3 bullet = (BulletBase3)GetBullet(transform.position, transform.rotation, false);
             if (bullet == null)
-                return;
+                break;
 
             // All bullets leave at 180 in the same frame. FindTarget is called on each one before
             // ShotBullet.

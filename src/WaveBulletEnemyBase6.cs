@@ -23,7 +23,7 @@ public class WaveBulletEnemyBase6 : UbhBaseShot
         {
             UbhBullet bullet = GetBullet(posShoot, transform.rotation, false);
             if (bullet == null)
-                return;
+                break;
             ShotBullet(bullet, m_bulletSpeed, 180f + betweenAngle * i);
         }
 
