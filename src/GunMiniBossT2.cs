@@ -116,7 +116,7 @@ public class GunMiniBossT2 : PartAttackSequence
 
         // Each damage-over-time source is recorded in the first free slot. A source already
         // recorded returns before any damage, so it only hurts on its first call. When all slots
-        // are full, damage still applies.
+        // are full, the source deals no damage.
         if (_isDamagePerSecond)
         {
             if (obj == null)
@@ -132,14 +132,20 @@ public class GunMiniBossT2 : PartAttackSequence
                     return;
                 }
             }
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
         hp -= atk;

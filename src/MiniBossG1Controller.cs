@@ -744,14 +744,20 @@ public class MiniBossG1Controller : BattleShip
                     return;
                 }
             }
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
         hp -= atk;

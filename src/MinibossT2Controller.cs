@@ -462,15 +462,21 @@ public class MinibossT2Controller : BossAttackSequen
             }
 
             // The source takes the first free slot; when every slot is in use it is not recorded
-            // but its damage still applies.
+            // and deals no damage.
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
 

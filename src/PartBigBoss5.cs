@@ -151,7 +151,7 @@ public class PartBigBoss5 : PartEnemy
         }
 
         // A damage-per-second source is recorded in the first free slot; if it is already listed
-        // the hit is dropped, and if no slot is free the damage still applies untracked.
+        // the hit is dropped, and if no slot is free it deals no damage.
         if (_isDamagePerSecond)
         {
             if (obj == null)
@@ -168,14 +168,20 @@ public class PartBigBoss5 : PartEnemy
                 }
             }
 
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
 

@@ -75,7 +75,7 @@ public class PartEnemy : EnemyController
             return;
 
         // A damage-over-time source is recorded only once; a repeat source returns before it deals
-        // damage. If every slot is taken, damage is still applied.
+        // damage. If every slot is taken, it deals no damage.
         if (_isDamagePerSecond)
         {
             if (obj == null)
@@ -90,14 +90,20 @@ public class PartEnemy : EnemyController
                     return;
                 }
             }
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
 

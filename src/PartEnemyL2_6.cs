@@ -121,14 +121,20 @@ public class PartEnemyL2_6 : EnemyMoveFollowPath
                 if (obj.Equals(listOjbDPS[i])) return;
             }
 
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
         hp -= atk;

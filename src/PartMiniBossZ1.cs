@@ -244,6 +244,7 @@ public class PartMiniBossZ1 : PartEnemy
                     return;
                 }
             }
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 // The source takes the first free slot; when every slot is full it is not stored
@@ -252,9 +253,14 @@ public class PartMiniBossZ1 : PartEnemy
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
 
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
         this.hp -= atk;

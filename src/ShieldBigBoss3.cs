@@ -35,18 +35,24 @@ public class ShieldBigBoss3 : EnemyController {
                 return;
             }
             // Each damage-over-time source is recorded once, in the first free slot of these two
-            // parallel arrays. When every slot is taken, damage still applies.
+            // parallel arrays. When every slot is taken, it deals no damage.
             for(int i = 0; i < listOjbDPS.Length; i++) {
                 if(obj.Equals(listOjbDPS[i])) {
                     return;
                 }
             }
+            bool isTakeDamagePerSecond = false;
             for(int i = 0; i < listOjbDPS.Length; i++) {
                 if(!isDamagePerSecond[i]) {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
         

@@ -77,6 +77,7 @@ public class ShieldBigBoss8 : EnemyController
                     return;
                 }
             }
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; ++i)
             {
                 if (!isDamagePerSecond[i])
@@ -85,8 +86,13 @@ public class ShieldBigBoss8 : EnemyController
        
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
 

@@ -56,15 +56,21 @@ public class ShieldMinibossBoxing : EnemyController
                 }
             }
 
-            // If every slot is taken, the hit is still applied but not recorded.
+            // If every slot is taken, the hit is not recorded and deals no damage.
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
         hp -= atk;
