@@ -217,6 +217,12 @@ namespace Game.Tests
             var zone = Helper.WarConfig.zones[0];
             Assert.Equal(coins + zone.coin, profile.GetCoin()); // a won zone match pays the zone's coins and medals
             Assert.Equal(1 + zone.medal, profile.GetWarMedal());
+            // With the zone's free turns spent, the lobby the result returns to prices its next turn in diamonds.
+            while (profile.GetWarTurn(0) < zone.maxTurn) profile.IncreaseWarTurn(0);
+            TestScene.Frames(0.1f);
+            Get<UnityEngine.UI.Button>(War_Result.Instance, "backButton").onClick.Invoke();
+            TestScene.Frames(30, () => Lobby != null && War_Lobby.Instance != war && War_Lobby.Instance.isShow);
+            Assert.Equal(5, War_Lobby.currentPrice);
             NoErrors();
         }
         [Fact]
