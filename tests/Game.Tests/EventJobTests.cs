@@ -137,6 +137,17 @@ namespace Game.Tests
                 || e.StartsWith("Coroutine couldn't be started because the the game object 'Wave"), e));
         }
 
+        // J25: an event that ended 100 hours ago is still in its 168-hour exchange window, so its pumpkins are kept.
+        [Fact]
+        public void J25_AnEndedEventKeepsItsPumpkinsThroughItsExchangeWindow()
+        {
+            Data.AddPunkin(30);
+            var now = DateTime.Now;
+            var events = LoadServerEvents(Window(TypeEventGame.Halloween, now.AddDays(-10), now.AddHours(-100)));
+            Assert.Equal(StateEvenGame.End, events.eventsActive[TypeEventGame.Halloween].state);
+            Assert.Equal(30, Data.GetPunkin());
+        }
+
         // Play on the pre-start panel, then the level is flown until its victory panel shows.
         VictoryPanel Win(PreStartGamePanel prestart)
         {
