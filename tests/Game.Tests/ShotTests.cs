@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 9: the game's shots fire pooled bullets that fly over frames; enemies move along spline paths.
+    // The game's shots fire pooled bullets that fly over frames; enemies move along spline paths.
     [Collection("Engine")]
     public class ShotTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 10: the ship's Spine animation goes on to its next clip when a one-shot clip reports Complete.
+    // The ship's Spine animation goes on to its next clip when a one-shot clip reports Complete.
     [Collection("Engine")]
     public class SpineTests
     {
