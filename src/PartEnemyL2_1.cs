@@ -162,14 +162,20 @@ public class PartEnemyL2_1 : EnemyController
                 if (obj.Equals(listOjbDPS[i])) return;
             }
 
+            bool isTakeDamagePerSecond = false;
             for (int i = 0; i < listOjbDPS.Length; i++)
             {
                 if (!isDamagePerSecond[i])
                 {
                     listOjbDPS[i] = obj;
                     isDamagePerSecond[i] = true;
+                    isTakeDamagePerSecond = true;
                     break;
                 }
+            }
+            if (!isTakeDamagePerSecond)
+            {
+                return;
             }
         }
         hp -= atk;
@@ -179,15 +185,11 @@ public class PartEnemyL2_1 : EnemyController
             g_Hp.SetActive(true);
         }
 
-        // Death on damage inlines Die's steps instead of calling Die, so overrides of Die (such as
-        // shadow hiding) are skipped here.
+        // Death on damage calls Die, so overrides of Die (such as shadow hiding) run here too.
         if (hp <= 0)
         {
-            FXExploision();
             scaleHp.x = 0;
-            enemyController.CheckDieAllEnemy();
-            g_Hp.SetActive(false);
-            base.gameObject.SetActive(false);
+            Die();
         }
         else
         {
