@@ -422,9 +422,9 @@ public class EventGameManager : MonoBehaviour
         DateTime dayStart = new DateTime(startEventDt.Year, startEventDt.Month, startEventDt.Day, 23, 59, 59);
         float timeDistanceToEndDay = TimeManager.CaculateTime(timeNow, dayStart);
         // Treating CaculateTime as the gap in seconds between two times, this counts the whole
-        // days since the event's first day closed at 23:59:59, plus one once that close has passed. For example, with that
-        // close at Mon 23:59:59 and now at Wed 10:00, the gap is about 34h, so 1 + 1 = 2, and the
-        // next reset is Wed 23:59:59.
+        // days since the event's first day closed at 23:59:59, plus one once that close has
+        // passed. For example, with that close at Mon 23:59:59 and now at Wed 10:00, the gap is
+        // about 34h, so 1 + 1 = 2, and the next reset is Wed 23:59:59.
         int dayPass = (int)(timeDistanceToEndDay / 86400f);
         if (timeNow >= dayStart)
         {
@@ -702,8 +702,8 @@ public class EventGameManager : MonoBehaviour
         bool isShowGo = true;
 
         // timeSpace2 is the gap to the end of the exchange window, timeLifeExchange hours after
-        // the event end. Once now is past that point, the window is over
-        // and the data is deleted now. Otherwise deletion waits for that gap.
+        // the event end. Once now is past that point, the window is over and the data is deleted
+        // now. Otherwise deletion waits for that gap.
         float timeSpace2 = TimeManager.CaculateTime(timeNow, timeEnd.AddHours(eventAc.timeLifeExchange));
         float timeToDeleteEvent = 0;
         if (timeNow >= timeEnd.AddHours(eventAc.timeLifeExchange))
