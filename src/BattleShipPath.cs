@@ -91,10 +91,8 @@ public class BattleShipPath : EnemyMoveFollowPath
         for (int i = 0; i < countGuns; i++)
         {
             tmpListGuns[i].UpdateEnemy(Vector3.zero);
-            // DamagePerSecond runs once per living gun each frame, so with three guns it runs
-            // three times.
-            DamagePerSecond();
         }
+        DamagePerSecond();
     }
 
     public override void DamagePerSecond()

@@ -22,15 +22,13 @@ public class CountDownTimer : MonoBehaviour {
             // jumps (for example from 2 to 5) with a single tick.
             if (elapsedSeconds >= currentTime + 1) {
                 currentTime = elapsedSeconds;
-                // The timeout check sits inside this branch, so reaching TIMEOUT requires a tick
-                // callback to be set.
                 if (_tickCallback != null) {
                     _tickCallback();
-                    if (currentTime >= maxTime) {
-                        state = CountDownState.TIMEOUT;
-                        if (_timeoutCallback != null) {
-                            _timeoutCallback();
-                        }
+                }
+                if (currentTime >= maxTime) {
+                    state = CountDownState.TIMEOUT;
+                    if (_timeoutCallback != null) {
+                        _timeoutCallback();
                     }
                 }
             }

@@ -21,7 +21,7 @@ public class FlyEnemyBoss7 : TowerBigBoss7
     SplineAnimatorChangePath splineAnimatorChangePath;
     Tween t;
     int currentIndexPath;
-    LevelController paths;
+    public LevelController paths;
     Tweener tweener;
     Vector3 directionMove;
     Vector3 posExplo;

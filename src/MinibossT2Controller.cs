@@ -216,6 +216,7 @@ public class MinibossT2Controller : BossAttackSequen
 
     private void ResetInfo()
     {
+        stateMove = StateMove.MoveAppear;
         numberShooted = 0;
         indexAngle = 0;
         time = 0;
@@ -272,7 +273,7 @@ public class MinibossT2Controller : BossAttackSequen
             bulletShazamFollowControllers[i].InitBullet(this, false);
             bulletShazamFollowControllers[i].bullet.SetDamage(damageBulletShazamFollow);
             bulletShazamFollowControllers[i].bullet.m_bulletPrefab.GetComponent<BulletBase3>().timeFollow =
-                timeFollowBulletFireBall;
+                timeFollowBulletShazam;
             bulletShazamFollowControllers[i].bullet.m_bulletSpeed = speedBulletShazamFollow;
         }
 
@@ -281,7 +282,7 @@ public class MinibossT2Controller : BossAttackSequen
             bulletFireBallControllers[i].InitBullet(this, false);
             bulletFireBallControllers[i].bullet.SetDamage(damageBulletFireBall);
             bulletFireBallControllers[i].bullet.m_bulletPrefab.GetComponent<BulletBase3>().timeFollow =
-                timeFollowBulletShazam;
+                timeFollowBulletFireBall;
             bulletFireBallControllers[i].bullet.m_bulletSpeed = speedBulletFireBall;
         }
 

@@ -264,6 +264,7 @@ public class NotResourcesPanel : UIPopup
         int priceDiamond = _event.numAddDiamod * _event.numBuyTurnPlay;
         if (Singleton<GameManager>.Instance.profileUser.GetDiamond() >= priceDiamond)
         {
+            Singleton<GameManager>.Instance.profileUser.AddDiamond(-priceDiamond, Analytics.BUY_TURN_HALLOWEEN, false);
             // The remaining buy count is decremented and saved in ObscuredPrefs under the showing
             // event key plus "_TurnBoughtTurnPlay", so the next price is lower.
             EventGameManager.Instance.eventsActive[CanvasEventGame.Instance.typeEventShowing].numBuyTurnPlay--;

@@ -306,7 +306,7 @@ public class PausegamePanel : UICanvas
         if (Singleton<GameManager>.Instance.profileUser.GetCurrentGameModeSelect() == GameMode.Endless)
         {
             Singleton<PlayerDataManager>.Instance.SetRemainingCanBuyShieldEndless(limitBuyShield);
-            Singleton<PlayerDataManager>.Instance.SetNumberBombIngameEndless(Singleton<GameController>.Instance.data.numShield);
+            Singleton<PlayerDataManager>.Instance.SetNumberShieldIngameEndless(Singleton<GameController>.Instance.data.numShield);
         }
         SetInfoSkill();
     }

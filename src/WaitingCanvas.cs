@@ -21,6 +21,7 @@ public class WaitingCanvas : SingletonUICanvas<WaitingCanvas> {
 		// The action is stored in a field so Hide can clear it and stop it firing after a normal
 		// close.
 		this.timeoutAction = timeoutAction;
+		if (this.timeoutObservable != null) this.timeoutObservable.Dispose ();
 		timeoutObservable = Observable.Timer(TimeSpan.FromSeconds(timeout)).Subscribe(i => {
 			Action action = this.timeoutAction;
 			this.Hide();

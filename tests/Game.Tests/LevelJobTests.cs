@@ -204,7 +204,7 @@ namespace Game.Tests
         }
 
         // J23: endless mode is locked until level 12 is reached; then it plays the levels of a group one after another,
-        // adding up the score; pausing saves the run's save point; back in the lobby the first time reward (a minute of
+        // adding up the score; pausing saves the run's save point, and a shield bought there; back in the lobby the first time reward (a minute of
         // play) is claimed once.
         [Fact]
         public void J23_EndlessModePlaysLevelsInTurnSavesOnPauseAndPaysTimeRewards()
@@ -231,6 +231,9 @@ namespace Game.Tests
             Click(Game.uiController.topUIPanel, "btnPause");
             Assert.True(Data.IsSavePointEndless());
             Assert.Equal(score, Data.GetScoreEndless());
+            int bombs = Data.GetNumberBombIngameEndless();
+            Click(Game.uiController.pauseGamePanel, "btnBuyShield"); // a shield bought in the pause joins the save point
+            Assert.Equal((Game.data.numShield, bombs), (Data.GetNumberShieldIngameEndless(), Data.GetNumberBombIngameEndless()));
             Click(Game.uiController.pauseGamePanel, "btnHome");
             TestScene.Frames(10, () => Lobby != null && Lobby.uiTopMainMenu.txtCoin.text != "");
             int coin = Data.GetCoin();

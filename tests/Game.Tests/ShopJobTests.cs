@@ -410,7 +410,7 @@ namespace Game.Tests
         }
 
         // The waiting overlay (Sync, purchases, panels loading): its timeout hides it and runs the timeout action (Sync's
-        // network dialog); a normal close before the timeout drops the action.
+        // network dialog); a normal close before the timeout drops the action; showing it again restarts the timeout.
         [Fact]
         public void WaitingOverlayTimeoutRunsItsActionUnlessClosedFirst()
         {
@@ -423,6 +423,11 @@ namespace Game.Tests
             Frames(0.3f);
             Assert.False(WaitingCanvas.Instance.isShow);
             Assert.Equal(new[] { "timed out" }, ran);
+            WaitingCanvas.Instance.Show("", null, 1f);
+            Frames(0.5f);
+            WaitingCanvas.Instance.Show("", null, 1f); // shown again: only the new timeout counts
+            Frames(0.7f);
+            Assert.True(WaitingCanvas.Instance.isShow);
         }
     }
 }

@@ -13,8 +13,8 @@ namespace BrivaNix.Entity
         public int member;
         public int point;
         public int fund;
-        public int slogan;
-        public int announce;
+        public string slogan;
+        public string announce;
         public bool autoAmissionMember;
     }
 }
