@@ -204,8 +204,8 @@ namespace Game.Tests
         }
 
         // J23: endless mode is locked until level 12 is reached; then it plays the levels of a group one after another,
-        // adding up the score; pausing saves the run's save point, and a shield bought there; back in the lobby the first time reward (a minute of
-        // play) is claimed once.
+        // adding up the score; pausing saves the run's save point, and a shield bought there; back in the lobby the first
+        // time reward (a minute of play) is claimed once.
         [Fact]
         public void J23_EndlessModePlaysLevelsInTurnSavesOnPauseAndPaysTimeRewards()
         {
